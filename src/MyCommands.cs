@@ -1,0 +1,10 @@
+namespace PELMEDEX.Supervisor.SystemStats.Module
+{
+    /// <summary>
+    /// Command constants.
+    /// </summary>
+    internal class MyCommands
+    {
+        public static readonly string EditAlerts = "Supervisor.System.ContextMenuCommands.EditAlerts";
+    }
+}
