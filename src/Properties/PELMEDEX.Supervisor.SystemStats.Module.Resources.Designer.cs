@@ -744,6 +744,9 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.Properties {
             }
         }
         
+        /// <summary>
+        ///   Looks up a localized string similar to Views of the system, its session managers, licenses and queues.
+        /// </summary>
         internal static string SystemModuleToolTip {
             get {
                 return ResourceManager.GetString("SystemModuleToolTip", resourceCulture);

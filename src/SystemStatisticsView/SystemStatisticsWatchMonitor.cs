@@ -1,7 +1,6 @@
 using System;
 using PELMEDEX.IceLib.Connection;
 using PELMEDEX.Statistics.UI.DataModel;
-using PELMEDEX.Statistics.UI.DataModel.Statistics;
 
 namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsView
 {

@@ -1,0 +1,136 @@
+// Stand-in for the maker's statistic view base (PELMEDEX.Supervisor.Common.Module.StatisticView): a UserControl that drives its ISupervisorViewModel (saved state or new-view wizard before creation, session when first loaded, hibernation while unloaded, saved state on request, disposal).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Xml.Serialization;
+using PELMEDEX.Components;
+using PELMEDEX.IceLib.Connection;
+using PELMEDEX.Statistics.UI.Controls;
+using PELMEDEX.Supervisor.Common.Module.Interfaces;
+using PELMEDEX.Statistics.UI.DataModel.Serialization;
+
+namespace PELMEDEX.Supervisor.Common.Module.StatisticView
+{
+    public class StatisticView : UserControl, ISupervisorView, ICloseView, IStatisticViewHostInterface, IDisposable
+    {
+        private static readonly XmlSerializer _StateSerializer = new XmlSerializer(typeof(List<SerializedType>));
+
+        private bool _Initialized;
+        private bool _Disposed;
+
+        public StatisticView(string viewStateId)
+        {
+            ViewStateId = viewStateId;
+            Loaded += ViewLoaded;
+            Unloaded += ViewUnloaded;
+        }
+
+        /// <summary>
+        /// The key the view's saved state is kept under in the host's view state.
+        /// </summary>
+        public string ViewStateId { get; private set; }
+
+        public ISupervisorViewModel SupervisorViewModel { get; protected set; }
+
+        /// <summary>
+        /// Called before the view is created: saved state (the text SaveViewState made) is handed to the
+        /// view model; without any, the view model's new-view wizard decides whether the view is created.
+        /// </summary>
+        public bool PreCreateView(object viewState)
+        {
+            var savedState = viewState as string;
+            if (!string.IsNullOrEmpty(savedState))
+            {
+                List<SerializedType> serializedData;
+                using (var reader = new StringReader(savedState))
+                {
+                    serializedData = (List<SerializedType>)_StateSerializer.Deserialize(reader);
+                }
+                SupervisorViewModel.Hydrate(serializedData);
+                return true;
+            }
+            return SupervisorViewModel.OpenNewViewWizard();
+        }
+
+        /// <summary>
+        /// The view model's state to save, as text that PreCreateView takes back.
+        /// </summary>
+        public string SaveViewState()
+        {
+            var serializedData = new List<SerializedType>();
+            SupervisorViewModel.GetPersistenceData(serializedData);
+            using (var writer = new StringWriter())
+            {
+                _StateSerializer.Serialize(writer, serializedData);
+                return writer.ToString();
+            }
+        }
+
+        /// <summary>
+        /// The view is closed: it no longer follows loading and unloading.
+        /// </summary>
+        public void CloseView()
+        {
+            Loaded -= ViewLoaded;
+            Unloaded -= ViewUnloaded;
+        }
+
+        /// <summary>
+        /// The view model shows it is busy through the view's wait cursor.
+        /// </summary>
+        public bool BusyStatus
+        {
+            set
+            {
+                if (CheckAccess())
+                {
+                    Cursor = value ? Cursors.Wait : null;
+                }
+                else
+                {
+                    Dispatcher.BeginInvoke(new Action(() => Cursor = value ? Cursors.Wait : null));
+                }
+            }
+        }
+
+        public virtual void Dispose()
+        {
+            if (_Disposed)
+            {
+                return;
+            }
+            _Disposed = true;
+            CloseView();
+            if (SupervisorViewModel != null)
+            {
+                SupervisorViewModel.Dispose();
+            }
+        }
+
+        private void ViewLoaded(object sender, RoutedEventArgs e)
+        {
+            if (SupervisorViewModel == null)
+            {
+                return;
+            }
+            if (!_Initialized)
+            {
+                _Initialized = true;
+                SupervisorViewModel.InitializeViewModel(ComponentContainerLocator.RootComponentContainer.Resolve<Session>());
+                return;
+            }
+            SupervisorViewModel.IsHibernated = false;
+        }
+
+        private void ViewUnloaded(object sender, RoutedEventArgs e)
+        {
+            if (SupervisorViewModel != null && _Initialized)
+            {
+                SupervisorViewModel.IsHibernated = true;
+            }
+        }
+    }
+}
