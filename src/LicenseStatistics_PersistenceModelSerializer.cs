@@ -11,6 +11,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
     using System.Xml;
     using System.Xml.Serialization;
     using PELMEDEX.Statistics.UI.Controls;
+    using PELMEDEX.Statistics.UI.Controls.ListViewSortingExtensions;
     using PELMEDEX.Statistics.UI.DataModel;
     using PELMEDEX.Statistics.UI.DataModel.Parameters;
     using PELMEDEX.Statistics.UI.DataModel.Serialization;
@@ -105,7 +106,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
             }
             if (model.ColumnWidths == null)
             {
-                model.ColumnWidths = new List<ListViewSortingExtensions.ColumnWidth>();
+                model.ColumnWidths = new List<ColumnWidth>();
             }
 
             // One flag per member in the order of the expected-members list; the flags make a
@@ -151,7 +152,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
                     {
                         if (model.ColumnWidths == null)
                         {
-                            model.ColumnWidths = new List<ListViewSortingExtensions.ColumnWidth>();
+                            model.ColumnWidths = new List<ColumnWidth>();
                         }
                         ReadList(model.ColumnWidths, id8_ColumnWidth, ":ColumnWidth",
                             () => Read7_ColumnWidth(true, true));
@@ -168,14 +169,14 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
             });
         }
 
-        private ListViewSortingExtensions.ColumnSortDirectionAndIndex Read9_ColumnSortDirectionAndIndex(bool isNullable, bool checkType)
+        private ColumnSortDirectionAndIndex Read9_ColumnSortDirectionAndIndex(bool isNullable, bool checkType)
         {
             if (ReadNullAndCheckType(isNullable, checkType, id10_ColumnSortDirectionAndIndex))
             {
                 return null;
             }
 
-            ListViewSortingExtensions.ColumnSortDirectionAndIndex sorting = new ListViewSortingExtensions.ColumnSortDirectionAndIndex();
+            ColumnSortDirectionAndIndex sorting = new ColumnSortDirectionAndIndex();
             bool[] read = new bool[2];
             return ReadContent(sorting, ":ColumnIndex, :Direction", () =>
             {
@@ -211,14 +212,14 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
             throw CreateUnknownConstantException(text, typeof(ListSortDirection));
         }
 
-        private ListViewSortingExtensions.ColumnWidth Read7_ColumnWidth(bool isNullable, bool checkType)
+        private ColumnWidth Read7_ColumnWidth(bool isNullable, bool checkType)
         {
             if (ReadNullAndCheckType(isNullable, checkType, id8_ColumnWidth))
             {
                 return null;
             }
 
-            ListViewSortingExtensions.ColumnWidth columnWidth = new ListViewSortingExtensions.ColumnWidth();
+            ColumnWidth columnWidth = new ColumnWidth();
             bool[] read = new bool[2];
             return ReadContent(columnWidth, ":Id, :Width", () =>
             {

@@ -3,7 +3,6 @@ using PELMEDEX.Statistics.UI.Controls.Helpers;
 using PELMEDEX.Statistics.UI.Controls.ListViewSortingExtensions;
 using PELMEDEX.Statistics.UI.DataModel.Serialization;
 using PELMEDEX.Supervisor.Common.Module.StatisticView;
-using PELMEDEX.Supervisor.Common.Module.ViewModelInterfaces;
 using System;
 using System.Collections.Generic;
 using System.Windows.Input;

@@ -12,13 +12,13 @@ using PELMEDEX.Cafe.Interface.Services;
 using PELMEDEX.Client.Common;
 using PELMEDEX.Client.Common.Threading;
 using PELMEDEX.Client.Resources.Supervisor.SupervisorGeneric;
-using PELMEDEX.Client.Resources.Generic;
 using PELMEDEX.Components;
 using PELMEDEX.IceLib.Connection;
 using PELMEDEX.IceLib.Statistics;
 using PELMEDEX.Statistics.UI.Controls;
 using PELMEDEX.Statistics.UI.Controls.Alerts;
 using PELMEDEX.Statistics.UI.Controls.Helpers;
+using PELMEDEX.Statistics.UI.Controls.ListViewSortingExtensions;
 using PELMEDEX.Statistics.UI.Controls.Wizard;
 using PELMEDEX.Supervisor.Common.Module;
 using PELMEDEX.Supervisor.Common.Module.CommonDialogs;
@@ -44,7 +44,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
                 return
                     new StatisticListColumnHeaderTemplateSelector
                     {
-                        RegularSortColumnHeaderTemplate = ListViewSortingExtensions.ListViewSortingExtenderResources.HeaderTemplateSortNon,
+                        RegularSortColumnHeaderTemplate = ListViewSortingExtenderResources.HeaderTemplateSortNon,
                         StatisticColumnHeaderTemplate = StatisticListResources.StatisticNoSortHeaderTemplate,
                     };
             }
@@ -57,7 +57,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
                 return
                     new StatisticListColumnHeaderTemplateSelector
                     {
-                        RegularSortColumnHeaderTemplate = ListViewSortingExtensions.ListViewSortingExtenderResources.HeaderTemplateSortAsc,
+                        RegularSortColumnHeaderTemplate = ListViewSortingExtenderResources.HeaderTemplateSortAsc,
                         StatisticColumnHeaderTemplate = StatisticListResources.StatisticAscendingSortHeaderTemplate,
                     };
             }
@@ -70,13 +70,13 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
                 return
                     new StatisticListColumnHeaderTemplateSelector
                     {
-                        RegularSortColumnHeaderTemplate = ListViewSortingExtensions.ListViewSortingExtenderResources.HeaderTemplateSortDesc,
+                        RegularSortColumnHeaderTemplate = ListViewSortingExtenderResources.HeaderTemplateSortDesc,
                         StatisticColumnHeaderTemplate = StatisticListResources.StatisticDescendingSortHeaderTemplate,
                     };
             }
         }
 
-        public ListViewSortingExtensions.ColumnSortDirectionAndIndex SortDirectionAndIndex
+        public ColumnSortDirectionAndIndex SortDirectionAndIndex
         {
             get { return _sortDirectionAndIndex; }
             set
@@ -91,7 +91,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
             }
         }
 
-        public ListViewSortingExtensions.StatisticColumnWidths StatisticColumnWidths
+        public StatisticColumnWidths StatisticColumnWidths
         {
             get
             {
@@ -206,7 +206,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
             _watchedStatisticGroupCollection = new WatchedStatisticGroupCollection();
             _contextMenuCommands = new List<ContextMenuCommand>();
 
-            _statisticColumnWidths = new ListViewSortingExtensions.StatisticColumnWidths();
+            _statisticColumnWidths = new StatisticColumnWidths();
 
             Guard.ArgumentNotNull(cursorOwner, "cursorOwner");
             _cursorOwner = cursorOwner;
@@ -483,11 +483,13 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
                 _StatisticListViewModelLoaded.WaitOne();
                 MainThreadDispatcher.Execute(()=>
                 {
-                    UpdatePersistenceModel();
+                    // The saved selection is applied before the persistence model is refilled from
+                    // the group.
                     if (PersistenceModel.PersistedDataValid)
                     {
                         PersistenceModel.StatisticGroupSerializer.UpdateStatisticGroup(_licenseStatisticGroup);
                     }
+                    UpdatePersistenceModel();
                 });
             }
         }
@@ -918,9 +920,9 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
         private IParameterProvider _licenseParameterProvider;
         private List<ContextMenuCommand> _contextMenuCommands;
 
-        private readonly ListViewSortingExtensions.StatisticColumnWidths _statisticColumnWidths;
+        private readonly StatisticColumnWidths _statisticColumnWidths;
 
-        ListViewSortingExtensions.ColumnSortDirectionAndIndex _sortDirectionAndIndex;
+        ColumnSortDirectionAndIndex _sortDirectionAndIndex;
 
         readonly ICursorOwner _cursorOwner;
 

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using PELMEDEX.Client.Common.Server;
 using PELMEDEX.Components;
 using PELMEDEX.IceLib.Connection;
+using PELMEDEX.Statistics.UI.DataModel.Serialization;
+using PELMEDEX.Supervisor.SystemStats.Module.SessionManagerView;
 using Xunit;
 
 // The module keeps its state in statics (the root container, the initializer, the caches), so the
@@ -25,10 +27,23 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.Tests
             container.Register(Session);
             container.Register<IServerParameters>(ServerParameters);
             ComponentContainerLocator.RootComponentContainer = container;
+
+            // The serializers of the saved view states, as the module registers them.
+            SerializerMap.Populate(() => new Serializer<LicenseStatistics_PersistenceModel>(new LicenseStatistics_PersistenceModelSerializer()));
+            SerializerMap.Populate(() => new Serializer<SessionManager_PersistenceModel>(new SessionManager_PersistenceModelSerializer()));
         }
 
         public static void Start()
         {
+        }
+
+        /// <summary>
+        /// Saves the model and reads it back, as a view model hands it to the serializer map.
+        /// </summary>
+        public static T SaveAndRestore<T>(T model)
+        {
+            var serializedData = new List<SerializedType> { SerializerMap.SerializeType(model) };
+            return SerializerMap.DeserializeType<T>(serializedData);
         }
     }
 

@@ -78,6 +78,8 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SessionManagerView
                 SetBusy(true);
                 Initializer.InitializerStateChanged += InitializerStateChangedHandler;
                 CreateContextMenuCommands();
+                // The catalog may be ready already, in which case no change event will come.
+                InitializerStateChangedHandler(this, new InitializerStateChangedEventArgs(Initializer.InitializerState));
             }
             catch (Exception ex)
             {
@@ -368,8 +370,8 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SessionManagerView
             PersistenceModel.ColumnWidths = StatisticColumnWidths.ColumnWidthList.ToList();
 
             StatisticTreeListExpandedRows.ObtainExpandedRows();
-            // Assigns the expanded rows object itself rather than a copy of its list.
-            PersistenceModel.StatisticTreeListExpandedRows = StatisticTreeListExpandedRows;
+            // Stores the list of expanded rows, the form the persistence model holds.
+            PersistenceModel.StatisticTreeListExpandedRows = StatisticTreeListExpandedRows.TreeListRowList;
 
             // Marks the model valid so a later InitializeViewModel in this instance restores this
             // layout.

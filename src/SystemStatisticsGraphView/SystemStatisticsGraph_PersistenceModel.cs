@@ -22,7 +22,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsGraphView
         {
             StatisticColors = new List<int>();
             ChartType = ChartType.Bar;
-            LineChartTimeSpan = LineChartTimeSpan.Minute;
+            LineChartTimeSpan = LineChartTimeSpan._5Minutes;
             LegendPosition = LegendPosition.Bottom;
             ShowLegend = true;
             ShowValues = true;
@@ -55,9 +55,9 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsGraphView
             statisticGroups.ForEach(
                 (statisticGroup) =>
                 {
-                    // Only statistics in the Watch state of each group are charted. Their order
-                    // across groups sets the index used to match StatisticColors.
-                    statistics.AddRange(statisticGroup[StatisticVisibility.Watch]);
+                    // Only the visible statistics of each group are charted. Their order across
+                    // groups sets the index used to match StatisticColors.
+                    statistics.AddRange(statisticGroup[StatisticVisibility.Visible]);
                 }
                 );
             
