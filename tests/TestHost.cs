@@ -5,6 +5,8 @@ using PELMEDEX.Components;
 using PELMEDEX.IceLib.Connection;
 using PELMEDEX.Statistics.UI.DataModel.Serialization;
 using PELMEDEX.Supervisor.SystemStats.Module.SessionManagerView;
+using PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsGraphView;
+using PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsView;
 using Xunit;
 
 // The module keeps its state in statics (the root container, the initializer, the caches), so the
@@ -31,6 +33,8 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.Tests
             // The serializers of the saved view states, as the module registers them.
             SerializerMap.Populate(() => new Serializer<LicenseStatistics_PersistenceModel>(new LicenseStatistics_PersistenceModelSerializer()));
             SerializerMap.Populate(() => new Serializer<SessionManager_PersistenceModel>(new SessionManager_PersistenceModelSerializer()));
+            SerializerMap.Populate(() => new Serializer<SystemStatisticsGraph_PersistenceModel>(new SystemStatisticsGraph_PersistenceModelSerializer()));
+            SerializerMap.Populate(() => new Serializer<SystemStatistics_PersistenceModel>(new SystemStatistics_PersistenceModelSerializer()));
         }
 
         public static void Start()

@@ -393,7 +393,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to A maximum of 30 {0} may be displayed on the view at the same time. Please remove {1} {0} before adding another..
+        ///   Looks up a localized string similar to A maximum of {0} statistics may be displayed on the view at the same time. Please remove a statistic before adding another..
         /// </summary>
         internal static string MaximumStatisticsInViewExceededMessage {
             get {

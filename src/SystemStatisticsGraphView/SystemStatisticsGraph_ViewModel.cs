@@ -26,7 +26,6 @@ using PELMEDEX.Supervisor.Common.Module.CommonDialogs;
 using PELMEDEX.Supervisor.SystemStats.Module.Properties;
 using PELMEDEX.Supervisor.SystemStats.Module.SystemStatsHelpers;
 using PELMEDEX.Windows.Controls.Dialog;
-using PELMEDEX.Windows.Controls.Patterns.Mvvm;
 
 namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsGraphView
 {
@@ -203,8 +202,8 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsGraphView
 
             // The view and edit items share one handler and differ only in their visibility
             // callback, so they are mutually exclusive.
-            commandList.Add(new ContextMenuCommand(new SupervisorCommand(OpenEditAlertsDialog, CanOpenEditAlertsDialog, ViewAlerts, Resources.ViewAlerts, SupervisorGeneric.Alert.BitmapSource16, Resources.ViewAlertsTooltip)));
-            commandList.Add(new ContextMenuCommand(new SupervisorCommand(OpenEditAlertsDialog, CanOpenEditAlertsDialog, IsVisible, Resources.EditAlerts, SupervisorGeneric.Alert.BitmapSource16, Resources.EditAlertsTooltip)));
+            commandList.Add(new ContextMenuCommand(new SupervisorCommand(OpenEditAlertsDialog, CanOpenEditAlertsDialog, ViewAlerts, Resources.ViewAlerts, Alert.BitmapSource16, Resources.ViewAlertsTooltip)));
+            commandList.Add(new ContextMenuCommand(new SupervisorCommand(OpenEditAlertsDialog, CanOpenEditAlertsDialog, IsVisible, Resources.EditAlerts, Alert.BitmapSource16, Resources.EditAlertsTooltip)));
             commandList.Add(new ContextMenuCommand(new SupervisorCommand(o => OpenStatisticSelectionDialog(), o => true, () => Visibility.Visible, Resources.OpenStatisticSelectionDialog, null, Resources.OpenStatisticSelectionDialogTooltip)));
 
             commandList.Add(new ContextMenuCommand(new SupervisorCommand(
@@ -558,9 +557,9 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsGraphView
                 return;
             }
 
-            // Persisted options are applied only while the chart type is still Undefined, so
+            // Persisted options are applied only while the chart type is still None, so
             // options already chosen are not overwritten.
-            if (ChartOptions.ChartType == ChartType.Undefined)
+            if (ChartOptions.ChartType == ChartType.None)
             {
                 PersistenceModel.ToChartOptions(ChartOptions, StatisticGroups);
                 PersistenceModel.UpdateStatisticGroups(StatisticGroups);
@@ -638,7 +637,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsGraphView
             // A new view opens as a line graph only when the selection dialog accepted a change.
             if (result)
             {
-                _ChartOptions.ChartType = ChartType.LineGraph;
+                _ChartOptions.ChartType = ChartType.Line;
             }
 
             return result;

@@ -14,7 +14,6 @@ using PELMEDEX.IceLib.Connection;
 using PELMEDEX.IceLib.Statistics;
 using PELMEDEX.Statistics.UI.Controls;
 using PELMEDEX.Statistics.UI.Controls.Alerts;
-using PELMEDEX.Statistics.UI.Controls.Charts;
 using PELMEDEX.Statistics.UI.Controls.Wizard;
 using PELMEDEX.Statistics.UI.DataModel;
 using PELMEDEX.Statistics.UI.DataModel.AlertService;
