@@ -4,6 +4,7 @@ using PELMEDEX.Client.Common.Server;
 using PELMEDEX.Components;
 using PELMEDEX.IceLib.Connection;
 using PELMEDEX.Statistics.UI.DataModel.Serialization;
+using PELMEDEX.Supervisor.SystemStats.Module.QueuesView;
 using PELMEDEX.Supervisor.SystemStats.Module.SessionManagerView;
 using PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsGraphView;
 using PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsView;
@@ -32,6 +33,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.Tests
 
             // The serializers of the saved view states, as the module registers them.
             SerializerMap.Populate(() => new Serializer<LicenseStatistics_PersistenceModel>(new LicenseStatistics_PersistenceModelSerializer()));
+            SerializerMap.Populate(() => new Serializer<Queues_PersistenceModel>(new Queues_PersistenceModelSerializer()));
             SerializerMap.Populate(() => new Serializer<SessionManager_PersistenceModel>(new SessionManager_PersistenceModelSerializer()));
             SerializerMap.Populate(() => new Serializer<SystemStatisticsGraph_PersistenceModel>(new SystemStatisticsGraph_PersistenceModelSerializer()));
             SerializerMap.Populate(() => new Serializer<SystemStatistics_PersistenceModel>(new SystemStatistics_PersistenceModelSerializer()));

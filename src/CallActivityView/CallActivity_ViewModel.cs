@@ -230,7 +230,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.CallActivityView
         // new type.
         PersistenceModel.QueueTypeParameterValue = changed;
         SetQueueTypeColumns();
-        _QueueModel.StartQueueWatch();
+        _QueueModel.StartQueueWatch(ResetCursor);
       }
     }
 

@@ -65,6 +65,14 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
 		{
 			base.StopQueueWatch( null ); 
 		}
+		/// <summary>
+		/// Keeps the saved columns, so that InitializeQueueColumns leaves their order alone.
+		/// </summary>
+		public override void SetPersistedQueueColumns(List<PersistedQueueColumn> persistedQueueColumns)
+		{
+			_PersistedQueueColumns = persistedQueueColumns;
+			base.SetPersistedQueueColumns( persistedQueueColumns );
+		}
 		#endregion
 
 		/// <summary>

@@ -20,10 +20,8 @@ using PELMEDEX.IceLib.Statistics;
 using PELMEDEX.Client.Common;
 using PELMEDEX.Client.Common.Security;
 using PELMEDEX.Client.Common.Threading;
-using PELMEDEX.Client.Common.UI.Threading.Tasks;
 using PELMEDEX.Client.Common.UI.UserPicture;
 using PELMEDEX.Client.Resources;
-using PELMEDEX.Client.Resources.Actions;
 using PELMEDEX.Client.Resources.Supervisor.SupervisorGeneric;
 using PELMEDEX.Client.Resources.Supervisor.Toolbar;
 using PELMEDEX.Components;
@@ -132,7 +130,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
         {
             using (TraceTopics.SystemModule.scope())
             {
-                var userAccessListPermissions = ComponentContainerLocator.RootComponentContainer.Resolve<IUserHasAccessListPermissions>();
+                var userAccessListPermissions = ComponentContainerLocator.RootComponentContainer.Resolve<IUserAccessListPermissions>();
                 // Without at least one of the four queue list permissions the view cannot show
                 // anything, so construction fails with NoQueuesException.
                 if (!userAccessListPermissions.HasAccessList(PermissionName.AccessListNames.ViewUserQueueList) &&
@@ -705,7 +703,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
                                 CafeMessageBox.Show(
                                     Resources.QueuesViewCouldNotObtainStatisticDefinitionText,
                                     Resources.QueuesViewCouldNotObtainStatisticDefinitionCaption,
-                                    CafeMessageBoxButtonGroup.Ok,
+                                    CafeMessageBoxButtonGroup.OK,
                                     CafeMessageBoxIcon.Error));
                         }
                         return;
@@ -1041,7 +1039,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
             {
                 try
                 {
-                    PELMEDEX.Client.Common.Guard.ArgumentNotNull(session, "session");
+                    Guard.ArgumentNotNull(session, "session");
             
                     // Shared
                     _Session = session;
@@ -1438,11 +1436,11 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
         private void ColumnConfigurationsWatcherWatchChanged(object sender, WatchChangeEventArgs e)
         {
             // Wire up when its ready
-            if(e.State==WatchManagerState.Active)
+            if(e.State==WatchManagerState.Watching)
             _QueueModel.ColumnConfigurationsWatcher.ColumnConfigurations.VisibleColumns.QueueControlColumnsCollectionChanged += VisibleColumnsQueueControlColumnsCollectionChanged;
 
-            // Watch for state change to Unsubscribed
-            if (e.State == WatchManagerState.Closed)
+            // Watch for state change to Stopped
+            if (e.State == WatchManagerState.Stopped)
             {
                 _QueueModel.ColumnConfigurationsWatcher.ColumnConfigurations.VisibleColumns.QueueControlColumnsCollectionChanged -= VisibleColumnsQueueControlColumnsCollectionChanged;
                 _QueueModel.ColumnConfigurationsWatcher.WatchChanged -= ColumnConfigurationsWatcherWatchChanged;
