@@ -16,6 +16,7 @@ using PELMEDEX.Supervisor.Common.Module;
 using PELMEDEX.Client.Resources;
 using PELMEDEX.IceLib.Statistics;
 using PELMEDEX.ResourcesCommon;
+using PELMEDEX.Supervisor.SystemStats.Module.CallActivityView;
 using PELMEDEX.Supervisor.SystemStats.Module.QueuesView;
 using PELMEDEX.Statistics.UI.DataModel.Serialization;
 using PELMEDEX.Supervisor.SystemStats.Module.SessionManagerView;
@@ -93,7 +94,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
                 pv => IcObjects.Session);
 
             StatisticParameterValueImageService.RegisterParameterImage(new ParameterTypeId("PELMEDEX.Licenses:License"),
-                pv => Client.Resources.Supervisor.SupervisorView.License);
+                pv => Client.Resources.Supervisor.SupervisorView.License.Icon);
             StatisticParameterValueImageService.RegisterParameterImage(new ParameterTypeId("PELMEDEX.Licenses:Server"),
                 pv => IcObjects.Server);
 
@@ -128,6 +129,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
             SerializerMap.Populate(() => new Serializer<SessionManager_PersistenceModel>(new SessionManager_PersistenceModelSerializer()));
             SerializerMap.Populate(() => new Serializer<SystemStatisticsGraph_PersistenceModel>(new SystemStatisticsGraph_PersistenceModelSerializer()));
             SerializerMap.Populate(() => new Serializer<SystemStatistics_PersistenceModel>(new SystemStatistics_PersistenceModelSerializer()));
+            SerializerMap.Populate(() => new Serializer<CallActivity_PersistenceModel>(new System.Xml.Serialization.XmlSerializer(typeof(CallActivity_PersistenceModel))));
         }
     }
 }

@@ -1,13 +1,18 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Threading;
+using PELMEDEX.Cafe.Interface.Access;
+using PELMEDEX.Cafe.Interface.Application;
+using PELMEDEX.Cafe.Interface.Connection;
+using PELMEDEX.Cafe.Interface.Content;
+using PELMEDEX.Cafe.Interface.Services;
 using PELMEDEX.Client.Common.Server;
 using PELMEDEX.Components;
 using PELMEDEX.IceLib.Connection;
+using PELMEDEX.Statistics.UI.DataModel;
 using PELMEDEX.Statistics.UI.DataModel.Serialization;
-using PELMEDEX.Supervisor.SystemStats.Module.QueuesView;
-using PELMEDEX.Supervisor.SystemStats.Module.SessionManagerView;
-using PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsGraphView;
-using PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsView;
+using PELMEDEX.Supervisor.SystemStats.Module.CallActivityView;
 using Xunit;
 
 // The module keeps its state in statics (the root container, the initializer, the caches), so the
@@ -17,30 +22,63 @@ using Xunit;
 namespace PELMEDEX.Supervisor.SystemStats.Module.Tests
 {
     /// <summary>
-    /// The host, set up once for the whole run.
+    /// The host, set up once for the whole run: its services and the module, started as the host
+    /// starts it.
     /// </summary>
     internal static class TestHost
     {
         public static readonly Session Session = new Session();
         public static readonly TestServerParameters ServerParameters = new TestServerParameters();
+        public static readonly ApplicationService ApplicationService = new ApplicationService();
+        public static readonly ContentSpaceService ContentSpaceService = new ContentSpaceService();
 
         static TestHost()
         {
             var container = new ComponentContainer();
             container.Register(Session);
             container.Register<IServerParameters>(ServerParameters);
+            container.Register<ICultureService>(new CultureService(CultureInfo.InvariantCulture));
             ComponentContainerLocator.RootComponentContainer = container;
+            ServicesManager.Register<IApplicationService>(ApplicationService);
+            ServicesManager.Register<IContentSpaceService>(ContentSpaceService);
+            ServicesManager.Register(new WorkspaceService());
+            ServicesManager.Register<IICSessionService>(new ICSessionService(Session));
+            ServicesManager.Register<IAccessService>(new AccessService());
 
-            // The serializers of the saved view states, as the module registers them.
-            SerializerMap.Populate(() => new Serializer<LicenseStatistics_PersistenceModel>(new LicenseStatistics_PersistenceModelSerializer()));
-            SerializerMap.Populate(() => new Serializer<Queues_PersistenceModel>(new Queues_PersistenceModelSerializer()));
-            SerializerMap.Populate(() => new Serializer<SessionManager_PersistenceModel>(new SessionManager_PersistenceModelSerializer()));
-            SerializerMap.Populate(() => new Serializer<SystemStatisticsGraph_PersistenceModel>(new SystemStatisticsGraph_PersistenceModelSerializer()));
-            SerializerMap.Populate(() => new Serializer<SystemStatistics_PersistenceModel>(new SystemStatistics_PersistenceModelSerializer()));
+            new ModuleInfo().CreateInitializer().Initialize();
+            // The controller registers on a pool thread, the serializers last of all.
+            for (int wait = 0; wait < 100 && !Registered<CallActivity_PersistenceModel>(); wait++)
+            {
+                Thread.Sleep(100);
+            }
+
+            // The module prepares its data model once the statistics initializer turns ready. Its
+            // drill-down factory is WPF, which does not load here; the composed statistics, set
+            // up before it, are in place all the same.
+            try
+            {
+                Initializer.SetInitializerState(new InitializerState(true, true));
+            }
+            catch (TypeLoadException)
+            {
+            }
         }
 
         public static void Start()
         {
+        }
+
+        public static bool Registered<T>() where T : new()
+        {
+            try
+            {
+                new T().SerializeType();
+                return true;
+            }
+            catch (InvalidOperationException)
+            {
+                return false;
+            }
         }
 
         /// <summary>
