@@ -90,23 +90,17 @@ namespace PELMEDEX.Statistics.UI.Controls
     }
 
     /// <summary>
-    /// The visible statistics of a group for each parameter value a provider gives: one row per value.
+    /// The rows of watched statistics of a statistic group, as a list or a tree shows them.
     /// </summary>
-    public class WatchedStatisticList : IWatchedStatisticGroup
+    public abstract class WatchedStatisticRows : IWatchedStatisticGroup
     {
-        private readonly ObservableCollection<WatchedStatisticRow> _Rows;
+        private ObservableCollection<WatchedStatisticRow> _Rows;
 
-        public WatchedStatisticList(IParameterProvider parameterProvider, StatisticGroup statisticGroup, Func<Statistic, object> lookupKey)
+        protected WatchedStatisticRows(StatisticGroup statisticGroup)
         {
-            Guard.ArgumentNotNull(parameterProvider, "parameterProvider");
             Guard.ArgumentNotNull(statisticGroup, "statisticGroup");
-            Guard.ArgumentNotNull(lookupKey, "lookupKey");
 
             StatisticGroup = statisticGroup;
-            var watched = new Dictionary<object, WatchedStatistic>();
-            _Rows = new ObservableCollection<WatchedStatisticRow>(parameterProvider.ParameterValues
-                .Select(value => WatchedStatisticRow.Create(null, new[] { value }, statisticGroup, lookupKey, watched, null)));
-            Rows = new ReadOnlyObservableCollection<WatchedStatisticRow>(_Rows);
         }
 
         public StatisticGroup StatisticGroup { get; private set; }
@@ -121,6 +115,29 @@ namespace PELMEDEX.Statistics.UI.Controls
         public void Dispose()
         {
             _Rows.Clear();
+        }
+
+        protected void SetRows(IEnumerable<WatchedStatisticRow> rows)
+        {
+            _Rows = new ObservableCollection<WatchedStatisticRow>(rows);
+            Rows = new ReadOnlyObservableCollection<WatchedStatisticRow>(_Rows);
+        }
+    }
+
+    /// <summary>
+    /// The visible statistics of a group for each parameter value a provider gives: one row per value.
+    /// </summary>
+    public class WatchedStatisticList : WatchedStatisticRows
+    {
+        public WatchedStatisticList(IParameterProvider parameterProvider, StatisticGroup statisticGroup, Func<Statistic, object> lookupKey)
+            : base(statisticGroup)
+        {
+            Guard.ArgumentNotNull(parameterProvider, "parameterProvider");
+            Guard.ArgumentNotNull(lookupKey, "lookupKey");
+
+            var watched = new Dictionary<object, WatchedStatistic>();
+            SetRows(parameterProvider.ParameterValues
+                .Select(value => WatchedStatisticRow.Create(null, new[] { value }, statisticGroup, lookupKey, watched, null)));
         }
     }
 
@@ -129,35 +146,16 @@ namespace PELMEDEX.Statistics.UI.Controls
     /// of the hierarchical parameter's first type, each next level the values of the next type that go
     /// with the values above it (from the parameter value catalog), leaving out what its filter rejects.
     /// </summary>
-    public class WatchedStatisticTree : IWatchedStatisticGroup
+    public class WatchedStatisticTree : WatchedStatisticRows
     {
-        private readonly ObservableCollection<WatchedStatisticRow> _Rows;
-
         public WatchedStatisticTree(HierarchicalParameter hierarchicalParameter, StatisticGroup statisticGroup)
+            : base(statisticGroup)
         {
             Guard.ArgumentNotNull(hierarchicalParameter, "hierarchicalParameter");
-            Guard.ArgumentNotNull(statisticGroup, "statisticGroup");
 
-            StatisticGroup = statisticGroup;
             var types = hierarchicalParameter.InitialFilter.Select(value => value.ParameterType).ToList();
             var watched = new Dictionary<object, WatchedStatistic>();
-            _Rows = new ObservableCollection<WatchedStatisticRow>(
-                BuildLevel(null, new List<IStatisticParameterValue>(), types, hierarchicalParameter.ValueFilter, statisticGroup, watched));
-            Rows = new ReadOnlyObservableCollection<WatchedStatisticRow>(_Rows);
-        }
-
-        public StatisticGroup StatisticGroup { get; private set; }
-
-        public ReadOnlyObservableCollection<WatchedStatisticRow> Rows { get; private set; }
-
-        public IEnumerable<WatchedStatistic> WatchedStatistics
-        {
-            get { return _Rows.SelectMany(row => row.AllWatchedStatistics).ToList(); }
-        }
-
-        public void Dispose()
-        {
-            _Rows.Clear();
+            SetRows(BuildLevel(null, new List<IStatisticParameterValue>(), types, hierarchicalParameter.ValueFilter, statisticGroup, watched));
         }
 
         private static List<WatchedStatisticRow> BuildLevel(string parentId, List<IStatisticParameterValue> path, List<ParameterTypeId> types,
