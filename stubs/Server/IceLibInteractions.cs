@@ -1,6 +1,7 @@
-// Stand-in for the maker's server interactions library (PELMEDEX.IceLib.Interactions): queue and interaction types, queue ids, interactions and the queues a session watches.
+// Stand-in for the maker's server interactions library (PELMEDEX.IceLib.Interactions): queue and interaction types, queue ids, interactions, the interactions each queue holds and the queues a session watches.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using PELMEDEX.IceLib.Connection;
 
@@ -63,21 +64,41 @@ namespace PELMEDEX.IceLib.Interactions
     }
 
     /// <summary>
-    /// One interaction on the server, with its attributes. Whoever plays the server sets the
-    /// attributes.
+    /// One interaction on the server: its type, whether it is disconnected, and its attributes.
+    /// Whoever plays the server sets them; Changed reports each change.
     /// </summary>
     public class Interaction
     {
         private readonly object _Lock = new object();
         private readonly Dictionary<string, string> _Attributes = new Dictionary<string, string>();
+        private bool _IsDisconnected;
 
-        public Interaction(string interactionId)
+        public Interaction(string interactionId, InteractionType interactionType)
         {
             Guard.ArgumentNotNullOrEmptyString(interactionId, "interactionId");
             InteractionId = interactionId;
+            InteractionType = interactionType;
         }
 
+        public event EventHandler Changed;
+
         public string InteractionId { get; private set; }
+
+        public InteractionType InteractionType { get; private set; }
+
+        public bool IsDisconnected
+        {
+            get { return _IsDisconnected; }
+            set
+            {
+                if (value == _IsDisconnected)
+                {
+                    return;
+                }
+                _IsDisconnected = value;
+                OnChanged();
+            }
+        }
 
         public void SetAttribute(string name, string value)
         {
@@ -86,6 +107,7 @@ namespace PELMEDEX.IceLib.Interactions
             {
                 _Attributes[name] = value;
             }
+            OnChanged();
         }
 
         // An attribute the interaction does not have reads as an empty string.
@@ -97,21 +119,63 @@ namespace PELMEDEX.IceLib.Interactions
                 return name != null && _Attributes.TryGetValue(name, out value) ? value ?? string.Empty : string.Empty;
             }
         }
+
+        private void OnChanged()
+        {
+            var handler = Changed;
+            if (handler != null)
+            {
+                handler(this, EventArgs.Empty);
+            }
+        }
     }
 
     /// <summary>
-    /// The interactions side of one session: one instance per session.
+    /// The interactions side of one session, one instance per session: it holds the interactions
+    /// of each queue.
     /// </summary>
     public class InteractionsManager
     {
         private static readonly ConditionalWeakTable<Session, InteractionsManager> _Instances = new ConditionalWeakTable<Session, InteractionsManager>();
+        private readonly object _Lock = new object();
+        private readonly Dictionary<QueueId, List<Interaction>> _QueueInteractions = new Dictionary<QueueId, List<Interaction>>();
 
         private InteractionsManager(Session session)
         {
             Session = session;
         }
 
+        // Raised when whoever plays the server sets the interactions of a queue.
+        public event EventHandler QueueInteractionsChanged;
+
         public Session Session { get; private set; }
+
+        // Set by whoever plays the server: the interactions now in the queue, in their order.
+        public void SetQueueInteractions(QueueId queueId, IEnumerable<Interaction> interactions)
+        {
+            Guard.ArgumentNotNull(queueId, "queueId");
+            lock (_Lock)
+            {
+                _QueueInteractions[queueId] = (interactions ?? Enumerable.Empty<Interaction>()).ToList();
+            }
+            var handler = QueueInteractionsChanged;
+            if (handler != null)
+            {
+                handler(this, EventArgs.Empty);
+            }
+        }
+
+        // The interactions in the queue; none until the server sets them.
+        public IList<Interaction> GetQueueInteractions(QueueId queueId)
+        {
+            lock (_Lock)
+            {
+                List<Interaction> interactions;
+                return queueId != null && _QueueInteractions.TryGetValue(queueId, out interactions)
+                    ? interactions.ToList()
+                    : new List<Interaction>();
+            }
+        }
 
         public static InteractionsManager GetInstance(Session session)
         {

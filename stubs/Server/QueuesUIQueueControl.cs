@@ -1,10 +1,17 @@
-// Stand-in for the maker's queue control (PELMEDEX.Queues.UI.QueueControl): the queue view model, the list control and its view, the selection, filters and context-menu event of a live queue.
+// Stand-in for the maker's queue control (PELMEDEX.Queues.UI.QueueControl): the queue view model, the list control that shows the interactions of the watched queues with its toolbar, the selection, filters and context-menu events of a live queue.
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+using System.Windows.Media;
 using PELMEDEX.Cafe.Interface.Dialogs;
 using PELMEDEX.Client.Common.UI.ClipboardHelper;
 using PELMEDEX.IceLib.Connection;
@@ -110,66 +117,184 @@ namespace PELMEDEX.Queues.UI.QueueControl
     }
 
     /// <summary>
-    /// The list part of a queue control: what it watches, its columns and its selection.
+    /// The list part of a queue control, shared by its view model and the list control bound to it:
+    /// the queue the view model watches, its columns, filters, toolbar commands and the selection.
+    /// Changed reports a new watch or new toolbar commands.
     /// </summary>
     public class QueueListViewControl
     {
-        public QueueListViewControl()
+        private IEnumerable<IInteractionCommand> _ToolbarCommands;
+
+        internal QueueListViewControl(QueueInteractionsFilters interactionsFilters)
         {
+            InteractionsFilters = interactionsFilters;
             SelectedInteraction = new SelectedInteraction();
             WatchedColumns = new QueueColumnsCollection();
         }
 
-        public bool IsWatching { get; private set; }
+        internal event EventHandler Changed;
 
-        public QueueId WatchedQueue { get; private set; }
+        public bool IsWatching
+        {
+            get { return WatchedQueue != null; }
+        }
 
         public SelectedInteraction SelectedInteraction { get; private set; }
 
         public QueueColumnsCollection WatchedColumns { get; private set; }
 
-        internal void StartWatching(QueueId queueId, QueueColumnsCollection columns)
+        internal InteractionQueue WatchedQueue { get; private set; }
+
+        internal QueueInteractionsFilters InteractionsFilters { get; private set; }
+
+        internal IEnumerable<IInteractionCommand> ToolbarCommands
         {
-            WatchedQueue = queueId;
+            get { return _ToolbarCommands; }
+            set
+            {
+                _ToolbarCommands = value;
+                OnChanged();
+            }
+        }
+
+        internal void StartWatching(InteractionQueue queue, QueueColumnsCollection columns)
+        {
             WatchedColumns = columns;
-            IsWatching = true;
+            WatchedQueue = queue;
+            OnChanged();
         }
 
         internal void StopWatching()
         {
-            IsWatching = false;
             WatchedQueue = null;
+            OnChanged();
+        }
+
+        private void OnChanged()
+        {
+            var handler = Changed;
+            if (handler != null)
+            {
+                handler(this, EventArgs.Empty);
+            }
         }
     }
 
     /// <summary>
-    /// Which interactions a queue list shows.
+    /// Which interactions a queue list shows; Changed reports each change.
     /// </summary>
     public class QueueInteractionsFilters
     {
+        private InteractionType _InteractionType = InteractionType.All;
+        private bool _HideDisconnectedInteractions;
+
         public QueueInteractionsFilters(QueueListView queueListView)
         {
             Guard.ArgumentNotNull(queueListView, "queueListView");
-            InteractionType = InteractionType.All;
             queueListView.InteractionsFilters = this;
         }
 
         internal QueueInteractionsFilters()
         {
-            InteractionType = InteractionType.All;
         }
 
-        public InteractionType InteractionType { get; set; }
+        internal event EventHandler Changed;
 
-        public bool HideDisconnectedInteractions { get; set; }
+        public InteractionType InteractionType
+        {
+            get { return _InteractionType; }
+            set
+            {
+                if (value == _InteractionType)
+                {
+                    return;
+                }
+                _InteractionType = value;
+                OnChanged();
+            }
+        }
+
+        public bool HideDisconnectedInteractions
+        {
+            get { return _HideDisconnectedInteractions; }
+            set
+            {
+                if (value == _HideDisconnectedInteractions)
+                {
+                    return;
+                }
+                _HideDisconnectedInteractions = value;
+                OnChanged();
+            }
+        }
+
+        // True when the list shows this interaction: of the chosen type (All: any), and not
+        // disconnected when those are hidden.
+        internal bool Shows(Interaction interaction)
+        {
+            return (InteractionType == InteractionType.All || InteractionType == interaction.InteractionType)
+                && !(HideDisconnectedInteractions && interaction.IsDisconnected);
+        }
+
+        private void OnChanged()
+        {
+            var handler = Changed;
+            if (handler != null)
+            {
+                handler(this, EventArgs.Empty);
+            }
+        }
     }
 
     /// <summary>
-    /// The WPF control that shows the interactions of one or more queues.
+    /// The WPF control that shows the interactions of one or more queues: the queues it watches
+    /// itself, else the queue its bound list part watches; in the watched columns, through its own
+    /// filters (else the list part's), under the list part's toolbar commands. It follows every
+    /// change of those sources; selecting rows sets the list part's selection, and opening a row's
+    /// or a column header's context menu raises the matching event.
     /// </summary>
-    public class QueueListView : Control, IDisposable
+    public class QueueListView : ContentControl, IDisposable
     {
-        public QueueListViewControl QueueListViewControlBinder { get; set; }
+        private readonly object _Lock = new object();
+        private readonly ToolBar _ToolBar = new ToolBar { Visibility = Visibility.Collapsed };
+        private readonly GridView _GridView = new GridView { AllowsColumnReorder = false };
+        private readonly ListView _ListView = new ListView { SelectionMode = SelectionMode.Extended };
+        private readonly ObservableCollection<IQueueInteraction> _Items = new ObservableCollection<IQueueInteraction>();
+        private readonly List<Action> _Unfollow = new List<Action>();
+        private List<QueueControlColumn> _ShownColumns = new List<QueueControlColumn>();
+        private List<IInteractionCommand> _ShownCommands = new List<IInteractionCommand>();
+        private List<InteractionQueue> _WatchedQueues;
+        private QueueColumnsCollection _WatchedColumns;
+        private QueueListViewControl _QueueListViewControlBinder;
+        private QueueInteractionsFilters _InteractionsFilters;
+        private int _RefreshPending;
+        private int _CellsChanged;
+
+        public QueueListView()
+        {
+            _ListView.View = _GridView;
+            _ListView.ItemsSource = _Items;
+            // An empty menu, so that a right-click raises ContextMenuOpening; the handler opens
+            // the menus the events hand back.
+            _ListView.ContextMenu = new ContextMenu();
+            _ListView.ContextMenuOpening += ListViewContextMenuOpening;
+            _ListView.SelectionChanged += ListViewSelectionChanged;
+            var panel = new DockPanel();
+            DockPanel.SetDock(_ToolBar, Dock.Top);
+            panel.Children.Add(_ToolBar);
+            panel.Children.Add(_ListView);
+            Content = panel;
+        }
+
+        public QueueListViewControl QueueListViewControlBinder
+        {
+            get { return _QueueListViewControlBinder; }
+            set
+            {
+                _QueueListViewControlBinder = value;
+                PostRefresh();
+            }
+        }
 
         public EventHandler<InteractionContextMenuEventArgs> InteractionContextMenuOpeningEvent { get; set; }
 
@@ -179,15 +304,27 @@ namespace PELMEDEX.Queues.UI.QueueControl
 
         public bool IsWatching { get; private set; }
 
-        public QueueColumnsCollection WatchedColumns { get; private set; }
+        internal QueueInteractionsFilters InteractionsFilters
+        {
+            get { return _InteractionsFilters; }
+            set
+            {
+                _InteractionsFilters = value;
+                PostRefresh();
+            }
+        }
 
-        internal QueueInteractionsFilters InteractionsFilters { get; set; }
-
+        // May be called off the UI thread; the list follows on the control's dispatcher.
         public void StartWatching(IEnumerable<InteractionQueue> queues, QueueColumnsCollection columns, QueueOperationCompleteDelegate operationComplete)
         {
             Guard.ArgumentNotNull(queues, "queues");
-            WatchedColumns = columns;
-            IsWatching = true;
+            lock (_Lock)
+            {
+                _WatchedQueues = queues.ToList();
+                _WatchedColumns = columns;
+                IsWatching = true;
+            }
+            PostRefresh();
             if (operationComplete != null)
             {
                 operationComplete();
@@ -196,7 +333,12 @@ namespace PELMEDEX.Queues.UI.QueueControl
 
         public void StopWatching(QueueOperationCompleteDelegate operationComplete)
         {
-            IsWatching = false;
+            lock (_Lock)
+            {
+                _WatchedQueues = null;
+                IsWatching = false;
+            }
+            PostRefresh();
             if (operationComplete != null)
             {
                 operationComplete();
@@ -206,9 +348,305 @@ namespace PELMEDEX.Queues.UI.QueueControl
         public void Dispose()
         {
             StopWatching(null);
-            QueueListViewControlBinder = null;
+            _QueueListViewControlBinder = null;
+            _InteractionsFilters = null;
             InteractionContextMenuOpeningEvent = null;
             ColumnHeaderContextMenuOpeningEvent = null;
+            if (Dispatcher.CheckAccess())
+            {
+                Refresh();
+            }
+        }
+
+        private void PostRefresh()
+        {
+            if (Interlocked.Exchange(ref _RefreshPending, 1) == 0)
+            {
+                Dispatcher.BeginInvoke(new Action(Refresh));
+            }
+        }
+
+        private void SourceChanged(object sender, EventArgs e)
+        {
+            PostRefresh();
+        }
+
+        private void InteractionChanged(object sender, EventArgs e)
+        {
+            Interlocked.Exchange(ref _CellsChanged, 1);
+            PostRefresh();
+        }
+
+        // Shows what the sources hold now and follows their changes.
+        private void Refresh()
+        {
+            Interlocked.Exchange(ref _RefreshPending, 0);
+            foreach (var unfollow in _Unfollow)
+            {
+                unfollow();
+            }
+            _Unfollow.Clear();
+
+            var binder = _QueueListViewControlBinder;
+            List<InteractionQueue> queues;
+            QueueColumnsCollection columns;
+            lock (_Lock)
+            {
+                queues = _WatchedQueues;
+                columns = _WatchedColumns;
+            }
+            if (binder != null)
+            {
+                binder.Changed += SourceChanged;
+                _Unfollow.Add(() => binder.Changed -= SourceChanged);
+                if (queues == null)
+                {
+                    var binderQueue = binder.WatchedQueue;
+                    queues = binderQueue != null ? new List<InteractionQueue> { binderQueue } : null;
+                    columns = binder.WatchedColumns;
+                }
+            }
+            var filters = _InteractionsFilters ?? (binder != null ? binder.InteractionsFilters : null);
+            if (filters != null)
+            {
+                filters.Changed += SourceChanged;
+                _Unfollow.Add(() => filters.Changed -= SourceChanged);
+            }
+
+            ShowColumns(columns);
+            ShowToolbar(binder != null ? binder.ToolbarCommands : null);
+            ShowInteractions(queues ?? new List<InteractionQueue>(), filters);
+        }
+
+        private void ShowColumns(QueueColumnsCollection columns)
+        {
+            var shown = new List<QueueControlColumn>();
+            if (columns != null)
+            {
+                columns.QueueControlColumnsCollectionChanged += SourceChanged;
+                _Unfollow.Add(() => columns.QueueControlColumnsCollectionChanged -= SourceChanged);
+                shown = columns.ToList();
+            }
+            if (shown.SequenceEqual(_ShownColumns))
+            {
+                // The same columns: their widths may have been set again.
+                foreach (var gridColumn in _GridView.Columns)
+                {
+                    var width = BindingOperations.GetBindingExpression(gridColumn, GridViewColumn.WidthProperty);
+                    if (width != null)
+                    {
+                        width.UpdateTarget();
+                    }
+                }
+                return;
+            }
+            _ShownColumns = shown;
+            _GridView.Columns.Clear();
+            foreach (var column in shown)
+            {
+                var gridColumn = new GridViewColumn
+                {
+                    Header = column.DisplayString,
+                    DisplayMemberBinding = new Binding { Converter = new CellConverter(column) }
+                };
+                // A width the user drags is the column's width, kept with the view.
+                BindingOperations.SetBinding(gridColumn, GridViewColumn.WidthProperty, new Binding("Width") { Source = column, Mode = BindingMode.TwoWay });
+                _GridView.Columns.Add(gridColumn);
+            }
+        }
+
+        private void ShowToolbar(IEnumerable<IInteractionCommand> commands)
+        {
+            var shown = new List<IInteractionCommand>();
+            if (commands != null)
+            {
+                var notifying = commands as INotifyCollectionChanged;
+                if (notifying != null)
+                {
+                    notifying.CollectionChanged += SourceChanged;
+                    _Unfollow.Add(() => notifying.CollectionChanged -= SourceChanged);
+                }
+                shown = commands.ToList();
+            }
+            if (shown.SequenceEqual(_ShownCommands))
+            {
+                return;
+            }
+            _ShownCommands = shown;
+            _ToolBar.Items.Clear();
+            foreach (var command in shown)
+            {
+                // A command without an id or header marks a separator.
+                if (command.Header == null || string.IsNullOrEmpty(command.Id))
+                {
+                    _ToolBar.Items.Add(new Separator());
+                }
+                else if (command.IsCheckable)
+                {
+                    _ToolBar.Items.Add(new ToggleButton { Content = command.Header, Command = command, IsChecked = command.IsChecked });
+                }
+                else
+                {
+                    _ToolBar.Items.Add(new Button { Content = command.Header, Command = command });
+                }
+            }
+            _ToolBar.Visibility = shown.Count > 0 ? Visibility.Visible : Visibility.Collapsed;
+        }
+
+        // Lists the interactions of the queues, each once, in the queues' order, through the
+        // filters; a row already listed stays (and keeps its selection).
+        private void ShowInteractions(List<InteractionQueue> queues, QueueInteractionsFilters filters)
+        {
+            var interactions = new List<Interaction>();
+            foreach (var manager in queues.Select(q => q.InteractionsManager).Distinct())
+            {
+                manager.QueueInteractionsChanged += SourceChanged;
+                _Unfollow.Add(() => manager.QueueInteractionsChanged -= SourceChanged);
+            }
+            foreach (var queue in queues)
+            {
+                foreach (var interaction in queue.InteractionsManager.GetQueueInteractions(queue.QueueId))
+                {
+                    if (interaction == null || interactions.Contains(interaction))
+                    {
+                        continue;
+                    }
+                    interactions.Add(interaction);
+                    interaction.Changed += InteractionChanged;
+                    _Unfollow.Add(() => interaction.Changed -= InteractionChanged);
+                }
+            }
+            var shown = interactions.Where(i => filters == null || filters.Shows(i)).ToList();
+            for (var i = 0; i < shown.Count; i++)
+            {
+                var index = i;
+                while (index < _Items.Count && _Items[index].Interaction != shown[i])
+                {
+                    index++;
+                }
+                if (index == _Items.Count)
+                {
+                    _Items.Insert(i, new QueueInteraction(shown[i]));
+                }
+                else if (index != i)
+                {
+                    _Items.Move(index, i);
+                }
+            }
+            while (_Items.Count > shown.Count)
+            {
+                _Items.RemoveAt(_Items.Count - 1);
+            }
+            if (Interlocked.Exchange(ref _CellsChanged, 0) == 1)
+            {
+                // The cells read the interactions' attributes again.
+                _ListView.Items.Refresh();
+            }
+        }
+
+        private void ListViewSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            var binder = _QueueListViewControlBinder;
+            if (binder != null)
+            {
+                binder.SelectedInteraction.Select(_ListView.SelectedItems.Cast<IQueueInteraction>());
+            }
+        }
+
+        // A right-click on a column header raises ColumnHeaderContextMenuOpeningEvent with the
+        // header, on a row InteractionContextMenuOpeningEvent with its interaction and the column
+        // under the mouse; the menu each hands back opens.
+        private void ListViewContextMenuOpening(object sender, ContextMenuEventArgs e)
+        {
+            e.Handled = true;
+            var source = e.OriginalSource as DependencyObject;
+            var header = Ancestor<GridViewColumnHeader>(source);
+            if (header != null)
+            {
+                var headerHandler = ColumnHeaderContextMenuOpeningEvent;
+                if (headerHandler != null && header.Column != null)
+                {
+                    headerHandler(header, e);
+                    Open(header.ContextMenu, header);
+                }
+                return;
+            }
+            var item = Ancestor<ListViewItem>(source);
+            var handler = InteractionContextMenuOpeningEvent;
+            if (item == null || handler == null)
+            {
+                return;
+            }
+            var args = new InteractionContextMenuEventArgs(item.Content as IQueueInteraction, ColumnAt(source));
+            handler(this, args);
+            Open(args.ContextMenu, item);
+        }
+
+        // The column of the row cell that holds the element; null outside a cell.
+        private IQueueControlColumn ColumnAt(DependencyObject element)
+        {
+            while (element != null && !(ParentOf(element) is GridViewRowPresenter))
+            {
+                element = ParentOf(element);
+            }
+            if (element == null)
+            {
+                return null;
+            }
+            var row = (GridViewRowPresenter)ParentOf(element);
+            for (var i = 0; i < VisualTreeHelper.GetChildrenCount(row) && i < _ShownColumns.Count; i++)
+            {
+                if (VisualTreeHelper.GetChild(row, i) == element)
+                {
+                    return _ShownColumns[i];
+                }
+            }
+            return null;
+        }
+
+        private static T Ancestor<T>(DependencyObject element) where T : DependencyObject
+        {
+            while (element != null && !(element is T))
+            {
+                element = ParentOf(element);
+            }
+            return (T)element;
+        }
+
+        private static DependencyObject ParentOf(DependencyObject element)
+        {
+            return element is Visual ? VisualTreeHelper.GetParent(element) : LogicalTreeHelper.GetParent(element);
+        }
+
+        private static void Open(ContextMenu menu, UIElement target)
+        {
+            if (menu == null)
+            {
+                return;
+            }
+            menu.PlacementTarget = target;
+            menu.IsOpen = true;
+        }
+
+        // A cell's text: the column's content of the row's interaction.
+        private sealed class CellConverter : IValueConverter
+        {
+            private readonly IQueueControlColumn _Column;
+
+            public CellConverter(IQueueControlColumn column)
+            {
+                _Column = column;
+            }
+
+            public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+            {
+                return _Column.GetCellContentAsString(value as IQueueInteraction);
+            }
+
+            public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+            {
+                return Binding.DoNothing;
+            }
         }
     }
 
@@ -230,8 +668,8 @@ namespace PELMEDEX.Queues.UI.QueueControl
         {
             Guard.ArgumentNotNull(session, "session");
             Session = session;
-            QueueListViewControl = new QueueListViewControl();
             QueueInteractionsFilters = new QueueInteractionsFilters();
+            QueueListViewControl = new QueueListViewControl(QueueInteractionsFilters);
             ColumnConfigurationsWatcher = new QueueColumnConfigurationsWatcher();
         }
 
@@ -307,6 +745,7 @@ namespace PELMEDEX.Queues.UI.QueueControl
                     return;
                 }
                 _ToolbarCommands = value;
+                QueueListViewControl.ToolbarCommands = value;
                 OnPropertyChanged("ToolbarCommands");
             }
         }
@@ -333,7 +772,8 @@ namespace PELMEDEX.Queues.UI.QueueControl
             QueueListViewControl.StopWatching();
             if (QueueType != QueueType.None && !string.IsNullOrEmpty(QueueName))
             {
-                QueueListViewControl.StartWatching(new QueueId(QueueType, QueueName), ColumnConfigurationsWatcher.ColumnConfigurations.VisibleColumns);
+                QueueListViewControl.StartWatching(new InteractionQueue(InteractionsManager.GetInstance(Session), new QueueId(QueueType, QueueName)),
+                    ColumnConfigurationsWatcher.ColumnConfigurations.VisibleColumns);
             }
             if (operationComplete != null)
             {
@@ -439,10 +879,11 @@ namespace PELMEDEX.Queues.UI.QueueControl
         {
         }
 
-        // The list takes menu requests only while it watches a queue.
+        // The list takes menu requests only while it, or the list part of this model, watches a queue.
         protected bool IsQueueListEnabled(object sender)
         {
-            return sender != null && QueueListViewControl.IsWatching;
+            var queueListView = sender as QueueListView;
+            return sender != null && (QueueListViewControl.IsWatching || (queueListView != null && queueListView.IsWatching));
         }
 
         protected IQueueControlColumn SourceColumn()

@@ -1,4 +1,4 @@
-// Stand-in for the maker's queue control columns (PELMEDEX.Queues.UI.QueueControlColumns): the columns a queue shows, their saved form, and the watcher of the column configurations the server offers.
+// Stand-in for the maker's queue control columns (PELMEDEX.Queues.UI.QueueControlColumns): the columns a queue shows, their saved form, the control's column set and the watcher of the column configurations.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -104,14 +104,33 @@ namespace PELMEDEX.Queues.UI.QueueControlColumns
     }
 
     /// <summary>
-    /// The columns the server offers for queues (handed over by whoever plays the server) and the
-    /// ones a queue shows.
+    /// The columns a queue can show (the queue control's column set) and the ones it shows.
     /// </summary>
     public class QueueColumnConfigurations
     {
+        // The queue control's column set: the id (the interaction attribute it shows) and the
+        // display string of each column.
+        private static readonly string[,] _ColumnSet =
+        {
+            { "Icon", "Icon" },
+            { "Name", "Name" },
+            { "Duration", "Duration" },
+            { "State", "State" },
+            { "Queue", "Queue" },
+            { "Line", "Line" },
+            { "User", "User" },
+            { "Station", "Station" },
+            { "AgentScore", "Agent Score" },
+            { "CustomerScore", "Customer Score" }
+        };
+
         public QueueColumnConfigurations()
         {
             AvailableColumns = new ObservableCollection<QueueControlColumn>();
+            for (var i = 0; i < _ColumnSet.GetLength(0); i++)
+            {
+                AvailableColumns.Add(new QueueControlColumn(_ColumnSet[i, 0], _ColumnSet[i, 1]));
+            }
             VisibleColumns = new QueueColumnsCollection();
         }
 
@@ -157,7 +176,7 @@ namespace PELMEDEX.Queues.UI.QueueControlColumns
             get { return _State; }
         }
 
-        // True when the server offers a column with this name.
+        // True when the column set holds a column with this name.
         public bool ContainsColumnNamed(string columnName)
         {
             return ColumnConfigurations.AvailableColumns.Any(c => c.DisplayString == columnName);
