@@ -1,4 +1,4 @@
-// Stand-in for the maker's list view sorting extension (PELMEDEX.Statistics.UI.Controls.ListViewSortingExtensions): attached properties that sort a ListView's GridView by a clicked column with the column's comparer, saved column widths, and the sort header templates.
+// Stand-in for the maker's list view sorting extension (PELMEDEX.Statistics.UI.Controls.ListViewSortingExtensions): attached properties that sort a ListView's GridView by a clicked column with the column's comparer and mark the sorted column, saved column widths (of a list or a tree list), and the sort header templates.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -6,13 +6,16 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
+using PELMEDEX.Statistics.UI.DataModel;
 
 namespace PELMEDEX.Statistics.UI.Controls.ListViewSortingExtensions
 {
     /// <summary>
     /// Makes a ListView sortable by its column headers. A header click sets SortDirectionAndIndex
     /// (same column: direction flips; other column: ascending), raises PreSortEvent, then sorts the
-    /// items with the column's ColumnSortComparer.Comparer in that direction.
+    /// items with the column's ColumnSortComparer.Comparer in that direction. The sorted column alone
+    /// gets that direction as its ColumnSortDirection (the others null), for its header to show; new
+    /// items and new columns are sorted again.
     /// </summary>
     public static class ListViewSortingExtender
     {
@@ -26,6 +29,10 @@ namespace PELMEDEX.Statistics.UI.Controls.ListViewSortingExtensions
         public static readonly DependencyProperty SortColumnIndexProperty =
             DependencyProperty.RegisterAttached("SortColumnIndex", typeof(int), typeof(ListViewSortingExtender),
                 new PropertyMetadata(-1));
+
+        public static readonly DependencyProperty ColumnSortDirectionProperty =
+            DependencyProperty.RegisterAttached("ColumnSortDirection", typeof(ListSortDirection?), typeof(ListViewSortingExtender),
+                new PropertyMetadata(null));
 
         public static readonly DependencyProperty SortDirectionAndIndexProperty =
             DependencyProperty.RegisterAttached("SortDirectionAndIndex", typeof(ColumnSortDirectionAndIndex), typeof(ListViewSortingExtender),
@@ -56,6 +63,11 @@ namespace PELMEDEX.Statistics.UI.Controls.ListViewSortingExtensions
             return (int)element.GetValue(SortColumnIndexProperty);
         }
 
+        public static ListSortDirection? GetColumnSortDirection(DependencyObject element)
+        {
+            return (ListSortDirection?)element.GetValue(ColumnSortDirectionProperty);
+        }
+
         public static ColumnSortDirectionAndIndex GetSortDirectionAndIndex(DependencyObject element)
         {
             return (ColumnSortDirectionAndIndex)element.GetValue(SortDirectionAndIndexProperty);
@@ -73,10 +85,45 @@ namespace PELMEDEX.Statistics.UI.Controls.ListViewSortingExtensions
             {
                 return;
             }
+            var itemsSource = DependencyPropertyDescriptor.FromProperty(ItemsControl.ItemsSourceProperty, typeof(ListView));
             listView.RemoveHandler(GridViewColumnHeader.ClickEvent, new RoutedEventHandler(ColumnHeaderClick));
+            itemsSource.RemoveValueChanged(listView, ItemsSourceChanged);
             if ((bool)e.NewValue)
             {
                 listView.AddHandler(GridViewColumnHeader.ClickEvent, new RoutedEventHandler(ColumnHeaderClick));
+                itemsSource.AddValueChanged(listView, ItemsSourceChanged);
+            }
+        }
+
+        private static void ItemsSourceChanged(object sender, EventArgs e)
+        {
+            Refresh((ListView)sender);
+        }
+
+        /// <summary>
+        /// Marks the sorted column and sorts the items again, as after new items or new columns.
+        /// </summary>
+        internal static void Refresh(ListView listView)
+        {
+            var value = GetSortDirectionAndIndex(listView);
+            MarkSortedColumn(listView, value);
+            if (value != null && GetIsListViewSortable(listView))
+            {
+                Sort(listView, value);
+            }
+        }
+
+        private static void MarkSortedColumn(ListView listView, ColumnSortDirectionAndIndex sorting)
+        {
+            var gridView = listView.View as GridView;
+            if (gridView == null)
+            {
+                return;
+            }
+            for (int i = 0; i < gridView.Columns.Count; i++)
+            {
+                ListSortDirection? direction = sorting != null && sorting.ColumnIndex == i ? sorting.Direction : (ListSortDirection?)null;
+                gridView.Columns[i].SetValue(ColumnSortDirectionProperty, direction);
             }
         }
 
@@ -104,6 +151,10 @@ namespace PELMEDEX.Statistics.UI.Controls.ListViewSortingExtensions
             d.SetValue(SortColumnIndexProperty, value == null ? -1 : value.ColumnIndex);
 
             var listView = d as ListView;
+            if (listView != null)
+            {
+                MarkSortedColumn(listView, value);
+            }
             if (value == null || listView == null || !GetIsListViewSortable(listView))
             {
                 return;
@@ -157,8 +208,9 @@ namespace PELMEDEX.Statistics.UI.Controls.ListViewSortingExtensions
     }
 
     /// <summary>
-    /// The column widths of the ListView it is attached to (the ColumnWidths attached property), keyed by
-    /// column header: Obtain reads them from the columns, Apply writes them back.
+    /// The column widths of the ListView or GridViewHeaderRowPresenter (a tree list's header row) it is
+    /// attached to (the ColumnWidths attached property), keyed by column header (a statistic header by its
+    /// definition's id): Obtain reads them from the columns, Apply writes them back.
     /// </summary>
     public class StatisticColumnWidths
     {
@@ -166,7 +218,7 @@ namespace PELMEDEX.Statistics.UI.Controls.ListViewSortingExtensions
             DependencyProperty.RegisterAttached("ColumnWidths", typeof(StatisticColumnWidths), typeof(StatisticColumnWidths),
                 new PropertyMetadata(null, OnColumnWidthsChanged));
 
-        private ListView _ListView;
+        private DependencyObject _Element;
 
         public StatisticColumnWidths()
         {
@@ -204,11 +256,16 @@ namespace PELMEDEX.Statistics.UI.Controls.ListViewSortingExtensions
             }
             foreach (GridViewColumn column in columns)
             {
-                ColumnWidth width = ColumnWidthList.FirstOrDefault(cw => cw != null && cw.Id == ColumnId(column));
-                if (width != null)
-                {
-                    column.Width = width.Width;
-                }
+                ApplyColumnWidth(column);
+            }
+        }
+
+        internal void ApplyColumnWidth(GridViewColumn column)
+        {
+            ColumnWidth width = ColumnWidthList == null ? null : ColumnWidthList.FirstOrDefault(cw => cw != null && cw.Id == ColumnId(column));
+            if (width != null)
+            {
+                column.Width = width.Width;
             }
         }
 
@@ -242,15 +299,31 @@ namespace PELMEDEX.Statistics.UI.Controls.ListViewSortingExtensions
 
         private GridViewColumnCollection Columns
         {
-            get
+            get { return ColumnsOf(_Element); }
+        }
+
+        /// <summary>
+        /// The columns of a ListView's GridView or of a GridViewHeaderRowPresenter, or null.
+        /// </summary>
+        internal static GridViewColumnCollection ColumnsOf(DependencyObject element)
+        {
+            var headerRow = element as GridViewHeaderRowPresenter;
+            if (headerRow != null)
             {
-                var gridView = _ListView == null ? null : _ListView.View as GridView;
-                return gridView == null ? null : gridView.Columns;
+                return headerRow.Columns;
             }
+            var listView = element as ListView;
+            var gridView = listView == null ? null : listView.View as GridView;
+            return gridView == null ? null : gridView.Columns;
         }
 
         private static string ColumnId(GridViewColumn column)
         {
+            var statistic = column.Header as Statistic;
+            if (statistic != null && statistic.StatisticDefinition != null)
+            {
+                return statistic.StatisticDefinition.Id;
+            }
             return column.Header == null ? string.Empty : column.Header.ToString();
         }
 
@@ -259,12 +332,12 @@ namespace PELMEDEX.Statistics.UI.Controls.ListViewSortingExtensions
             var oldWidths = e.OldValue as StatisticColumnWidths;
             if (oldWidths != null)
             {
-                oldWidths._ListView = null;
+                oldWidths._Element = null;
             }
             var newWidths = e.NewValue as StatisticColumnWidths;
             if (newWidths != null)
             {
-                newWidths._ListView = d as ListView;
+                newWidths._Element = d;
                 newWidths.ApplyColumnWidths();
             }
         }
