@@ -25,6 +25,9 @@ namespace PELMEDEX.Statistics.UI.DataModel
         public string DisplayString { get; private set; }
 
         public bool IsNumeric { get; private set; }
+
+        // The drill-down type the statistic names (the name a drill-down factory is registered under), or null; set by whoever plays the server.
+        public string DrillDownTypeHint { get; set; }
     }
 
     // A category of the catalog and the statistics it holds.

@@ -131,15 +131,16 @@ namespace PELMEDEX.IceLib.Statistics
     }
 
     /// <summary>
-    /// A drill-down of statistics. The server's answer for a statistic key is handed over with
-    /// SetDrillDownData; a key with no answer gives empty data.
+    /// A drill-down of statistics. The server holds one answer per statistic key, handed over with
+    /// the static SetDrillDownData by whoever plays the server; every DrillDown queries those, and a
+    /// key with no answer gives empty data.
     /// </summary>
     public class DrillDown
     {
-        private readonly object _Lock = new object();
-        private readonly Dictionary<string, DrillDownData> _Data = new Dictionary<string, DrillDownData>();
+        private static readonly object _Lock = new object();
+        private static readonly Dictionary<string, DrillDownData> _Data = new Dictionary<string, DrillDownData>();
 
-        public void SetDrillDownData(string statisticKey, DrillDownData data)
+        public static void SetDrillDownData(string statisticKey, DrillDownData data)
         {
             Guard.ArgumentNotNullOrEmptyString(statisticKey, "statisticKey");
             Guard.ArgumentNotNull(data, "data");
