@@ -1,7 +1,9 @@
-// Stand-in for the maker's chart options (PELMEDEX.Statistics.UI.Charts.ChartOptions): the settings a chart is drawn with, as a plain INotifyPropertyChanged class with no WPF-typed members.
+// Stand-in for the maker's chart options (PELMEDEX.Statistics.UI.Charts.ChartOptions): the settings a chart is drawn with and its data model (empty for a new chart), as a plain INotifyPropertyChanged class with no WPF-typed members.
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
+using PELMEDEX.Statistics.UI.DataModel;
 using PELMEDEX.Windows.Controls.Dialog;
 
 namespace PELMEDEX.Statistics.UI.Charts
@@ -25,6 +27,12 @@ namespace PELMEDEX.Statistics.UI.Charts
         private bool _AutoScale;
         private double _Maximum;
         private ChartDataModel _ChartDataModel;
+
+        // A new chart starts with an empty data model: no statistics, the default palettes.
+        public ChartOptions()
+        {
+            _ChartDataModel = new ChartDataModel(Enumerable.Empty<Statistic>(), LineChartPoints, new DefaultChartColors(), new DefaultChartColors(), this);
+        }
 
         public Func<HelpButtonAction> DialogHelpButtonActionFactory { get; set; }
 

@@ -1,4 +1,4 @@
-// Stand-in for the maker's statistic view base (PELMEDEX.Supervisor.Common.Module.StatisticView): a UserControl that drives its ISupervisorViewModel (saved state or new-view wizard before creation, session when first loaded, hibernation while unloaded, saved state on request, disposal).
+// Stand-in for the maker's statistic view base (PELMEDEX.Supervisor.Common.Module.StatisticView): a UserControl that drives its ISupervisorViewModel (saved state or new-view wizard before creation, session when first loaded, then the wizard's parameter queries, hibernation while unloaded, saved state on request, disposal).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,6 +10,7 @@ using PELMEDEX.Components;
 using PELMEDEX.IceLib.Connection;
 using PELMEDEX.Statistics.UI.Controls;
 using PELMEDEX.Supervisor.Common.Module.Interfaces;
+using PELMEDEX.Statistics.UI.DataModel.Parameters;
 using PELMEDEX.Statistics.UI.DataModel.Serialization;
 
 namespace PELMEDEX.Supervisor.Common.Module.StatisticView
@@ -20,6 +21,7 @@ namespace PELMEDEX.Supervisor.Common.Module.StatisticView
 
         private bool _Initialized;
         private bool _Disposed;
+        private List<Action> _HeldQueries;
 
         public StatisticView(string viewStateId)
         {
@@ -52,7 +54,16 @@ namespace PELMEDEX.Supervisor.Common.Module.StatisticView
                 SupervisorViewModel.Hydrate(serializedData);
                 return true;
             }
-            return SupervisorViewModel.OpenNewViewWizard();
+            // The wizard's parameter queries are answered once the view has its session.
+            ParameterFromQueryProvider.HoldQueries();
+            try
+            {
+                return SupervisorViewModel.OpenNewViewWizard();
+            }
+            finally
+            {
+                _HeldQueries = ParameterFromQueryProvider.ReleaseQueries();
+            }
         }
 
         /// <summary>
@@ -120,6 +131,11 @@ namespace PELMEDEX.Supervisor.Common.Module.StatisticView
             {
                 _Initialized = true;
                 SupervisorViewModel.InitializeViewModel(ComponentContainerLocator.RootComponentContainer.Resolve<Session>());
+                if (_HeldQueries != null)
+                {
+                    _HeldQueries.ForEach(send => send());
+                    _HeldQueries = null;
+                }
                 return;
             }
             SupervisorViewModel.IsHibernated = false;

@@ -1,9 +1,11 @@
-// Stand-in for the maker's statistic list and tree data (PELMEDEX.Statistics.UI.Controls): rows of watched statistics, one row per parameter value, for a list or a tree of parameter values; plain classes with no WPF types.
+// Stand-in for the maker's statistic list and tree data (PELMEDEX.Statistics.UI.Controls): rows of watched statistics, one row per parameter value, for a list (following the group's visible statistics) or a tree (also following the parameter value catalog); plain classes with no WPF controls.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
+using System.Windows.Threading;
 using PELMEDEX.IceLib.Statistics;
 using PELMEDEX.Statistics.UI.DataModel;
 using PELMEDEX.Statistics.UI.DataModel.Parameters;
@@ -16,23 +18,26 @@ namespace PELMEDEX.Statistics.UI.Controls
     /// </summary>
     public class WatchedStatisticRow : INotifyPropertyChanged
     {
+        private readonly ObservableCollection<WatchedStatistic> _WatchedStatistics = new ObservableCollection<WatchedStatistic>();
         private bool _IsExpanded;
 
-        internal WatchedStatisticRow(string id, IStatisticParameterValue parameterValue, IList<WatchedStatistic> watchedStatistics, IList<WatchedStatisticRow> children)
+        internal WatchedStatisticRow(string parentId, IList<IStatisticParameterValue> path)
         {
-            Id = id;
-            ParameterValue = parameterValue;
-            WatchedStatistics = new ReadOnlyCollection<WatchedStatistic>(watchedStatistics);
-            Children = new ReadOnlyCollection<WatchedStatisticRow>(children);
+            Path = path;
+            ParameterValue = path[path.Count - 1];
+            Id = (parentId == null ? string.Empty : parentId + "/") + ParameterValue.ParameterType.Id + "=" + ParameterValue.Value;
+            WatchedStatistics = new ReadOnlyObservableCollection<WatchedStatistic>(_WatchedStatistics);
+            ChildRows = new ObservableCollection<WatchedStatisticRow>();
+            Children = new ReadOnlyObservableCollection<WatchedStatisticRow>(ChildRows);
         }
 
         public string Id { get; private set; }
 
         public IStatisticParameterValue ParameterValue { get; private set; }
 
-        public ReadOnlyCollection<WatchedStatistic> WatchedStatistics { get; private set; }
+        public ReadOnlyObservableCollection<WatchedStatistic> WatchedStatistics { get; private set; }
 
-        public ReadOnlyCollection<WatchedStatisticRow> Children { get; private set; }
+        public ReadOnlyObservableCollection<WatchedStatisticRow> Children { get; private set; }
 
         public bool IsExpanded
         {
@@ -54,25 +59,26 @@ namespace PELMEDEX.Statistics.UI.Controls
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        internal IEnumerable<WatchedStatistic> AllWatchedStatistics
+        internal IList<IStatisticParameterValue> Path { get; private set; }
+
+        internal ObservableCollection<WatchedStatisticRow> ChildRows { get; private set; }
+
+        internal IEnumerable<WatchedStatisticRow> AllRows
         {
-            get { return WatchedStatistics.Concat(Children.SelectMany(child => child.AllWatchedStatistics)); }
+            get { return new[] { this }.Concat(ChildRows.SelectMany(child => child.AllRows)); }
         }
 
         /// <summary>
-        /// A row for the parameter value: copies of the group's visible statistics with the path's values assigned.
-        /// Statistics with the same lookup key share one watched statistic.
+        /// Shows copies of the group's visible statistics with the path's values assigned. Statistics
+        /// with the same lookup key share one watched statistic, kept while it is hidden.
         /// </summary>
-        internal static WatchedStatisticRow Create(string parentId, IList<IStatisticParameterValue> path, StatisticGroup statisticGroup,
-                                                   Func<Statistic, object> lookupKey, Dictionary<object, WatchedStatistic> watched, IList<WatchedStatisticRow> children)
+        internal void ShowStatistics(StatisticGroup statisticGroup, Func<Statistic, object> lookupKey, Dictionary<object, WatchedStatistic> watched)
         {
-            IStatisticParameterValue value = path[path.Count - 1];
-            string id = (parentId == null ? string.Empty : parentId + "/") + value.ParameterType.Id + "=" + value.Value;
             var statistics = new List<WatchedStatistic>();
             foreach (Statistic template in statisticGroup[StatisticVisibility.Visible])
             {
                 var statistic = new Statistic(template);
-                foreach (IStatisticParameterValue parameterValue in path)
+                foreach (IStatisticParameterValue parameterValue in Path)
                 {
                     statistic.AssignStatisticParameter(parameterValue);
                 }
@@ -85,22 +91,37 @@ namespace PELMEDEX.Statistics.UI.Controls
                 }
                 statistics.Add(watchedStatistic);
             }
-            return new WatchedStatisticRow(id, value, statistics, children ?? new List<WatchedStatisticRow>());
+            if (statistics.SequenceEqual(_WatchedStatistics))
+            {
+                return;
+            }
+            _WatchedStatistics.Clear();
+            statistics.ForEach(_WatchedStatistics.Add);
         }
     }
 
     /// <summary>
-    /// The rows of watched statistics of a statistic group, as a list or a tree shows them.
+    /// The rows of watched statistics of a statistic group, as a list or a tree shows them. The rows
+    /// follow the group's visible statistics; the watcher service gives statistics newly shown the
+    /// last value reported.
     /// </summary>
     public abstract class WatchedStatisticRows : IWatchedStatisticGroup
     {
-        private ObservableCollection<WatchedStatisticRow> _Rows;
+        private readonly ObservableCollection<WatchedStatisticRow> _Rows = new ObservableCollection<WatchedStatisticRow>();
+        private readonly Dictionary<object, WatchedStatistic> _Watched = new Dictionary<object, WatchedStatistic>();
+        private readonly Func<Statistic, object> _LookupKey;
+        private readonly INotifyCollectionChanged _VisibleStatistics;
 
-        protected WatchedStatisticRows(StatisticGroup statisticGroup)
+        protected WatchedStatisticRows(StatisticGroup statisticGroup, Func<Statistic, object> lookupKey)
         {
             Guard.ArgumentNotNull(statisticGroup, "statisticGroup");
+            Guard.ArgumentNotNull(lookupKey, "lookupKey");
 
             StatisticGroup = statisticGroup;
+            _LookupKey = lookupKey;
+            Rows = new ReadOnlyObservableCollection<WatchedStatisticRow>(_Rows);
+            _VisibleStatistics = statisticGroup[StatisticVisibility.Visible];
+            _VisibleStatistics.CollectionChanged += VisibleStatisticsChanged;
         }
 
         public StatisticGroup StatisticGroup { get; private set; }
@@ -109,18 +130,40 @@ namespace PELMEDEX.Statistics.UI.Controls
 
         public IEnumerable<WatchedStatistic> WatchedStatistics
         {
-            get { return _Rows.SelectMany(row => row.AllWatchedStatistics).ToList(); }
+            get { return _Rows.SelectMany(row => row.AllRows).SelectMany(row => row.WatchedStatistics).ToList(); }
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
+            _VisibleStatistics.CollectionChanged -= VisibleStatisticsChanged;
             _Rows.Clear();
         }
 
-        protected void SetRows(IEnumerable<WatchedStatisticRow> rows)
+        protected ObservableCollection<WatchedStatisticRow> RowCollection
         {
-            _Rows = new ObservableCollection<WatchedStatisticRow>(rows);
-            Rows = new ReadOnlyObservableCollection<WatchedStatisticRow>(_Rows);
+            get { return _Rows; }
+        }
+
+        protected WatchedStatisticRow CreateRow(string parentId, IList<IStatisticParameterValue> path)
+        {
+            var row = new WatchedStatisticRow(parentId, path);
+            row.ShowStatistics(StatisticGroup, _LookupKey, _Watched);
+            return row;
+        }
+
+        // Statistics newly shown get the last value reported, when this is being watched.
+        protected void ShowLastValues()
+        {
+            IoCStatistic.Resolve<StatisticWatcherService>().ShowLastValues(this);
+        }
+
+        private void VisibleStatisticsChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            foreach (WatchedStatisticRow row in _Rows.SelectMany(r => r.AllRows).ToList())
+            {
+                row.ShowStatistics(StatisticGroup, _LookupKey, _Watched);
+            }
+            ShowLastValues();
         }
     }
 
@@ -130,14 +173,14 @@ namespace PELMEDEX.Statistics.UI.Controls
     public class WatchedStatisticList : WatchedStatisticRows
     {
         public WatchedStatisticList(IParameterProvider parameterProvider, StatisticGroup statisticGroup, Func<Statistic, object> lookupKey)
-            : base(statisticGroup)
+            : base(statisticGroup, lookupKey)
         {
             Guard.ArgumentNotNull(parameterProvider, "parameterProvider");
-            Guard.ArgumentNotNull(lookupKey, "lookupKey");
 
-            var watched = new Dictionary<object, WatchedStatistic>();
-            SetRows(parameterProvider.ParameterValues
-                .Select(value => WatchedStatisticRow.Create(null, new[] { value }, statisticGroup, lookupKey, watched, null)));
+            foreach (IStatisticParameterValue value in parameterProvider.ParameterValues)
+            {
+                RowCollection.Add(CreateRow(null, new[] { value }));
+            }
         }
     }
 
@@ -145,42 +188,78 @@ namespace PELMEDEX.Statistics.UI.Controls
     /// The visible statistics of a group for a tree of parameter values: the first level has the values
     /// of the hierarchical parameter's first type, each next level the values of the next type that go
     /// with the values above it (from the parameter value catalog), leaving out what its filter rejects.
+    /// The tree follows the catalog: rows are added and removed as its values change.
     /// </summary>
     public class WatchedStatisticTree : WatchedStatisticRows
     {
+        private readonly List<ParameterTypeId> _Types;
+        private readonly Func<ParameterValue, bool> _ValueFilter;
+
         public WatchedStatisticTree(HierarchicalParameter hierarchicalParameter, StatisticGroup statisticGroup)
-            : base(statisticGroup)
+            : base(statisticGroup, statistic => statistic.LookupKey)
         {
             Guard.ArgumentNotNull(hierarchicalParameter, "hierarchicalParameter");
 
-            var types = hierarchicalParameter.InitialFilter.Select(value => value.ParameterType).ToList();
-            var watched = new Dictionary<object, WatchedStatistic>();
-            SetRows(BuildLevel(null, new List<IStatisticParameterValue>(), types, hierarchicalParameter.ValueFilter, statisticGroup, watched));
+            _Types = hierarchicalParameter.InitialFilter.Select(value => value.ParameterType).ToList();
+            _ValueFilter = hierarchicalParameter.ValueFilter;
+            UpdateLevel(RowCollection, null, new List<IStatisticParameterValue>());
+            StatisticParameterValueCatalog.ParameterValuesChanged += CatalogChanged;
         }
 
-        private static List<WatchedStatisticRow> BuildLevel(string parentId, List<IStatisticParameterValue> path, List<ParameterTypeId> types,
-                                                            Func<ParameterValue, bool> valueFilter, StatisticGroup statisticGroup, Dictionary<object, WatchedStatistic> watched)
+        public override void Dispose()
         {
-            var rows = new List<WatchedStatisticRow>();
-            if (path.Count == types.Count)
+            StatisticParameterValueCatalog.ParameterValuesChanged -= CatalogChanged;
+            base.Dispose();
+        }
+
+        // The catalog may change on any thread; the rows change on the main thread.
+        private void CatalogChanged(object sender, EventArgs e)
+        {
+            Dispatcher dispatcher = MainThreadDispatcher.Dispatcher;
+            if (dispatcher != null && !dispatcher.CheckAccess())
             {
-                return rows;
+                dispatcher.BeginInvoke(new Action(Update));
+                return;
+            }
+            Update();
+        }
+
+        private void Update()
+        {
+            UpdateLevel(RowCollection, null, new List<IStatisticParameterValue>());
+            ShowLastValues();
+        }
+
+        private void UpdateLevel(ObservableCollection<WatchedStatisticRow> rows, string parentId, IList<IStatisticParameterValue> path)
+        {
+            if (path.Count == _Types.Count)
+            {
+                return;
             }
 
-            ParameterTypeId type = types[path.Count];
-            foreach (string value in StatisticParameterValueCatalog.GetParameterValues(type, path.Select(pv => pv.ParameterValue)))
+            ParameterTypeId type = _Types[path.Count];
+            List<string> values = StatisticParameterValueCatalog.GetParameterValues(type, path.Select(pv => pv.ParameterValue))
+                .Where(value => _ValueFilter == null || _ValueFilter(new ParameterValue(type, value)))
+                .ToList();
+            foreach (WatchedStatisticRow gone in rows.Where(row => !values.Contains(row.ParameterValue.Value)).ToList())
             {
-                var parameterValue = new ParameterValue(type, value);
-                if (valueFilter != null && !valueFilter(parameterValue))
-                {
-                    continue;
-                }
-                var childPath = new List<IStatisticParameterValue>(path) { StatisticParameterValueFactory.CreateStatisticParameter(parameterValue) };
-                string id = (parentId == null ? string.Empty : parentId + "/") + type.Id + "=" + value;
-                List<WatchedStatisticRow> children = BuildLevel(id, childPath, types, valueFilter, statisticGroup, watched);
-                rows.Add(WatchedStatisticRow.Create(parentId, childPath, statisticGroup, statistic => statistic.LookupKey, watched, children));
+                rows.Remove(gone);
             }
-            return rows;
+            for (int index = 0; index < values.Count; index++)
+            {
+                WatchedStatisticRow row = rows.FirstOrDefault(r => r.ParameterValue.Value == values[index]);
+                if (row == null)
+                {
+                    var childPath = new List<IStatisticParameterValue>(path) { StatisticParameterValueFactory.CreateStatisticParameter(new ParameterValue(type, values[index])) };
+                    row = CreateRow(parentId, childPath);
+                    rows.Insert(index, row);
+                }
+                else if (rows.IndexOf(row) != index)
+                {
+                    rows.Move(rows.IndexOf(row), index);
+                }
+                UpdateLevel(row.ChildRows, row.Id, row.Path);
+            }
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the maker's statistic parameters (PELMEDEX.Statistics.UI.DataModel.Parameters): parameter values and their images, parameters a view selects values of, and the parameter values the server knows (set by the host).
+// Stand-in for the maker's statistic parameters (PELMEDEX.Statistics.UI.DataModel.Parameters): parameter values and their images, parameters a view selects values of (a chained collection loads their values), the parameter values the server knows (set by the host, with a change event), and the query provider, answered like a server round trip after the view has its session.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -57,6 +57,19 @@ namespace PELMEDEX.Statistics.UI.DataModel.Parameters
         public IImageContainer Image
         {
             get { return _Image ?? StatisticParameterValueImageService.GetParameterImage(this); }
+        }
+
+        // Two values are equal when their type and value are, so a list offers a value given
+        // separately as the one it holds.
+        public override bool Equals(object obj)
+        {
+            var other = obj as StatisticParameterValue;
+            return other != null && Equals(ParameterType, other.ParameterType) && Value == other.Value;
+        }
+
+        public override int GetHashCode()
+        {
+            return ParameterType.GetHashCode() ^ (Value ?? string.Empty).GetHashCode();
         }
 
         public override string ToString()
@@ -122,11 +135,14 @@ namespace PELMEDEX.Statistics.UI.DataModel.Parameters
     }
 
     // The parameter values the server knows, set by the host: values of a type, optionally only under
-    // given values of other types (e.g. the queue names of one queue type).
+    // given values of other types (e.g. the queue names of one queue type). Setting values raises
+    // ParameterValuesChanged.
     public static class StatisticParameterValueCatalog
     {
         private static readonly object _Lock = new object();
         private static readonly List<Entry> _Entries = new List<Entry>();
+
+        public static event EventHandler ParameterValuesChanged;
 
         public static void SetParameterValues(ParameterTypeId parameterType, IEnumerable<string> values, params ParameterValue[] filter)
         {
@@ -138,6 +154,12 @@ namespace PELMEDEX.Statistics.UI.DataModel.Parameters
             {
                 _Entries.RemoveAll(e => e.Type == entry.Type && e.Filter.SetEquals(entry.Filter));
                 _Entries.Add(entry);
+            }
+
+            EventHandler handler = ParameterValuesChanged;
+            if (handler != null)
+            {
+                handler(null, EventArgs.Empty);
             }
         }
 
@@ -291,12 +313,17 @@ namespace PELMEDEX.Statistics.UI.DataModel.Parameters
         }
     }
 
-    // The parameters a view shows one after the other.
+    // The parameters a view shows one after the other, each with every value of its type loaded from
+    // the catalog.
     public class StatisticParameterChainedCollection : ReadOnlyCollection<StatisticParameter>, IDisposable
     {
         public StatisticParameterChainedCollection(IEnumerable<StatisticParameter> parameters)
             : base(parameters.ToList())
         {
+            foreach (StatisticParameter parameter in this)
+            {
+                parameter.Load(StatisticParameterValue.All);
+            }
         }
 
         public void Dispose()
@@ -343,10 +370,15 @@ namespace PELMEDEX.Statistics.UI.DataModel.Parameters
         IEnumerable<IStatisticParameterValue> ParameterValues { get; }
     }
 
-    // Runs its query against the catalog once, just after it is made (posted to the creating thread's
-    // context, else the thread pool), raising QueryStarting and QueryFinished.
+    // Runs its query against the catalog once, raising QueryStarting and QueryFinished. Like a server
+    // round trip, the answer comes later: posted to the creating thread's context, else the thread
+    // pool. A query made while a view is created is held until that view has its session
+    // (StatisticView sends it then).
     public class ParameterFromQueryProvider : IParameterProvider
     {
+        [ThreadStatic]
+        private static List<Action> _HeldQueries;
+
         private readonly FilteredParameterQuery _Query;
         private volatile bool _Disposed;
         private IList<IStatisticParameterValue> _ParameterValues = new List<IStatisticParameterValue>();
@@ -357,13 +389,24 @@ namespace PELMEDEX.Statistics.UI.DataModel.Parameters
 
             _Query = query;
             SynchronizationContext context = SynchronizationContext.Current;
-            if (context != null)
+            Action send = () =>
             {
-                context.Post(state => RunQuery(), null);
+                if (context != null)
+                {
+                    context.Post(state => RunQuery(), null);
+                }
+                else
+                {
+                    ThreadPool.QueueUserWorkItem(state => RunQuery());
+                }
+            };
+            if (_HeldQueries != null)
+            {
+                _HeldQueries.Add(send);
             }
             else
             {
-                ThreadPool.QueueUserWorkItem(state => RunQuery());
+                send();
             }
         }
 
@@ -379,6 +422,20 @@ namespace PELMEDEX.Statistics.UI.DataModel.Parameters
         public void Dispose()
         {
             _Disposed = true;
+        }
+
+        // Holds the queries made on this thread from now on.
+        internal static void HoldQueries()
+        {
+            _HeldQueries = new List<Action>();
+        }
+
+        // Stops holding on this thread; gives the held queries, each of which sends itself when called.
+        internal static List<Action> ReleaseQueries()
+        {
+            List<Action> held = _HeldQueries ?? new List<Action>();
+            _HeldQueries = null;
+            return held;
         }
 
         private void RunQuery()

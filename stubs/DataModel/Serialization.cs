@@ -243,9 +243,13 @@ namespace PELMEDEX.Statistics.UI.DataModel.Serialization
         {
         }
 
+        // A null value gives an empty entry, which ToParameterValue gives back as null.
         public ParameterValueSerializer(IStatisticParameterValue parameterValue)
         {
-            FromParameterValue(parameterValue);
+            if (parameterValue != null)
+            {
+                FromParameterValue(parameterValue);
+            }
         }
 
         public string Value { get; set; }

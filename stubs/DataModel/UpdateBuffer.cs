@@ -30,6 +30,16 @@ namespace PELMEDEX.Statistics.UI.DataModel.UpdateBuffer
             }
         }
 
+        // The watcher's statistics, whether it is watching yet or not.
+        internal IEnumerable<WatchedStatistic> Statistics
+        {
+            get
+            {
+                StatisticsWatcher watcher = _Watcher;
+                return watcher == null ? Enumerable.Empty<WatchedStatistic>() : watcher.Statistics;
+            }
+        }
+
         internal void Add(WatchedStatistic statistic, double value)
         {
             lock (_Lock)

@@ -1,4 +1,4 @@
-// Stand-in for the maker's statistics data model (PELMEDEX.Statistics.UI.DataModel): watched statistics and their groups, and the service that keeps watched statistics up to date with the values the server reports.
+// Stand-in for the maker's statistics data model (PELMEDEX.Statistics.UI.DataModel): watched statistics and their groups, and the service that keeps watched statistics up to date with the values the server reports (a newly watched one gets the last value reported).
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -220,8 +220,8 @@ namespace PELMEDEX.Statistics.UI.DataModel
         }
     }
 
-    // Keeps the watched sources (groups, update buffers) and
-    // hands the values the server reports to the watched statistics.
+    // Keeps the watched sources (groups, update buffers) and hands the values the server reports to
+    // the watched statistics; a newly watched statistic gets the last value reported for it.
     public class StatisticWatcherService
     {
         private readonly object _Lock = new object();
@@ -268,20 +268,13 @@ namespace PELMEDEX.Statistics.UI.DataModel
         {
             Guard.ArgumentNotNull(lookupKey, "lookupKey");
 
-            UpperBoundedStatisticValueProviderFactory factory;
-            IoCStatistic.Resolve<StatisticValueProviderServer>().StatisticValueProviderFactories.TryGetValue(lookupKey.ToString(), out factory);
-
             List<object> sources;
             lock (_Lock)
             {
                 _LastValues[lookupKey] = value;
-                double bound;
-                if (factory != null && _LastValues.TryGetValue(factory.UpperBoundStatisticIdentifier, out bound))
-                {
-                    value = Math.Min(value, bound);
-                }
                 sources = _Sources.ToList();
             }
+            TryGetLastValue(lookupKey, out value);
 
             foreach (object source in sources)
             {
@@ -293,22 +286,77 @@ namespace PELMEDEX.Statistics.UI.DataModel
 
                 foreach (WatchedStatistic statistic in statistics.Where(ws => Equals(ws.Statistic.LookupKey, lookupKey)).ToList())
                 {
-                    lock (_Lock)
-                    {
-                        if (_Stopped.Contains(statistic))
-                        {
-                            continue;
-                        }
-                    }
-                    if (buffer != null)
-                    {
-                        buffer.Add(statistic, value);
-                    }
-                    else
-                    {
-                        statistic.SetValue(value);
-                    }
+                    Deliver(buffer, statistic, value);
                 }
+            }
+        }
+
+        // Gives the statistics of a watched source the last value the server reported for each, so
+        // a newly watched statistic does not wait for the next report. The lists and trees call it
+        // when they show new statistics; a buffered source gets the values through its buffer.
+        internal void ShowLastValues(object source)
+        {
+            lock (_Lock)
+            {
+                if (!_Sources.Contains(source))
+                {
+                    return;
+                }
+            }
+
+            var buffer = source as StatisticUpdateBuffer;
+            var group = source as IWatchedStatisticGroup;
+            IEnumerable<WatchedStatistic> statistics = buffer != null ? buffer.Statistics
+                : group != null ? group.WatchedStatistics
+                : Enumerable.Empty<WatchedStatistic>();
+
+            foreach (WatchedStatistic statistic in statistics.ToList())
+            {
+                double value;
+                if (TryGetLastValue(statistic.Statistic.LookupKey, out value))
+                {
+                    Deliver(buffer, statistic, value);
+                }
+            }
+        }
+
+        // The last value reported for the key, at most the last value of its bound.
+        private bool TryGetLastValue(object lookupKey, out double value)
+        {
+            UpperBoundedStatisticValueProviderFactory factory;
+            IoCStatistic.Resolve<StatisticValueProviderServer>().StatisticValueProviderFactories.TryGetValue(lookupKey.ToString(), out factory);
+
+            lock (_Lock)
+            {
+                if (!_LastValues.TryGetValue(lookupKey, out value))
+                {
+                    return false;
+                }
+                double bound;
+                if (factory != null && _LastValues.TryGetValue(factory.UpperBoundStatisticIdentifier, out bound))
+                {
+                    value = Math.Min(value, bound);
+                }
+                return true;
+            }
+        }
+
+        private void Deliver(StatisticUpdateBuffer buffer, WatchedStatistic statistic, double value)
+        {
+            lock (_Lock)
+            {
+                if (_Stopped.Contains(statistic))
+                {
+                    return;
+                }
+            }
+            if (buffer != null)
+            {
+                buffer.Add(statistic, value);
+            }
+            else
+            {
+                statistic.SetValue(value);
             }
         }
 
@@ -323,6 +371,7 @@ namespace PELMEDEX.Statistics.UI.DataModel
                     _Sources.Add(source);
                 }
             }
+            ShowLastValues(source);
         }
 
         private void Stop(object source)
