@@ -3,15 +3,9 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using System.Threading;
-using PELMEDEX.Cafe.Interface.Access;
-using PELMEDEX.Cafe.Interface.Application;
-using PELMEDEX.Cafe.Interface.Connection;
-using PELMEDEX.Cafe.Interface.Content;
 using PELMEDEX.Cafe.Interface.Services;
-using PELMEDEX.Components;
+using PELMEDEX.Client.Common.Security;
 using PELMEDEX.IceLib.Connection;
-using PELMEDEX.Supervisor.SystemStats.Module;
 
 namespace PELMEDEX.Supervisor.SystemStats.Module.Example
 {
@@ -19,34 +13,19 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.Example
     {
         private static int Main()
         {
-            // The server: a session that is connected.
-            var session = new Session();
-            session.SetConnectionState(ConnectionState.Up, "example");
-
-            // The host's services.
-            var container = new ComponentContainer();
-            container.Register(session);
-            container.Register<ICultureService>(new CultureService(CultureInfo.GetCultureInfo("en-US")));
-            ComponentContainerLocator.RootComponentContainer = container;
-            var applicationService = new ApplicationService();
-            var contentSpaceService = new ContentSpaceService();
-            ServicesManager.Register<IApplicationService>(applicationService);
-            ServicesManager.Register<IContentSpaceService>(contentSpaceService);
-            ServicesManager.Register(new WorkspaceService());
-            ServicesManager.Register<IICSessionService>(new ICSessionService(session));
-            ServicesManager.Register<IAccessService>(new AccessService());
+            // The host's services, with a user who may see every queue list, and a connected server session.
+            var host = new HostServices(CultureInfo.GetCultureInfo("en-US"), new UserPermissions(new string[0], QueueLists, false), false);
+            host.Session.SetConnectionState(ConnectionState.Up, "example");
+            var contentSpaceService = host.ContentSpaceService;
 
             var moduleInfo = new ModuleInfo();
             Console.WriteLine("Module: {0}", moduleInfo.Title);
             moduleInfo.CreateInitializer().Initialize();
 
             // The controller registers on a pool thread; the host sees the views once it is done.
-            for (int wait = 0; wait < 100 && contentSpaceService.RegisteredViews.Count() < 6; wait++)
-            {
-                Thread.Sleep(100);
-            }
+            host.RunUntil(() => contentSpaceService.RegisteredViews.Count() >= 6, TimeSpan.FromSeconds(10));
 
-            foreach (var module in applicationService.RegisteredModules)
+            foreach (var module in host.ApplicationService.RegisteredModules)
             {
                 Console.WriteLine("Registered module {0}: {1}", module.Id, module.Name);
             }
@@ -60,5 +39,11 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.Example
             }
             return contentSpaceService.RegisteredViews.Count() == 6 ? 0 : 1;
         }
+
+        private static readonly string[] QueueLists =
+        {
+            PermissionName.AccessListNames.ViewUserQueueList, PermissionName.AccessListNames.ViewWorkgroupQueueList,
+            PermissionName.AccessListNames.ViewStationQueueList, PermissionName.AccessListNames.ViewLineQueueList
+        };
     }
 }

@@ -7,32 +7,38 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.Tests
     {
         private const string Name = "MaximumStatisticsInSystemGraphView";
 
+        /// <summary>
+        /// The maximum as read while the server reports a change, before the module's cache hears of it.
+        /// </summary>
+        private static int _MaximumWhileChanging;
+
+        static SystemStatsServerParametersTests()
+        {
+            // Subscribed before anything reads the maximum, so before the module's cache is, and
+            // told of every change first.
+            TestHost.ServerParameters.ValueChanged += (sender, e) => _MaximumWhileChanging = SystemStatsServerParameters.MaximumStatisticsInSystemGraphView;
+        }
+
         [Fact]
         public void TheMaximumIsReadOnceAndAgainOnlyAfterAChangeNamesIt()
         {
-            TestHost.Start();
             var server = TestHost.ServerParameters;
-            server.Values[Name] = "25";
-            server.RaiseValueChanged(Name);
+            server.Set(Name, "25");
             Assert.Equal(25, SystemStatsServerParameters.MaximumStatisticsInSystemGraphView);
 
-            server.Values[Name] = "31";
-            server.RaiseValueChanged("SomeOtherParameter");
-            Assert.Equal(25, SystemStatsServerParameters.MaximumStatisticsInSystemGraphView);
-
-            server.RaiseValueChanged(Name);
+            server.Set("SomeOtherParameter", "7");
+            server.Set(Name, "31");
+            Assert.Equal(25, _MaximumWhileChanging);
             Assert.Equal(31, SystemStatsServerParameters.MaximumStatisticsInSystemGraphView);
         }
 
         [Fact]
         public void AnEmptyOrNonNumericValueGivesForty()
         {
-            TestHost.Start();
             var server = TestHost.ServerParameters;
             foreach (var value in new[] { string.Empty, "many" })
             {
-                server.Values[Name] = value;
-                server.RaiseValueChanged(Name);
+                server.Set(Name, value);
                 Assert.Equal(40, SystemStatsServerParameters.MaximumStatisticsInSystemGraphView);
             }
         }

@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Threading;
-using PELMEDEX.Cafe.Interface.Access;
 using PELMEDEX.Cafe.Interface.Application;
-using PELMEDEX.Cafe.Interface.Connection;
 using PELMEDEX.Cafe.Interface.Content;
 using PELMEDEX.Cafe.Interface.Services;
+using PELMEDEX.Client.Common.Security;
 using PELMEDEX.Client.Common.Server;
-using PELMEDEX.Components;
 using PELMEDEX.IceLib.Connection;
 using PELMEDEX.Statistics.UI.DataModel;
 using PELMEDEX.Statistics.UI.DataModel.Serialization;
@@ -27,30 +24,17 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.Tests
     /// </summary>
     internal static class TestHost
     {
-        public static readonly Session Session = new Session();
-        public static readonly TestServerParameters ServerParameters = new TestServerParameters();
-        public static readonly ApplicationService ApplicationService = new ApplicationService();
-        public static readonly ContentSpaceService ContentSpaceService = new ContentSpaceService();
+        public static readonly HostServices Host = new HostServices(CultureInfo.InvariantCulture, new UserPermissions(new string[0], new string[0], false), false);
+        public static readonly Session Session = Host.Session;
+        public static readonly ServerParameters ServerParameters = Host.ServerParameters;
+        public static readonly ApplicationService ApplicationService = Host.ApplicationService;
+        public static readonly ContentSpaceService ContentSpaceService = Host.ContentSpaceService;
 
         static TestHost()
         {
-            var container = new ComponentContainer();
-            container.Register(Session);
-            container.Register<IServerParameters>(ServerParameters);
-            container.Register<ICultureService>(new CultureService(CultureInfo.InvariantCulture));
-            ComponentContainerLocator.RootComponentContainer = container;
-            ServicesManager.Register<IApplicationService>(ApplicationService);
-            ServicesManager.Register<IContentSpaceService>(ContentSpaceService);
-            ServicesManager.Register(new WorkspaceService());
-            ServicesManager.Register<IICSessionService>(new ICSessionService(Session));
-            ServicesManager.Register<IAccessService>(new AccessService());
-
             new ModuleInfo().CreateInitializer().Initialize();
             // The controller registers on a pool thread, the serializers last of all.
-            for (int wait = 0; wait < 100 && !Registered<CallActivity_PersistenceModel>(); wait++)
-            {
-                Thread.Sleep(100);
-            }
+            Host.RunUntil(Registered<CallActivity_PersistenceModel>, TimeSpan.FromSeconds(10));
 
             // The module prepares its data model once the statistics initializer turns ready. Its
             // drill-down factory is WPF, which does not load here; the composed statistics, set
@@ -88,32 +72,6 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.Tests
         {
             var serializedData = new List<SerializedType> { SerializerMap.SerializeType(model) };
             return SerializerMap.DeserializeType<T>(serializedData);
-        }
-    }
-
-    /// <summary>
-    /// Server parameters whose values a test sets without the change event, and whose event a test
-    /// raises when it wants.
-    /// </summary>
-    internal class TestServerParameters : IServerParameters
-    {
-        public readonly Dictionary<string, string> Values = new Dictionary<string, string>();
-
-        public event EventHandler<EventArgs<string>> ValueChanged;
-
-        public string Get(string name)
-        {
-            string value;
-            return Values.TryGetValue(name, out value) ? value : string.Empty;
-        }
-
-        public void RaiseValueChanged(string name)
-        {
-            var handler = ValueChanged;
-            if (handler != null)
-            {
-                handler(this, new EventArgs<string>(name));
-            }
         }
     }
 }

@@ -493,14 +493,91 @@ namespace PELMEDEX.Cafe.Interface.Content
 
 namespace PELMEDEX.Cafe.Interface.Services
 {
-    // The host's workspace: has each module's view factory register its views as soon as it is handed it.
+    using PELMEDEX.Supervisor.Common.Module;
+    using PELMEDEX.Supervisor.Common.Module.StatisticView;
+
+    // The host's workspace: keeps each module's view factory, which registers the module's views as soon
+    // as it is handed over; opens and restores views through the factory, and saves the open views' states.
     public class WorkspaceService
     {
+        private readonly object _Lock = new object();
+        private readonly List<KeyValuePair<ICafeModule, IProxiedViewFactory>> _Factories = new List<KeyValuePair<ICafeModule, IProxiedViewFactory>>();
+        private readonly ContentGroup _ContentGroup = new ContentGroup();
+
+        // The open views.
+        public IContentGroup ContentGroup
+        {
+            get { return _ContentGroup; }
+        }
+
         public void SetModuleFactory(ICafeModule module, IProxiedViewFactory factory)
         {
             Guard.ArgumentNotNull(factory, "factory");
 
+            lock (_Lock)
+            {
+                _Factories.RemoveAll(pair => pair.Key == module);
+                _Factories.Add(new KeyValuePair<ICafeModule, IProxiedViewFactory>(module, factory));
+            }
             factory.RegisterViews(new ContentAssociation(module));
+        }
+
+        // Host side: opens a new view of the registered view; null when the view is unavailable or its
+        // factory creates none.
+        public IContentView OpenView(string registeredViewId)
+        {
+            var viewState = new ContentViewState(null);
+            viewState.Add(Constants.ViewState.ProxiedId, registeredViewId);
+            return CreateView(viewState);
+        }
+
+        // Host side: opens a view again from the state SaveWorkspace gave for it; null as for OpenView.
+        public IContentView RestoreView(ContentViewState viewState)
+        {
+            Guard.ArgumentNotNull(viewState, "viewState");
+
+            return CreateView(viewState);
+        }
+
+        // Host side: the states of the open views that persist, each statistic view's own saved state
+        // stored under its ViewStateId.
+        public IList<ContentViewState> SaveWorkspace()
+        {
+            var viewStates = new List<ContentViewState>();
+            foreach (var view in _ContentGroup.Views)
+            {
+                var statisticView = view.Content as StatisticView;
+                if (statisticView != null)
+                {
+                    view.PersistableViewState.Add(statisticView.ViewStateId, statisticView.SaveViewState());
+                }
+                if (view.PersistableViewState.ShouldPersist)
+                {
+                    viewStates.Add(view.PersistableViewState);
+                }
+            }
+            return viewStates;
+        }
+
+        // Only an available registered view is handed to the factory of the module it was registered for.
+        private IContentView CreateView(ContentViewState viewState)
+        {
+            IRegisteredView registeredView;
+            var contentSpaceService = ServicesManager.Get<IContentSpaceService>();
+            if (contentSpaceService == null
+                || !contentSpaceService.RegisteredViews.TryGetValue(viewState.Get(Constants.ViewState.ProxiedId, string.Empty), out registeredView)
+                || !registeredView.IsAvailable)
+            {
+                return null;
+            }
+
+            IProxiedViewFactory factory;
+            lock (_Lock)
+            {
+                factory = _Factories.Find(pair => registeredView.Associations != null && pair.Key == registeredView.Associations.Module).Value;
+            }
+            IContentView createdView;
+            return factory != null && factory.TryCreate(_ContentGroup, viewState, out createdView) ? createdView : null;
         }
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for the host's message box (PELMEDEX.Cafe.Interface.Dialogs): hands each message to the host through the Shown event.
-using System;
+// Stand-in for the host's message box (PELMEDEX.Cafe.Interface.Dialogs): shows the text and caption in a WPF message box.
+using System.Windows;
 
 namespace PELMEDEX.Cafe.Interface.Dialogs
 {
@@ -14,37 +14,11 @@ namespace PELMEDEX.Cafe.Interface.Dialogs
         Error
     }
 
-    public class CafeMessageBoxEventArgs : EventArgs
-    {
-        public CafeMessageBoxEventArgs(string text, string caption, CafeMessageBoxButtonGroup buttons, CafeMessageBoxIcon icon)
-        {
-            Text = text;
-            Caption = caption;
-            Buttons = buttons;
-            Icon = icon;
-        }
-
-        public string Text { get; private set; }
-
-        public string Caption { get; private set; }
-
-        public CafeMessageBoxButtonGroup Buttons { get; private set; }
-
-        public CafeMessageBoxIcon Icon { get; private set; }
-    }
-
     public static class CafeMessageBox
     {
-        // Raised for every message; the host shows it.
-        public static event EventHandler<CafeMessageBoxEventArgs> Shown;
-
         public static void Show(string text, string caption, CafeMessageBoxButtonGroup buttons, CafeMessageBoxIcon icon)
         {
-            var handler = Shown;
-            if (handler != null)
-            {
-                handler(null, new CafeMessageBoxEventArgs(text, caption, buttons, icon));
-            }
+            MessageBox.Show(text, caption, MessageBoxButton.OK, icon == CafeMessageBoxIcon.Error ? MessageBoxImage.Error : MessageBoxImage.Information);
         }
     }
 }

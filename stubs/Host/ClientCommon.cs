@@ -4,13 +4,15 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Runtime.ExceptionServices;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Threading;
 using PELMEDEX.Components;
 
 namespace PELMEDEX
 {
-    // Runs work on the host's main (UI) thread. The host sets Dispatcher; without one the work runs on the calling thread.
+    // Runs work on the host's main (UI) thread and waits for it. The host sets Dispatcher; without one the work runs on the calling thread.
     public static class MainThreadDispatcher
     {
         public static Dispatcher Dispatcher { get; set; }
@@ -26,7 +28,32 @@ namespace PELMEDEX
             }
             else
             {
-                dispatcher.Invoke(DispatcherPriority.Normal, action);
+                // Queued and waited for rather than Invoke, which Mono's WindowsBase does not carry out
+                // from another thread; a fault is thrown again on the calling thread, as Invoke does.
+                ExceptionDispatchInfo fault = null;
+                using (var done = new ManualResetEvent(false))
+                {
+                    dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() =>
+                    {
+                        try
+                        {
+                            action();
+                        }
+                        catch (Exception exception)
+                        {
+                            fault = ExceptionDispatchInfo.Capture(exception);
+                        }
+                        finally
+                        {
+                            done.Set();
+                        }
+                    }));
+                    done.WaitOne();
+                }
+                if (fault != null)
+                {
+                    fault.Throw();
+                }
             }
         }
 
@@ -68,6 +95,47 @@ namespace PELMEDEX.Client.Common.Server
         string Get(string name);
 
         event EventHandler<EventArgs<string>> ValueChanged;
+    }
+
+    // The server's parameters: whoever plays the server sets their values; a change is reported
+    // through ValueChanged with the parameter's name. A parameter the server does not hold reads as empty.
+    public class ServerParameters : IServerParameters
+    {
+        private readonly object _Lock = new object();
+        private readonly Dictionary<string, string> _Values = new Dictionary<string, string>();
+
+        public event EventHandler<EventArgs<string>> ValueChanged;
+
+        public string Get(string name)
+        {
+            lock (_Lock)
+            {
+                string value;
+                return name != null && _Values.TryGetValue(name, out value) ? value : string.Empty;
+            }
+        }
+
+        // Server side: sets the value and reports the change, if it is one.
+        public void Set(string name, string value)
+        {
+            Guard.ArgumentNotNullOrEmptyString(name, "name");
+
+            lock (_Lock)
+            {
+                string oldValue;
+                if (_Values.TryGetValue(name, out oldValue) && oldValue == value)
+                {
+                    return;
+                }
+                _Values[name] = value;
+            }
+
+            var handler = ValueChanged;
+            if (handler != null)
+            {
+                handler(this, new EventArgs<string>(name));
+            }
+        }
     }
 }
 
