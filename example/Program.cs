@@ -6,6 +6,8 @@ using System.Linq;
 using PELMEDEX.Cafe.Interface.Services;
 using PELMEDEX.Client.Common.Security;
 using PELMEDEX.IceLib.Connection;
+using PELMEDEX.Statistics.UI.DataModel.Serialization;
+using PELMEDEX.Supervisor.SystemStats.Module.CallActivityView;
 
 namespace PELMEDEX.Supervisor.SystemStats.Module.Example
 {
@@ -22,8 +24,9 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.Example
             Console.WriteLine("Module: {0}", moduleInfo.Title);
             moduleInfo.CreateInitializer().Initialize();
 
-            // The controller registers on a pool thread; the host sees the views once it is done.
-            host.RunUntil(() => contentSpaceService.RegisteredViews.Count() >= 6, TimeSpan.FromSeconds(10));
+            // The controller registers on a pool thread, the serializers last of all, Call Activity's at
+            // the very end; the host sees the views once it is done.
+            host.RunUntil(Registered<CallActivity_PersistenceModel>, TimeSpan.FromSeconds(10));
 
             foreach (var module in host.ApplicationService.RegisteredModules)
             {
@@ -45,5 +48,19 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.Example
             PermissionName.AccessListNames.ViewUserQueueList, PermissionName.AccessListNames.ViewWorkgroupQueueList,
             PermissionName.AccessListNames.ViewStationQueueList, PermissionName.AccessListNames.ViewLineQueueList
         };
+
+        // True once the serializer of T's saved state is registered.
+        private static bool Registered<T>() where T : new()
+        {
+            try
+            {
+                new T().SerializeType();
+                return true;
+            }
+            catch (InvalidOperationException)
+            {
+                return false;
+            }
+        }
     }
 }

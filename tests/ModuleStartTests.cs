@@ -49,7 +49,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.Tests
                 { "Supervisor.System.Views.Queues", Resources.QueuesView },
                 { "Supervisor.System.Views.CallActivity", Resources.CallActivityView }
             }, views);
-            // The access service refuses the licence, so no view is available, connected or not.
+            // The session is connected, but the access service refuses the licence: no view is available.
             Assert.All(TestHost.ContentSpaceService.RegisteredViews, view => Assert.False(view.IsAvailable));
 
             Assert.Same(IcObjects.Server, Image("PELMEDEX.SessionManager:Server", "S1"));

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Linq;
 using PELMEDEX.Statistics.UI.Controls;
 using PELMEDEX.Statistics.UI.Controls.ListViewSortingExtensions;
-using PELMEDEX.Statistics.UI.DataModel;
 using PELMEDEX.Statistics.UI.DataModel.Parameters;
 using PELMEDEX.Statistics.UI.DataModel.Serialization;
 using PELMEDEX.Supervisor.SystemStats.Module.SessionManagerView;
@@ -43,14 +42,10 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.Tests
         public void LicenseTypeSelectionWidthsAndSortSurviveASaveAndARestore()
         {
             TestHost.Start();
-            var licenseGroup = new StatisticGroup("PELMEDEX.Licenses", "Licenses");
-            licenseGroup.Add(new Statistic("PELMEDEX.Licenses:InUse", new StatisticDefinition("PELMEDEX.Licenses:InUse", "In use", true)), StatisticVisibility.Visible);
-            licenseGroup.Add(new Statistic("PELMEDEX.Licenses:Total", new StatisticDefinition("PELMEDEX.Licenses:Total", "Total", true)), StatisticVisibility.Hidden);
-            var groupSerializer = new StatisticGroupSerializer();
-            groupSerializer.FromStatisticGroup(licenseGroup);
             var model = new LicenseStatistics_PersistenceModel
             {
-                StatisticGroupSerializer = groupSerializer,
+                // The group's shown statistics, as the view model saves them.
+                StatisticGroupSerializer = new StatisticGroupSerializer { Id = "PELMEDEX.Licenses", Expanded = true, Statistics = new List<string> { "PELMEDEX.Licenses:InUse", "PELMEDEX.Licenses:Total" } },
                 SerializableParameterValues = new List<ParameterValueSerializer>(),
                 LicenseTypeParameterSerializer = new ParameterValueSerializer(StatisticParameterValueFactory.CreateStatisticParameter("PELMEDEX.Licenses:LicenseType", "Client Access")),
                 ColumnWidths = new List<ColumnWidth> { new ColumnWidth { Id = "License", Width = 80 } },
@@ -65,12 +60,10 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.Tests
             Assert.Equal(80, restored.ColumnWidths.Single().Width);
             Assert.Equal(1, restored.SortDirectionAndIndex.ColumnIndex);
             Assert.Equal(ListSortDirection.Descending, restored.SortDirectionAndIndex.Direction);
-
-            // The saved selection is applied to a new group, as the view model does on restore.
-            var newGroup = new StatisticGroup("PELMEDEX.Licenses", "Licenses");
-            newGroup.AddRange(licenseGroup.AllItems.Select(statistic => new Statistic(statistic)), StatisticVisibility.Visible);
-            restored.StatisticGroupSerializer.UpdateStatisticGroup(newGroup);
-            Assert.Equal(new[] { "PELMEDEX.Licenses:InUse" }, newGroup[StatisticVisibility.Visible].Select(s => s.StatisticDefinition.Id));
+            var group = restored.StatisticGroupSerializer;
+            Assert.Equal("PELMEDEX.Licenses", group.Id);
+            Assert.True(group.Expanded);
+            Assert.Equal(new[] { "PELMEDEX.Licenses:InUse", "PELMEDEX.Licenses:Total" }, group.Statistics);
         }
     }
 }

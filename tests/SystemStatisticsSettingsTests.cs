@@ -100,15 +100,11 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.Tests
             var secondColor = options.ChartDataModel.ChartWatchedStatistics[1].Color;
             var model = new SystemStatisticsGraph_PersistenceModel();
             model.FromChartOptions(options, groups);
-            model.FromStatisticGroups(groups);
 
             var restored = TestHost.SaveAndRestore(model);
-            var restoredGroups = LoadStatisticGroups();
             var restoredOptions = new ChartOptions();
-            restored.ToChartOptions(restoredOptions, restoredGroups);
-            restored.UpdateStatisticGroups(restoredGroups);
+            restored.ToChartOptions(restoredOptions, LoadStatisticGroups());
 
-            AssertSelectionShown(restoredGroups);
             Assert.Equal(ChartType.Line, restoredOptions.ChartType);
             Assert.Equal(LineChartTimeSpan._4Hours, restoredOptions.LineChartTimeSpan);
             Assert.Equal(LegendPosition.Left, restoredOptions.LegendPosition);

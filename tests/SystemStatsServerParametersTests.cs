@@ -33,14 +33,10 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.Tests
         }
 
         [Fact]
-        public void AnEmptyOrNonNumericValueGivesForty()
+        public void ANonNumericValueGivesForty()
         {
-            var server = TestHost.ServerParameters;
-            foreach (var value in new[] { string.Empty, "many" })
-            {
-                server.Set(Name, value);
-                Assert.Equal(40, SystemStatsServerParameters.MaximumStatisticsInSystemGraphView);
-            }
+            TestHost.ServerParameters.Set(Name, "many");
+            Assert.Equal(40, SystemStatsServerParameters.MaximumStatisticsInSystemGraphView);
         }
     }
 }

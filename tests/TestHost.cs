@@ -32,6 +32,9 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.Tests
 
         static TestHost()
         {
+            // Connected, as the example's host is, so that only the refused licence keeps the views
+            // unavailable.
+            Session.SetConnectionState(ConnectionState.Up, "test");
             new ModuleInfo().CreateInitializer().Initialize();
             // The controller registers on a pool thread, the serializers last of all.
             Host.RunUntil(Registered<CallActivity_PersistenceModel>, TimeSpan.FromSeconds(10));

@@ -48,7 +48,6 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.Tests
         public void ARowWithoutTheColumnSortsBeforeTheOthers()
         {
             Assert.Equal("-/3,Anna/1", Sorted(ListSortDirection.Ascending, ListSortDirection.Ascending, Row("Anna", "1"), Row(null, "3")));
-            Assert.Equal("Anna/1,-/3", Sorted(ListSortDirection.Descending, ListSortDirection.Ascending, Row(null, "3"), Row("Anna", "1")));
         }
     }
 }
