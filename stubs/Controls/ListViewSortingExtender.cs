@@ -53,16 +53,6 @@ namespace PELMEDEX.Statistics.UI.Controls.ListViewSortingExtensions
             return (EventHandler<PreSortEventArgs>)element.GetValue(PreSortEventProperty);
         }
 
-        public static void SetPreSortEvent(DependencyObject element, EventHandler<PreSortEventArgs> value)
-        {
-            element.SetValue(PreSortEventProperty, value);
-        }
-
-        public static int GetSortColumnIndex(DependencyObject element)
-        {
-            return (int)element.GetValue(SortColumnIndexProperty);
-        }
-
         public static ListSortDirection? GetColumnSortDirection(DependencyObject element)
         {
             return (ListSortDirection?)element.GetValue(ColumnSortDirectionProperty);

@@ -324,22 +324,12 @@ namespace PELMEDEX.Statistics.UI.DataModel
     {
     }
 
-    // The container of the statistics services: Resolve gives the registered instance, and makes and
-    // keeps one on first use when none was registered.
+    // The container of the statistics services: Resolve makes one instance of a type on first use and
+    // keeps it.
     public static class IoCStatistic
     {
         private static readonly object _Lock = new object();
         private static readonly Dictionary<Type, object> _Instances = new Dictionary<Type, object>();
-
-        public static void Register<T>(T instance) where T : class
-        {
-            Guard.ArgumentNotNull(instance, "instance");
-
-            lock (_Lock)
-            {
-                _Instances[typeof(T)] = instance;
-            }
-        }
 
         public static T Resolve<T>() where T : class, new()
         {

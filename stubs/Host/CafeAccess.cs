@@ -21,8 +21,6 @@ namespace PELMEDEX.Cafe.Interface.Access
 
     public interface IAccessMonitor
     {
-        IAccessDescriptor AccessDescriptor { get; }
-
         bool HasAccess { get; }
     }
 
@@ -38,18 +36,11 @@ namespace PELMEDEX.Cafe.Interface.Access
         {
             Guard.ArgumentNotNull(accessDescriptor, "accessDescriptor");
 
-            return new RefusedAccessMonitor(accessDescriptor);
+            return new RefusedAccessMonitor();
         }
 
         private sealed class RefusedAccessMonitor : IAccessMonitor
         {
-            public RefusedAccessMonitor(IAccessDescriptor accessDescriptor)
-            {
-                AccessDescriptor = accessDescriptor;
-            }
-
-            public IAccessDescriptor AccessDescriptor { get; private set; }
-
             public bool HasAccess
             {
                 get { return false; }

@@ -21,8 +21,6 @@ namespace PELMEDEX.Cafe.Categories.Interface
         string Name { get; }
 
         string ToolTip { get; }
-
-        IImageContainer Icon { get; }
     }
 
     public interface IRegisteredProduct
@@ -112,8 +110,6 @@ namespace PELMEDEX.Cafe.CategoriesModule
                 Id = id;
                 Name = name;
                 ToolTip = toolTip;
-                Icon = icon;
-                Tag = tag;
             }
 
             public ICafeModule Module { get; private set; }
@@ -123,10 +119,6 @@ namespace PELMEDEX.Cafe.CategoriesModule
             public string Name { get; private set; }
 
             public string ToolTip { get; private set; }
-
-            public IImageContainer Icon { get; private set; }
-
-            public object Tag { get; private set; }
         }
     }
 }
@@ -177,10 +169,6 @@ namespace PELMEDEX.Cafe.Interface.Content
     public interface IRegisteredView
     {
         ICafeModule Module { get; }
-
-        IRegisteredCategory Category { get; }
-
-        IRegisteredProduct Product { get; }
 
         string Id { get; }
 
@@ -249,21 +237,14 @@ namespace PELMEDEX.Cafe.Interface.Content
             public RegisteredView(ICafeModule module, IRegisteredCategory category, IRegisteredProduct product, string id, string name, string description, IImageContainer icon, object tag, ContentAssociation associations)
             {
                 Module = module;
-                Category = category;
-                Product = product;
                 Id = id;
                 Name = name;
                 Description = description;
                 Icon = icon;
-                Tag = tag;
                 Associations = associations;
             }
 
             public ICafeModule Module { get; private set; }
-
-            public IRegisteredCategory Category { get; private set; }
-
-            public IRegisteredProduct Product { get; private set; }
 
             public string Id { get; private set; }
 
@@ -272,8 +253,6 @@ namespace PELMEDEX.Cafe.Interface.Content
             public string Description { get; private set; }
 
             public IImageContainer Icon { get; private set; }
-
-            public object Tag { get; private set; }
 
             public ContentAssociation Associations { get; private set; }
 
@@ -340,15 +319,7 @@ namespace PELMEDEX.Cafe.Interface.Content
 
     public interface IContentView
     {
-        IRegisteredView RegisteredView { get; }
-
         string Id { get; }
-
-        string Title { get; }
-
-        string Description { get; }
-
-        IImageContainer Icon { get; }
 
         object Content { get; }
 
@@ -396,7 +367,7 @@ namespace PELMEDEX.Cafe.Interface.Content
 
         public IContentView AddNew<TView>(IRegisteredView registeredView, string id, string title, string description, IImageContainer icon, object tag, TView content)
         {
-            var view = new ContentView(registeredView, id, title, description, icon, tag, content);
+            var view = new ContentView(id, content);
             lock (_Lock)
             {
                 _Views.Add(view);
@@ -421,29 +392,14 @@ namespace PELMEDEX.Cafe.Interface.Content
         {
             private readonly BehaviorList _Behaviors = new BehaviorList();
 
-            public ContentView(IRegisteredView registeredView, string id, string title, string description, IImageContainer icon, object tag, object content)
+            public ContentView(string id, object content)
             {
-                RegisteredView = registeredView;
                 Id = id;
-                Title = title;
-                Description = description;
-                Icon = icon;
-                Tag = tag;
                 Content = content;
                 PersistableViewState = new ContentViewState(id);
             }
 
-            public IRegisteredView RegisteredView { get; private set; }
-
             public string Id { get; private set; }
-
-            public string Title { get; private set; }
-
-            public string Description { get; private set; }
-
-            public IImageContainer Icon { get; private set; }
-
-            public object Tag { get; private set; }
 
             public object Content { get; private set; }
 

@@ -72,8 +72,6 @@ namespace PELMEDEX.Cafe.Interface.Application
         string Name { get; }
 
         string ToolTip { get; }
-
-        IImageContainer Icon { get; }
     }
 
     public interface IApplicationService
@@ -164,7 +162,6 @@ namespace PELMEDEX.Cafe.Interface.Application
                 Id = id;
                 Name = name;
                 ToolTip = toolTip;
-                Icon = icon;
             }
 
             public string Id { get; private set; }
@@ -172,8 +169,6 @@ namespace PELMEDEX.Cafe.Interface.Application
             public string Name { get; private set; }
 
             public string ToolTip { get; private set; }
-
-            public IImageContainer Icon { get; private set; }
         }
     }
 }
