@@ -372,7 +372,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsView
 
             // Works on the same group list the view uses; ApplyChanges writes the dialog's choices
             // into it only after OK.
-            using (var statisticGroupsSelectionVM = new StatisticGroupsSelectionViewModel(_StatisticGroups, initialSelectedGroup))
+            using (var statisticGroupsSelectionVM = new StatisticGroupsSelectionViewModel(StatisticGroups, initialSelectedGroup))
             {
                 try
                 {

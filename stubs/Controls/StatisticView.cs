@@ -1,6 +1,7 @@
-// Stand-in for the maker's statistic view base (PELMEDEX.Supervisor.Common.Module.StatisticView): a UserControl that drives its ISupervisorViewModel (saved state or new-view wizard before creation, session when first loaded, then the wizard's parameter queries, hibernation while unloaded, saved state on request, disposal).
+// Stand-in for the maker's statistic view base (PELMEDEX.Supervisor.Common.Module.StatisticView): a UserControl that drives its ISupervisorViewModel (saved state or new-view wizard before creation, session when first loaded once the saved state is verified, then the wizard's parameter queries, hibernation while unloaded, saved state on request, disposal).
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Windows;
 using System.Windows.Controls;
@@ -22,6 +23,7 @@ namespace PELMEDEX.Supervisor.Common.Module.StatisticView
         private bool _Initialized;
         private bool _Disposed;
         private List<Action> _HeldQueries;
+        private HydrationVerifying _Hydration;
 
         public StatisticView(string viewStateId)
         {
@@ -51,7 +53,8 @@ namespace PELMEDEX.Supervisor.Common.Module.StatisticView
                 {
                     serializedData = (List<SerializedType>)_StateSerializer.Deserialize(reader);
                 }
-                SupervisorViewModel.Hydrate(serializedData);
+                // A result still being verified is waited for before the view model gets its session.
+                _Hydration = SupervisorViewModel.Hydrate(serializedData) as HydrationVerifying;
                 return true;
             }
             // The wizard's parameter queries are answered once the view has its session.
@@ -129,6 +132,10 @@ namespace PELMEDEX.Supervisor.Common.Module.StatisticView
             }
             if (!_Initialized)
             {
+                if (HydrationPending())
+                {
+                    return;
+                }
                 _Initialized = true;
                 SupervisorViewModel.InitializeViewModel(ComponentContainerLocator.RootComponentContainer.Resolve<Session>());
                 if (_HeldQueries != null)
@@ -139,6 +146,37 @@ namespace PELMEDEX.Supervisor.Common.Module.StatisticView
                 return;
             }
             SupervisorViewModel.IsHibernated = false;
+        }
+
+        // True while the saved state handed over is still being verified; the view is loaded again once
+        // it is.
+        private bool HydrationPending()
+        {
+            var hydration = _Hydration;
+            if (hydration == null)
+            {
+                return false;
+            }
+            hydration.PropertyChanged -= HydrationVerified;
+            hydration.PropertyChanged += HydrationVerified;
+            if (hydration.Result == null)
+            {
+                return true;
+            }
+            hydration.PropertyChanged -= HydrationVerified;
+            _Hydration = null;
+            return false;
+        }
+
+        private void HydrationVerified(object sender, PropertyChangedEventArgs e)
+        {
+            Dispatcher.BeginInvoke(new Action(() =>
+            {
+                if (IsLoaded && !_Disposed)
+                {
+                    ViewLoaded(this, null);
+                }
+            }));
         }
 
         private void ViewUnloaded(object sender, RoutedEventArgs e)
