@@ -366,6 +366,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
 
                 // Set it so that upon hydration, the queue can be reapplied
                 _SelectedQueueName = value;
+                OnPropertyChanged("TooltipOnTab");
                 // Recording the name per queue type lets a later type switch or a hydration
                 // reselect the same queue.
                 _QueueMap[_QueueTypeParameter.SelectedQueueType] = value;
@@ -1325,7 +1326,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
         private IImageContainer GetAgentPicture()
         {
             var pictureService = ComponentResolverExtensions.Resolve<IUserPictureService>(ComponentContainerLocator.RootComponentContainer);
-            if (null != SelectedQueueName.Value)
+            if (null != SelectedQueueName && null != SelectedQueueName.Value)
                 return pictureService.GetUserPicture(SelectedQueueName.Value, pictureService.GetDefaultUserPictureSize());
             return null;
         }
@@ -1333,7 +1334,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
         private IImageContainer GetAgentLocation()
         {
             var pictureService = ComponentResolverExtensions.Resolve<IUserPictureService>(ComponentContainerLocator.RootComponentContainer);
-            if (null != SelectedQueueName.Value)
+            if (null != SelectedQueueName && null != SelectedQueueName.Value)
                 return pictureService.GetLocationPicture(SelectedQueueName.Value, pictureService.GetDefaultLocationPictureSize());
             return null;
         }

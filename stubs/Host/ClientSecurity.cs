@@ -135,4 +135,10 @@ namespace PELMEDEX.Client.Common.UI.Interactions
     public interface IInteractionFormManager
     {
     }
+
+    // The host's form manager, registered so that the queue toolbar offers Properties (the command
+    // opens the form itself).
+    public class InteractionFormManager : IInteractionFormManager
+    {
+    }
 }

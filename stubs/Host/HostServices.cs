@@ -10,6 +10,7 @@ using PELMEDEX.Cafe.Interface.Connection;
 using PELMEDEX.Cafe.Interface.Content;
 using PELMEDEX.Client.Common.Security;
 using PELMEDEX.Client.Common.Server;
+using PELMEDEX.Client.Common.UI.Interactions;
 using PELMEDEX.Client.Common.UI.UserPicture;
 using PELMEDEX.Components;
 using PELMEDEX.IceLib.Connection;
@@ -48,6 +49,7 @@ namespace PELMEDEX.Cafe.Interface.Services
             container.Register<IUserAccessListPermissions>(userPermissions);
             container.Register<IUserPictureService>(UserPictureService);
             container.Register<IListenToQueueService>(new ListenToQueueService(canListenToQueues));
+            container.Register<IInteractionFormManager>(new InteractionFormManager());
             ComponentContainerLocator.RootComponentContainer = container;
 
             // What it fetches from the service registry (ServicesManager.Get).

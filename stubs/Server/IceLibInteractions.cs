@@ -1,4 +1,4 @@
-// Stand-in for the maker's server interactions library (PELMEDEX.IceLib.Interactions): queue and interaction types, queue ids, interactions, the interactions each queue holds and the queues a session watches.
+// Stand-in for the maker's server interactions library (PELMEDEX.IceLib.Interactions): queue and interaction types, queue ids, interactions, the interactions each queue holds, whether it is suspended, and the queues a session watches.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -132,13 +132,14 @@ namespace PELMEDEX.IceLib.Interactions
 
     /// <summary>
     /// The interactions side of one session, one instance per session: it holds the interactions
-    /// of each queue.
+    /// of each queue and which queues are suspended.
     /// </summary>
     public class InteractionsManager
     {
         private static readonly ConditionalWeakTable<Session, InteractionsManager> _Instances = new ConditionalWeakTable<Session, InteractionsManager>();
         private readonly object _Lock = new object();
         private readonly Dictionary<QueueId, List<Interaction>> _QueueInteractions = new Dictionary<QueueId, List<Interaction>>();
+        private readonly HashSet<QueueId> _SuspendedQueues = new HashSet<QueueId>();
 
         private InteractionsManager(Session session)
         {
@@ -162,6 +163,35 @@ namespace PELMEDEX.IceLib.Interactions
             if (handler != null)
             {
                 handler(this, EventArgs.Empty);
+            }
+        }
+
+        // Raised when whoever plays the server suspends or resumes a queue.
+        public event EventHandler QueueSuspendedChanged;
+
+        // Set by whoever plays the server: the queue is suspended (true) or resumed (false).
+        public void SetQueueSuspended(QueueId queueId, bool isSuspended)
+        {
+            Guard.ArgumentNotNull(queueId, "queueId");
+            lock (_Lock)
+            {
+                if (isSuspended ? !_SuspendedQueues.Add(queueId) : !_SuspendedQueues.Remove(queueId))
+                {
+                    return;
+                }
+            }
+            var handler = QueueSuspendedChanged;
+            if (handler != null)
+            {
+                handler(this, EventArgs.Empty);
+            }
+        }
+
+        public bool IsQueueSuspended(QueueId queueId)
+        {
+            lock (_Lock)
+            {
+                return queueId != null && _SuspendedQueues.Contains(queueId);
             }
         }
 

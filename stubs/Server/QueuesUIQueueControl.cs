@@ -671,6 +671,8 @@ namespace PELMEDEX.Queues.UI.QueueControl
             QueueInteractionsFilters = new QueueInteractionsFilters();
             QueueListViewControl = new QueueListViewControl(QueueInteractionsFilters);
             ColumnConfigurationsWatcher = new QueueColumnConfigurationsWatcher();
+            QueueListViewControl.Changed += UpdateIsQueueSuspended;
+            InteractionsManager.GetInstance(session).QueueSuspendedChanged += UpdateIsQueueSuspended;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
@@ -716,11 +718,11 @@ namespace PELMEDEX.Queues.UI.QueueControl
             }
         }
 
-        // Set by whoever plays the server when the watched queue is suspended or resumed.
+        // Whether the server holds the watched queue suspended.
         public bool IsQueueSuspended
         {
             get { return _IsQueueSuspended; }
-            set
+            private set
             {
                 if (value == _IsQueueSuspended)
                 {
@@ -812,7 +814,8 @@ namespace PELMEDEX.Queues.UI.QueueControl
             InteractionContextMenuEventHandlerFunction(sender, e);
         }
 
-        // Offers every available column, checked when shown; choosing one shows or hides it.
+        // Offers every available column, checked when shown; choosing one shows or hides it. The
+        // last entry opens the queue's options dialog.
         public void ColumnHeaderContextMenuEventHandler(object sender, ContextMenuEventArgs e)
         {
             var element = sender as FrameworkElement;
@@ -840,6 +843,10 @@ namespace PELMEDEX.Queues.UI.QueueControl
                 };
                 menu.Items.Add(item);
             }
+            var options = new MenuItem { Header = "Options..." };
+            options.Click += (s, a) => OpenOptionsDialog();
+            menu.Items.Add(new Separator());
+            menu.Items.Add(options);
             element.ContextMenu = menu;
         }
 
@@ -853,6 +860,8 @@ namespace PELMEDEX.Queues.UI.QueueControl
             DeInitializeToolbar();
             StopQueueWatch(null);
             ColumnConfigurationsWatcher.StopWatching();
+            QueueListViewControl.Changed -= UpdateIsQueueSuspended;
+            InteractionsManager.GetInstance(Session).QueueSuspendedChanged -= UpdateIsQueueSuspended;
         }
 
         protected virtual void InitializeQueueColumns(QueueColumnsCollection queueColumns)
@@ -932,6 +941,13 @@ namespace PELMEDEX.Queues.UI.QueueControl
             var text = string.Join(Environment.NewLine,
                 new[] { GetAttribute(keywordsAttributeName), GetAttribute(numberSpottedAttributeName) }.Where(s => !string.IsNullOrEmpty(s)));
             CafeMessageBox.Show(text, title, CafeMessageBoxButtonGroup.OK, CafeMessageBoxIcon.Information);
+        }
+
+        // Follows the server's suspended state of the watched queue; a queue not watched is not suspended.
+        private void UpdateIsQueueSuspended(object sender, EventArgs e)
+        {
+            var queue = QueueListViewControl.WatchedQueue;
+            IsQueueSuspended = queue != null && queue.InteractionsManager.IsQueueSuspended(queue.QueueId);
         }
 
         private void ApplyVisibleColumns()
