@@ -671,8 +671,7 @@ namespace PELMEDEX.Queues.UI.QueueControl
             QueueInteractionsFilters = new QueueInteractionsFilters();
             QueueListViewControl = new QueueListViewControl(QueueInteractionsFilters);
             ColumnConfigurationsWatcher = new QueueColumnConfigurationsWatcher();
-            QueueListViewControl.Changed += UpdateIsQueueSuspended;
-            InteractionsManager.GetInstance(session).QueueSuspendedChanged += UpdateIsQueueSuspended;
+            QueueListViewControl.Changed += QueueListViewControlChanged;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
@@ -860,8 +859,7 @@ namespace PELMEDEX.Queues.UI.QueueControl
             DeInitializeToolbar();
             StopQueueWatch(null);
             ColumnConfigurationsWatcher.StopWatching();
-            QueueListViewControl.Changed -= UpdateIsQueueSuspended;
-            InteractionsManager.GetInstance(Session).QueueSuspendedChanged -= UpdateIsQueueSuspended;
+            QueueListViewControl.Changed -= QueueListViewControlChanged;
         }
 
         protected virtual void InitializeQueueColumns(QueueColumnsCollection queueColumns)
@@ -943,7 +941,19 @@ namespace PELMEDEX.Queues.UI.QueueControl
             CafeMessageBox.Show(text, title, CafeMessageBoxButtonGroup.OK, CafeMessageBoxIcon.Information);
         }
 
-        // Follows the server's suspended state of the watched queue; a queue not watched is not suspended.
+        // Follows the server's suspended state of the watched queue while one is watched.
+        private void QueueListViewControlChanged(object sender, EventArgs e)
+        {
+            var manager = InteractionsManager.GetInstance(Session);
+            manager.QueueSuspendedChanged -= UpdateIsQueueSuspended;
+            if (QueueListViewControl.IsWatching)
+            {
+                manager.QueueSuspendedChanged += UpdateIsQueueSuspended;
+            }
+            UpdateIsQueueSuspended(sender, e);
+        }
+
+        // A queue not watched is not suspended.
         private void UpdateIsQueueSuspended(object sender, EventArgs e)
         {
             var queue = QueueListViewControl.WatchedQueue;
