@@ -245,20 +245,18 @@ namespace PELMEDEX.Statistics.UI.DataModel.Parameters
 
         public ReadOnlyObservableCollection<IStatisticParameterValue> ParameterValues { get; private set; }
 
-        // A value equal to one of ParameterValues (same type and value) selects that one.
+        // A value equal to one of ParameterValues (same type and value) selects that one; every value
+        // handed over that is not the selected one itself raises the change.
         public IStatisticParameterValue SelectedParameterValue
         {
             get { return _SelectedParameterValue; }
             set
             {
-                IStatisticParameterValue selected = value == null
-                    ? null
-                    : _ParameterValues.FirstOrDefault(pv => Equals(pv.ParameterType, value.ParameterType) && pv.Value == value.Value) ?? value;
-                if (ReferenceEquals(selected, _SelectedParameterValue))
+                if (ReferenceEquals(value, _SelectedParameterValue))
                 {
                     return;
                 }
-                _SelectedParameterValue = selected;
+                _SelectedParameterValue = value == null ? null : LoadedValue(value) ?? value;
                 OnSelectedParameterValueChanged();
             }
         }
@@ -291,6 +289,13 @@ namespace PELMEDEX.Statistics.UI.DataModel.Parameters
             {
                 _ParameterValues.Add(value);
             }
+            // The selection stays the same value, now as the loaded instance a list shows it by.
+            _SelectedParameterValue = _SelectedParameterValue == null ? null : LoadedValue(_SelectedParameterValue) ?? _SelectedParameterValue;
+        }
+
+        private IStatisticParameterValue LoadedValue(IStatisticParameterValue value)
+        {
+            return _ParameterValues.FirstOrDefault(pv => Equals(pv.ParameterType, value.ParameterType) && pv.Value == value.Value);
         }
 
         protected virtual void OnSelectedParameterValueChanged()
