@@ -16,7 +16,7 @@ namespace PELMEDEX.Statistics.UI.Controls
 {
     /// <summary>
     /// What a statistic list shows: a header for the parameter column, a column per visible statistic
-    /// of the group, and the rows of the watched list.
+    /// of the group (Statistics follows them as they change), and the rows of the watched list.
     /// </summary>
     public class StatisticListViewModel : INotifyPropertyChanged, IDisposable
     {
@@ -50,7 +50,7 @@ namespace PELMEDEX.Statistics.UI.Controls
 
         public IEnumerable<Statistic> Statistics
         {
-            get { return _StatisticGroup == null ? Enumerable.Empty<Statistic>() : _StatisticGroup[StatisticVisibility.Visible].ToList(); }
+            get { return _StatisticGroup == null ? Enumerable.Empty<Statistic>() : _StatisticGroup[StatisticVisibility.Visible]; }
         }
 
         public WatchedStatisticList WatchedStatisticList
