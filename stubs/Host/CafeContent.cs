@@ -460,12 +460,6 @@ namespace PELMEDEX.Cafe.Interface.Services
         private readonly List<KeyValuePair<ICafeModule, IProxiedViewFactory>> _Factories = new List<KeyValuePair<ICafeModule, IProxiedViewFactory>>();
         private readonly ContentGroup _ContentGroup = new ContentGroup();
 
-        // The open views.
-        public IContentGroup ContentGroup
-        {
-            get { return _ContentGroup; }
-        }
-
         public void SetModuleFactory(ICafeModule module, IProxiedViewFactory factory)
         {
             Guard.ArgumentNotNull(factory, "factory");

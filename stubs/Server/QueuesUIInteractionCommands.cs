@@ -62,11 +62,6 @@ namespace PELMEDEX.Queues.UI.InteractionCommands
             get { return false; }
         }
 
-        protected ISelectedInteraction SelectedInteraction
-        {
-            get { return _SelectedInteraction; }
-        }
-
         public bool CanExecute(object parameter)
         {
             return SelectedQueueInteraction() != null;

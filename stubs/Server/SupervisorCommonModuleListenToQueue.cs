@@ -1,4 +1,4 @@
-// Stand-in for the maker's listen-to-queue service (PELMEDEX.Supervisor.Common.Module.ListenToQueue): which queue the supervisor listens to, and the queue view that offers its current queue.
+// Stand-in for the maker's listen-to-queue service (PELMEDEX.Supervisor.Common.Module.ListenToQueue): which queue the supervisor listens to, and the queue view contract.
 using System;
 using PELMEDEX.IceLib.Interactions;
 
@@ -6,7 +6,6 @@ namespace PELMEDEX.Supervisor.Common.Module.ListenToQueue
 {
     public interface IQueueViewModel
     {
-        QueueId CurrentQueue { get; }
     }
 
     public interface IListenToQueueService
