@@ -111,6 +111,7 @@ namespace PELMEDEX.Statistics.UI.Controls
         private readonly Dictionary<object, WatchedStatistic> _Watched = new Dictionary<object, WatchedStatistic>();
         private readonly Func<Statistic, object> _LookupKey;
         private readonly INotifyCollectionChanged _VisibleStatistics;
+        private volatile List<WatchedStatistic> _Shown = new List<WatchedStatistic>();
 
         protected WatchedStatisticRows(StatisticGroup statisticGroup, Func<Statistic, object> lookupKey)
         {
@@ -128,15 +129,18 @@ namespace PELMEDEX.Statistics.UI.Controls
 
         public ReadOnlyObservableCollection<WatchedStatisticRow> Rows { get; private set; }
 
+        // What the rows show, as of their last change: the watcher service reads it on the server's
+        // thread too, while the rows change on the main thread.
         public IEnumerable<WatchedStatistic> WatchedStatistics
         {
-            get { return _Rows.SelectMany(row => row.AllRows).SelectMany(row => row.WatchedStatistics).ToList(); }
+            get { return _Shown; }
         }
 
         public virtual void Dispose()
         {
             _VisibleStatistics.CollectionChanged -= VisibleStatisticsChanged;
             _Rows.Clear();
+            _Shown = new List<WatchedStatistic>();
         }
 
         protected ObservableCollection<WatchedStatisticRow> RowCollection
@@ -151,9 +155,10 @@ namespace PELMEDEX.Statistics.UI.Controls
             return row;
         }
 
-        // Statistics newly shown get the last value reported, when this is being watched.
+        // Takes what the rows now show; statistics newly shown get the last value reported, when this is being watched.
         protected void ShowLastValues()
         {
+            _Shown = _Rows.SelectMany(row => row.AllRows).SelectMany(row => row.WatchedStatistics).ToList();
             IoCStatistic.Resolve<StatisticWatcherService>().ShowLastValues(this);
         }
 
@@ -181,6 +186,7 @@ namespace PELMEDEX.Statistics.UI.Controls
             {
                 RowCollection.Add(CreateRow(null, new[] { value }));
             }
+            ShowLastValues();
         }
     }
 
@@ -203,6 +209,7 @@ namespace PELMEDEX.Statistics.UI.Controls
             _Types = hierarchicalParameter.InitialFilter.Select(value => value.ParameterType).ToList();
             _ValueFilter = hierarchicalParameter.ValueFilter;
             UpdateLevel(RowCollection, null, new List<IStatisticParameterValue>());
+            ShowLastValues();
             StatisticParameterValueCatalog.ParameterValuesChanged += CatalogChanged;
         }
 

@@ -284,7 +284,8 @@ namespace PELMEDEX.Statistics.UI.DataModel
                     : group != null ? group.WatchedStatistics
                     : Enumerable.Empty<WatchedStatistic>();
 
-                foreach (WatchedStatistic statistic in statistics.Where(ws => Equals(ws.Statistic.LookupKey, lookupKey)).ToList())
+                // Copied first: a group's list is the one its view shows, and the main thread may change it meanwhile.
+                foreach (WatchedStatistic statistic in statistics.ToList().Where(ws => Equals(ws.Statistic.LookupKey, lookupKey)))
                 {
                     Deliver(buffer, statistic, value);
                 }

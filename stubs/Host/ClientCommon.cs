@@ -30,26 +30,26 @@ namespace PELMEDEX
             {
                 // Queued and waited for rather than Invoke, which Mono's WindowsBase does not carry out
                 // from another thread; a fault is thrown again on the calling thread, as Invoke does.
+                // The event is not disposed: a waiter that is aborted (Call Activity aborts its loader
+                // thread) leaves the queued work to set it later on the main thread.
                 ExceptionDispatchInfo fault = null;
-                using (var done = new ManualResetEvent(false))
+                var done = new ManualResetEvent(false);
+                dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() =>
                 {
-                    dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() =>
+                    try
                     {
-                        try
-                        {
-                            action();
-                        }
-                        catch (Exception exception)
-                        {
-                            fault = ExceptionDispatchInfo.Capture(exception);
-                        }
-                        finally
-                        {
-                            done.Set();
-                        }
-                    }));
-                    done.WaitOne();
-                }
+                        action();
+                    }
+                    catch (Exception exception)
+                    {
+                        fault = ExceptionDispatchInfo.Capture(exception);
+                    }
+                    finally
+                    {
+                        done.Set();
+                    }
+                }));
+                done.WaitOne();
                 if (fault != null)
                 {
                     fault.Throw();
@@ -155,7 +155,8 @@ namespace PELMEDEX.Client.Common.Threading
         {
             Guard.ArgumentNotNull(action, "action");
 
-            Task.Factory.StartNew(action).ContinueWith(task =>
+            // On the thread pool even when called from a task on the UI's scheduler (TaskScheduler.Current).
+            Task.Factory.StartNew(action, CancellationToken.None, TaskCreationOptions.None, TaskScheduler.Default).ContinueWith(task =>
             {
                 if (task.IsFaulted)
                 {
