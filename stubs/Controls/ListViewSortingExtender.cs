@@ -234,7 +234,11 @@ namespace PELMEDEX.Statistics.UI.Controls.ListViewSortingExtensions
             {
                 return;
             }
-            ColumnWidthList = columns.Select(column => new ColumnWidth { Id = ColumnId(column), Width = column.ActualWidth }).ToList();
+            // A column's set width (resized or applied), else its laid-out width; a column not laid out
+            // yet has none to keep.
+            ColumnWidthList = columns.Select(column => new ColumnWidth { Id = ColumnId(column), Width = double.IsNaN(column.Width) ? column.ActualWidth : column.Width })
+                                     .Where(width => width.Width > 0)
+                                     .ToList();
         }
 
         public void ApplyColumnWidths()

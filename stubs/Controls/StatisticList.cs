@@ -297,8 +297,8 @@ namespace PELMEDEX.Statistics.UI.Controls
 
     /// <summary>
     /// The expanded rows of the TreeView it is attached to (the ExpandedRows attached property), whose
-    /// items are WatchedStatisticRow: Obtain reads them, Apply expands the rows again by id; the list is
-    /// applied again whenever the tree's items change.
+    /// items are WatchedStatisticRow: Obtain reads them, Apply expands the rows again by id; a row added
+    /// later at any level takes its saved state, the rows already there keep theirs.
     /// </summary>
     public class StatisticTreeListExpandedRows
     {
@@ -336,11 +336,11 @@ namespace PELMEDEX.Statistics.UI.Controls
 
         public void ApplyExpandedRows()
         {
-            if (_TreeView == null || TreeListRowList == null)
+            if (_TreeView == null)
             {
                 return;
             }
-            Apply(_TreeView.Items.OfType<WatchedStatisticRow>().ToList(), TreeListRowList);
+            Apply(_TreeView.Items.OfType<WatchedStatisticRow>().ToList());
         }
 
         private static List<TreeListRow> Obtain(IEnumerable<WatchedStatisticRow> rows)
@@ -350,20 +350,29 @@ namespace PELMEDEX.Statistics.UI.Controls
                        .ToList();
         }
 
-        private static void Apply(IList<WatchedStatisticRow> rows, IEnumerable<TreeListRow> saved)
+        // Gives the rows and their child rows their saved state, and follows their child rows.
+        private void Apply(IEnumerable<WatchedStatisticRow> rows)
         {
-            foreach (TreeListRow savedRow in saved.Where(r => r != null))
+            var saved = new Dictionary<string, bool>();
+            Flatten(TreeListRowList, saved);
+            foreach (WatchedStatisticRow row in rows.SelectMany(r => r.AllRows).ToList())
             {
-                WatchedStatisticRow row = rows.FirstOrDefault(r => r.Id == savedRow.Id);
-                if (row == null)
+                bool expanded;
+                if (saved.TryGetValue(row.Id, out expanded))
                 {
-                    continue;
+                    row.IsExpanded = expanded;
                 }
-                row.IsExpanded = savedRow.Expanded;
-                if (savedRow.Children != null)
-                {
-                    Apply(row.Children, savedRow.Children);
-                }
+                ((INotifyCollectionChanged)row.Children).CollectionChanged -= RowsChanged;
+                ((INotifyCollectionChanged)row.Children).CollectionChanged += RowsChanged;
+            }
+        }
+
+        private static void Flatten(IEnumerable<TreeListRow> rows, Dictionary<string, bool> saved)
+        {
+            foreach (TreeListRow row in (rows ?? Enumerable.Empty<TreeListRow>()).Where(r => r != null && r.Id != null))
+            {
+                saved[row.Id] = row.Expanded;
+                Flatten(row.Children, saved);
             }
         }
 
@@ -377,21 +386,33 @@ namespace PELMEDEX.Statistics.UI.Controls
             var oldRows = e.OldValue as StatisticTreeListExpandedRows;
             if (oldRows != null)
             {
-                ((INotifyCollectionChanged)treeView.Items).CollectionChanged -= oldRows.TreeItemsChanged;
+                ((INotifyCollectionChanged)treeView.Items).CollectionChanged -= oldRows.RowsChanged;
                 oldRows._TreeView = null;
             }
             var newRows = e.NewValue as StatisticTreeListExpandedRows;
             if (newRows != null)
             {
                 newRows._TreeView = treeView;
-                ((INotifyCollectionChanged)treeView.Items).CollectionChanged += newRows.TreeItemsChanged;
+                ((INotifyCollectionChanged)treeView.Items).CollectionChanged += newRows.RowsChanged;
                 newRows.ApplyExpandedRows();
             }
         }
 
-        private void TreeItemsChanged(object sender, NotifyCollectionChangedEventArgs e)
+        // The tree's rows or a row's child rows changed: all rows again after a reset, else the added ones.
+        private void RowsChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            ApplyExpandedRows();
+            if (_TreeView == null)
+            {
+                return;
+            }
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                ApplyExpandedRows();
+            }
+            else if (e.Action == NotifyCollectionChangedAction.Add)
+            {
+                Apply(e.NewItems.OfType<WatchedStatisticRow>());
+            }
         }
     }
 

@@ -490,16 +490,17 @@ namespace PELMEDEX.Cafe.Interface.Services
         }
 
         // Host side: the states of the open views that persist, each statistic view's own saved state
-        // stored under its ViewStateId.
+        // stored under its ViewStateId (a view with nothing new to save keeps the state it had).
         public IList<ContentViewState> SaveWorkspace()
         {
             var viewStates = new List<ContentViewState>();
             foreach (var view in _ContentGroup.Views)
             {
                 var statisticView = view.Content as StatisticView;
-                if (statisticView != null)
+                var savedState = statisticView == null ? null : statisticView.SaveViewState();
+                if (savedState != null)
                 {
-                    view.PersistableViewState.Add(statisticView.ViewStateId, statisticView.SaveViewState());
+                    view.PersistableViewState.Add(statisticView.ViewStateId, savedState);
                 }
                 if (view.PersistableViewState.ShouldPersist)
                 {
