@@ -21,7 +21,6 @@ namespace PELMEDEX.Supervisor.Common.Module.StatisticView
         private static readonly XmlSerializer _StateSerializer = new XmlSerializer(typeof(List<SerializedType>));
 
         private bool _Initialized;
-        private bool _Restored;
         private bool _Disposed;
         private List<Action> _HeldQueries;
         private HydrationVerifying _Hydration;
@@ -54,7 +53,6 @@ namespace PELMEDEX.Supervisor.Common.Module.StatisticView
                 {
                     serializedData = (List<SerializedType>)_StateSerializer.Deserialize(reader);
                 }
-                _Restored = true;
                 // A result still being verified is waited for before the view model gets its session.
                 _Hydration = SupervisorViewModel.Hydrate(serializedData) as HydrationVerifying;
                 return true;
@@ -73,12 +71,12 @@ namespace PELMEDEX.Supervisor.Common.Module.StatisticView
 
         /// <summary>
         /// The view model's state to save, as text that PreCreateView takes back; null when there is
-        /// nothing new to save (a restored view not yet given its session, or a view model that gives
-        /// no data), so the state saved before stays.
+        /// nothing new to save (a view model not yet given its session, or one that gives no data), so
+        /// the state saved before stays.
         /// </summary>
         public string SaveViewState()
         {
-            if (_Restored && !_Initialized)
+            if (!_Initialized)
             {
                 return null;
             }
