@@ -1,5 +1,10 @@
-// Stand-in for the maker's client security and user services (PELMEDEX.Client.Common.Security, .UI.UserPicture, .UI.Interactions): the signed-in user's permissions as the host hands them, and user pictures.
+// Stand-in for the maker's client security and user services (PELMEDEX.Client.Common.Security, .UI.UserPicture, .UI.Interactions): the signed-in user's permissions as the host hands them, user pictures, and the interaction properties form.
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using PELMEDEX.IceLib.Interactions;
 using PELMEDEX.Queues.UI.QueueControl.UserPermissions;
 using PELMEDEX.ResourcesCommon;
 using PELMEDEX.Statistics.UI.DataModel.AlertService;
@@ -134,11 +139,26 @@ namespace PELMEDEX.Client.Common.UI.Interactions
     // The host's interaction form manager (interaction properties forms).
     public interface IInteractionFormManager
     {
+        void ShowProperties(Interaction interaction);
     }
 
-    // The host's form manager, registered so that the queue toolbar offers Properties (the command
-    // opens the form itself).
+    // The host's form manager: a plain window that lists the interaction's id, type and the
+    // attributes the server set on it.
     public class InteractionFormManager : IInteractionFormManager
     {
+        public void ShowProperties(Interaction interaction)
+        {
+            Guard.ArgumentNotNull(interaction, "interaction");
+
+            var lines = new[] { "Id: " + interaction.InteractionId, "Type: " + interaction.InteractionType }
+                .Concat(interaction.GetAttributes().Select(attribute => attribute.Key + ": " + attribute.Value));
+            new Window
+            {
+                Title = "Properties - " + interaction.InteractionId,
+                Content = new TextBox { Text = string.Join(Environment.NewLine, lines), IsReadOnly = true, VerticalScrollBarVisibility = ScrollBarVisibility.Auto },
+                Width = 400,
+                Height = 300
+            }.Show();
+        }
     }
 }

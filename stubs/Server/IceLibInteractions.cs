@@ -1,4 +1,4 @@
-// Stand-in for the maker's server interactions library (PELMEDEX.IceLib.Interactions): queue and interaction types, queue ids, interactions, the interactions each queue holds, whether it is suspended, and the queues a session watches.
+// Stand-in for the maker's server interactions library (PELMEDEX.IceLib.Interactions): queue and interaction types, queue ids, interactions, the interactions each queue holds, whether it is suspended, the queues a session watches, and the interaction commands that clients ask of the server.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -110,6 +110,15 @@ namespace PELMEDEX.IceLib.Interactions
             OnChanged();
         }
 
+        // The attributes the server set, by name.
+        public IList<KeyValuePair<string, string>> GetAttributes()
+        {
+            lock (_Lock)
+            {
+                return _Attributes.OrderBy(attribute => attribute.Key, StringComparer.Ordinal).ToList();
+            }
+        }
+
         // An attribute the interaction does not have reads as an empty string.
         public string GetAttribute(string name)
         {
@@ -187,6 +196,20 @@ namespace PELMEDEX.IceLib.Interactions
             }
         }
 
+        // Raised when a client asks the server to carry out an interaction command; whoever plays
+        // the server handles it.
+        public event EventHandler<InteractionCommandRequestedEventArgs> InteractionCommandRequested;
+
+        // A client's request: the command's id and the interaction it acts on.
+        internal void RequestInteractionCommand(string commandId, Interaction interaction)
+        {
+            var handler = InteractionCommandRequested;
+            if (handler != null)
+            {
+                handler(this, new InteractionCommandRequestedEventArgs(commandId, interaction));
+            }
+        }
+
         public bool IsQueueSuspended(QueueId queueId)
         {
             lock (_Lock)
@@ -212,6 +235,20 @@ namespace PELMEDEX.IceLib.Interactions
             Guard.ArgumentNotNull(session, "session");
             return _Instances.GetValue(session, s => new InteractionsManager(s));
         }
+    }
+
+    // An interaction command that a client asks the server to carry out.
+    public class InteractionCommandRequestedEventArgs : EventArgs
+    {
+        public InteractionCommandRequestedEventArgs(string commandId, Interaction interaction)
+        {
+            CommandId = commandId;
+            Interaction = interaction;
+        }
+
+        public string CommandId { get; private set; }
+
+        public Interaction Interaction { get; private set; }
     }
 
     /// <summary>

@@ -1,4 +1,4 @@
-// Stand-in for the maker's interaction commands (PELMEDEX.Queues.UI.InteractionCommands): commands on the selected interaction, the manager that holds them and the ordered filter that picks the toolbar's.
+// Stand-in for the maker's interaction commands (PELMEDEX.Queues.UI.InteractionCommands): commands on the selected interaction, the manager that holds them (its own hand each request to the server stand-in) and the ordered filter that picks the toolbar's.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -106,13 +106,17 @@ namespace PELMEDEX.Queues.UI.InteractionCommands
     }
 
     /// <summary>
-    /// Holds the interaction commands of a view. A command added with a right is held only when
-    /// the user has that right.
+    /// Holds the interaction commands of a view: its own commands, which hand the selected
+    /// interaction to the server, and those added to it. A command added with a right is held only
+    /// when the user has that right.
     /// </summary>
     public class InteractionCommandManager : IDisposable
     {
+        private static readonly string[] _OwnCommandNames = { "PickUp", "Transfer", "Disconnect", "Join", "Listen", "Coach", "Record", "Pause", "Private" };
+
         private readonly IUserPermissions _UserPermissions;
         private readonly ObservableCollection<IInteractionCommand> _Commands = new ObservableCollection<IInteractionCommand>();
+        private readonly List<ServerInteractionCommand> _OwnCommands;
 
         public InteractionCommandManager(Session session, ISelectedInteraction selectedInteraction, IUserPermissions userPermissions)
         {
@@ -123,6 +127,9 @@ namespace PELMEDEX.Queues.UI.InteractionCommands
             SelectedInteraction = selectedInteraction;
             _UserPermissions = userPermissions;
             Commands = new ReadOnlyObservableCollection<IInteractionCommand>(_Commands);
+            var interactionsManager = InteractionsManager.GetInstance(session);
+            _OwnCommands = _OwnCommandNames.Select(name => new ServerInteractionCommand(name, selectedInteraction, interactionsManager)).ToList();
+            _OwnCommands.ForEach(_Commands.Add);
         }
 
         public Session Session { get; private set; }
@@ -151,6 +158,29 @@ namespace PELMEDEX.Queues.UI.InteractionCommands
         public void Dispose()
         {
             _Commands.Clear();
+            _OwnCommands.ForEach(command => command.Dispose());
+        }
+
+        // One of the manager's own commands: it hands its id and the selected interaction to the server.
+        private sealed class ServerInteractionCommand : InteractionCommand, IDisposable
+        {
+            private readonly InteractionsManager _InteractionsManager;
+
+            public ServerInteractionCommand(string name, ISelectedInteraction selectedInteraction, InteractionsManager interactionsManager)
+                : base("PELMEDEX.InteractionCommand." + name, name, new IImageContainer(name), selectedInteraction)
+            {
+                _InteractionsManager = interactionsManager;
+            }
+
+            public void Dispose()
+            {
+                Detach();
+            }
+
+            protected override void Execute(Interaction interaction)
+            {
+                _InteractionsManager.RequestInteractionCommand(Id, interaction);
+            }
         }
     }
 

@@ -141,7 +141,8 @@ namespace PELMEDEX.Queues.UI.QueueControl
 
         public SelectedInteraction SelectedInteraction { get; private set; }
 
-        public QueueColumnsCollection WatchedColumns { get; private set; }
+        // The columns of the watched queue, else those of the list that shows its own queues.
+        public QueueColumnsCollection WatchedColumns { get; internal set; }
 
         internal InteractionQueue WatchedQueue { get; private set; }
 
@@ -404,6 +405,10 @@ namespace PELMEDEX.Queues.UI.QueueControl
                     var binderQueue = binder.WatchedQueue;
                     queues = binderQueue != null ? new List<InteractionQueue> { binderQueue } : null;
                     columns = binder.WatchedColumns;
+                }
+                else
+                {
+                    binder.WatchedColumns = columns;
                 }
             }
             var filters = _InteractionsFilters ?? (binder != null ? binder.InteractionsFilters : null);

@@ -62,7 +62,7 @@ namespace PELMEDEX.Supervisor.Common.Module.InteractionCommands
     }
 
     /// <summary>
-    /// Opens the properties form of the selected interaction (a plain window in this stand-in).
+    /// Opens the properties form of the selected interaction through the host's form manager.
     /// </summary>
     public class PropertiesCommand : InteractionCommand
     {
@@ -79,7 +79,7 @@ namespace PELMEDEX.Supervisor.Common.Module.InteractionCommands
 
         protected override void Execute(Interaction interaction)
         {
-            new Window { Title = Header + " - " + interaction.InteractionId, Width = 400, Height = 300 }.Show();
+            InteractionFormManager.ShowProperties(interaction);
         }
     }
 }
