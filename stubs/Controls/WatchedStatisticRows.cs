@@ -5,7 +5,6 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
-using System.Windows.Threading;
 using PELMEDEX.IceLib.Statistics;
 using PELMEDEX.Statistics.UI.DataModel;
 using PELMEDEX.Statistics.UI.DataModel.Parameters;
@@ -222,13 +221,7 @@ namespace PELMEDEX.Statistics.UI.Controls
         // The catalog may change on any thread; the rows change on the main thread.
         private void CatalogChanged(object sender, EventArgs e)
         {
-            Dispatcher dispatcher = MainThreadDispatcher.Dispatcher;
-            if (dispatcher != null && !dispatcher.CheckAccess())
-            {
-                dispatcher.BeginInvoke(new Action(Update));
-                return;
-            }
-            Update();
+            MainThreadDispatcher.BeginExecute(Update);
         }
 
         private void Update()

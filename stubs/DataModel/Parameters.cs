@@ -375,10 +375,11 @@ namespace PELMEDEX.Statistics.UI.DataModel.Parameters
         IEnumerable<IStatisticParameterValue> ParameterValues { get; }
     }
 
-    // Runs its query against the catalog once, raising QueryStarting and QueryFinished. Like a server
+    // Runs its query against the catalog, raising QueryStarting and QueryFinished. Like a server
     // round trip, the answer comes later: posted to the creating thread's context, else the thread
     // pool. A query made while a view is created is held until that view has its session
-    // (StatisticView sends it then).
+    // (StatisticView sends it then). Until disposed, it runs again on the main thread when the
+    // catalog changes the values it returns.
     public class ParameterFromQueryProvider : IParameterProvider
     {
         [ThreadStatic]
@@ -386,6 +387,7 @@ namespace PELMEDEX.Statistics.UI.DataModel.Parameters
 
         private readonly FilteredParameterQuery _Query;
         private volatile bool _Disposed;
+        private volatile bool _HasRun;
         private IList<IStatisticParameterValue> _ParameterValues = new List<IStatisticParameterValue>();
 
         public ParameterFromQueryProvider(FilteredParameterQuery query)
@@ -413,6 +415,7 @@ namespace PELMEDEX.Statistics.UI.DataModel.Parameters
             {
                 send();
             }
+            StatisticParameterValueCatalog.ParameterValuesChanged += CatalogChanged;
         }
 
         public event EventHandler QueryStarting;
@@ -427,6 +430,7 @@ namespace PELMEDEX.Statistics.UI.DataModel.Parameters
         public void Dispose()
         {
             _Disposed = true;
+            StatisticParameterValueCatalog.ParameterValuesChanged -= CatalogChanged;
         }
 
         // Holds the queries made on this thread from now on.
@@ -449,12 +453,30 @@ namespace PELMEDEX.Statistics.UI.DataModel.Parameters
             {
                 return;
             }
+            _HasRun = true;
             Raise(QueryStarting);
-            _ParameterValues = StatisticParameterValueCatalog.GetParameterValues(_Query.ParameterType, _Query.Filters)
+            _ParameterValues = QueryValues()
                 .Select(v => StatisticParameterValueFactory.CreateStatisticParameter(_Query.ParameterType, v, null))
                 .ToList()
                 .AsReadOnly();
             Raise(QueryFinished);
+        }
+
+        private IList<string> QueryValues()
+        {
+            return StatisticParameterValueCatalog.GetParameterValues(_Query.ParameterType, _Query.Filters);
+        }
+
+        // Once the query has run, the catalog's change runs it again when its values differ.
+        private void CatalogChanged(object sender, EventArgs e)
+        {
+            MainThreadDispatcher.BeginExecute(() =>
+            {
+                if (_HasRun && !QueryValues().SequenceEqual(_ParameterValues.Select(value => value.Value)))
+                {
+                    RunQuery();
+                }
+            });
         }
 
         private void Raise(EventHandler handler)

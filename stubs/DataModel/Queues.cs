@@ -57,7 +57,8 @@ namespace PELMEDEX.Statistics.UI.DataModel.Queues
     }
 
     // The queue types the user may view; selecting one loads that type's queue names from the catalog
-    // (values of QueueNameParameter.QueueNameId under the queue type value).
+    // (values of QueueNameParameter.QueueNameId under the queue type value), and loads them again
+    // when the catalog changes them.
     public class QueueTypeParameter : StatisticParameter
     {
         public static readonly ParameterTypeId QueueTypeId = new ParameterTypeId("PELMEDEX.Queue:Type");
@@ -82,6 +83,7 @@ namespace PELMEDEX.Statistics.UI.DataModel.Queues
 
             _AccessListPermissions = accessListPermissions;
             UpdateQueueTypes();
+            StatisticParameterValueCatalog.ParameterValuesChanged += CatalogChanged;
         }
 
         public event EventHandler QueueNamesLoading;
@@ -114,6 +116,12 @@ namespace PELMEDEX.Statistics.UI.DataModel.Queues
             get { return _QueueNames; }
         }
 
+        public override void Dispose()
+        {
+            StatisticParameterValueCatalog.ParameterValuesChanged -= CatalogChanged;
+            base.Dispose();
+        }
+
         protected override void OnSelectedParameterValueChanged()
         {
             base.OnSelectedParameterValueChanged();
@@ -126,11 +134,30 @@ namespace PELMEDEX.Statistics.UI.DataModel.Queues
             IStatisticParameterValue selected = SelectedParameterValue;
             _QueueNames = selected == null
                 ? new List<IStatisticParameterValue>()
-                : StatisticParameterValueCatalog.GetParameterValues(QueueNameParameter.QueueNameId, new[] { selected.ParameterValue })
+                : CatalogQueueNames(selected)
                     .Select(name => StatisticParameterValueFactory.CreateStatisticParameter(QueueNameParameter.QueueNameId, name, null))
                     .ToList();
             OnPropertyChanged("QueueNames");
             Raise(QueueNamesLoaded);
+        }
+
+        private static IList<string> CatalogQueueNames(IStatisticParameterValue queueType)
+        {
+            return StatisticParameterValueCatalog.GetParameterValues(QueueNameParameter.QueueNameId, new[] { queueType.ParameterValue });
+        }
+
+        // The catalog may change on any thread; while a type is selected, its names load again on the
+        // main thread once the catalog's differ from those loaded.
+        private void CatalogChanged(object sender, EventArgs e)
+        {
+            MainThreadDispatcher.BeginExecute(() =>
+            {
+                IStatisticParameterValue selected = SelectedParameterValue;
+                if (selected != null && !CatalogQueueNames(selected).SequenceEqual(_QueueNames.Select(name => name.Value)))
+                {
+                    LoadQueueNames();
+                }
+            });
         }
 
         private void UpdateQueueTypes()

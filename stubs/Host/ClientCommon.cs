@@ -57,6 +57,21 @@ namespace PELMEDEX
             }
         }
 
+        // Runs the work on the main thread without waiting for it: at once when called there (or
+        // without a dispatcher), else queued.
+        internal static void BeginExecute(Action action)
+        {
+            var dispatcher = Dispatcher;
+            if (dispatcher == null || dispatcher.CheckAccess())
+            {
+                action();
+            }
+            else
+            {
+                dispatcher.BeginInvoke(DispatcherPriority.Normal, action);
+            }
+        }
+
         public static void Execute<T>(Action<T> action, T argument)
         {
             Guard.ArgumentNotNull(action, "action");

@@ -50,9 +50,15 @@ namespace PELMEDEX.Statistics.UI.Controls.Alerts
             Show(statisticGroup[StatisticVisibility.Visible], selectedStatistic);
         }
 
+        // The selected statistic may be a copy (a row's own statistic): the list's statistic of the
+        // same definition is selected.
         private void Show(IEnumerable<Statistic> statistics, Statistic selectedStatistic)
         {
-            var list = new ListBox { ItemsSource = statistics.ToList(), DisplayMemberPath = "DisplayString", SelectedItem = selectedStatistic, Margin = new Thickness(8) };
+            List<Statistic> shown = statistics.ToList();
+            Statistic selected = selectedStatistic == null || shown.Contains(selectedStatistic) || selectedStatistic.StatisticDefinition == null
+                ? selectedStatistic
+                : shown.FirstOrDefault(s => s.StatisticDefinition != null && s.StatisticDefinition.Id == selectedStatistic.StatisticDefinition.Id);
+            var list = new ListBox { ItemsSource = shown, DisplayMemberPath = "DisplayString", SelectedItem = selected, Margin = new Thickness(8) };
             _DialogService.ShowModalDialog(new Window { Title = "Alerts", Content = list, Width = 320, Height = 400, WindowStartupLocation = WindowStartupLocation.CenterOwner });
         }
     }
