@@ -477,9 +477,8 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
                     _isInitialized = true;
                 });
                 // Blocks this worker thread until StatisticListViewModelInitialized sets the
-                // event. The event is a ManualResetEvent that is never reset here, so after the
-                // first load every later re-initialization passes straight through, possibly
-                // before the new list view model exists.
+                // event. Deinitialize resets it, so a re-initialization waits for the new list
+                // view model.
                 _StatisticListViewModelLoaded.WaitOne();
                 MainThreadDispatcher.Execute(()=>
                 {
@@ -512,6 +511,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
                     _licenseStatisticGroup.Clear();
                 }
 
+                _StatisticListViewModelLoaded.Reset();
                 _isInitialized = false;
             }
         }
@@ -903,6 +903,8 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
             StatisticListViewModel = null;
 
             _PersistenceModel = null;
+
+            _StatisticListViewModelLoaded.Dispose();
         }
 
         /// <summary>

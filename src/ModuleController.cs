@@ -65,8 +65,8 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
             // Register the CafeModule and its category.
             try
             {
-                // If Register throws InvalidOperationException, _CafeModule keeps its previous
-                // value, null on a first run, and that value is passed to SetModuleFactory below.
+                // If Register throws InvalidOperationException, the module registered before is
+                // taken from the registry and passed to SetModuleFactory below.
                 _CafeModule = _ApplicationService.RegisteredModules.Register(MyModule.SystemModule, Supervisor.SystemStats.Module.Properties.Resources.SystemModuleName, Supervisor.SystemStats.Module.Properties.Resources.SystemModuleToolTip, Client.Resources.Supervisor.SupervisorView.SystemStatistics.Icon);
 
                 _ContentSpaceService.RegisteredCategories.Register(_CafeModule, MyCategories.SystemModule, Supervisor.SystemStats.Module.Properties.Resources.SystemModuleName, Supervisor.SystemStats.Module.Properties.Resources.SystemModuleToolTip, Client.Resources.Supervisor.SupervisorView.SystemStatistics.Icon, null);
@@ -77,6 +77,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
                 // The exception is only traced, not rethrown, so the icons and serializers are
                 // still registered.
                 TraceTopics.SystemModule.note("Race condition: {}", e.Message);
+                _CafeModule = _ApplicationService.RegisteredModules[MyModule.SystemModule];
             }
 
             // The factory is attached after registration so that view requests for this module

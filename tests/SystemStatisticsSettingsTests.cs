@@ -74,6 +74,8 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.Tests
 
             var restored = TestHost.SaveAndRestore(model);
             Assert.True(restored.VerifyPersistenceData());
+            // A model with nothing saved is no saved layout.
+            Assert.False(new SystemStatistics_PersistenceModel().VerifyPersistenceData());
             var groups = LoadStatisticGroups();
             restored.UpdateStatisticGroups(groups);
 

@@ -166,6 +166,9 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.CallActivityView
           // still running.
           _QueueNamesLoadedThread.Join(500);
           _QueueNamesLoadedThread = null;
+          // A loader stopped after SetWaitCursor never reaches ResetCursor, its completion
+          // callback.
+          ResetCursor();
         }
       }
     }
@@ -181,14 +184,14 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.CallActivityView
         _Session.ConnectionStateChanged -= SessionConnectionStateChanged;
       }
 
+      // The loader is stopped before the list view is gone, so it never reaches a null
+      // QueueListView.
+      StopLoadingQueueNames();
+
       QueueListView.StopWatching(null);
       QueueListView = null;
 
       _InteractionsFilter = null;
-
-      // The loader is stopped after the list view is gone, so it must not touch QueueListView once
-      // it resumes.
-      StopLoadingQueueNames();
 
       _QueueModel.ColumnConfigurationsWatcher.ColumnConfigurations.VisibleColumns.QueueControlColumnsCollectionChanged
         -= VisibleColumnsQueueControlColumnsCollectionChanged;

@@ -95,7 +95,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.DrillDowns
             int result = FirstPropertySort.Direction == ListSortDirection.Ascending ? PrimaryCompare(x, y) : -PrimaryCompare(x, y);
 
             // The primary property gave the same result, if it is set sort by the second property. 
-            if (result == 0 && FirstPropertySort.Property != null)
+            if (result == 0 && SecondPropertySort.Property != null)
             {
                 result = SecondPropertySort.Direction == ListSortDirection.Ascending ? SecondaryCompare(x, y) : -SecondaryCompare(x, y);
             }
@@ -142,13 +142,12 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.DrillDowns
         /// <returns>0 if they are equal, 1 if x is greater than y or -1 if x is smaller than y</returns>
         private int SecondaryCompare(UserData x, UserData y)
         {
-            if (SecondPropertySort.Property == null)
+            // Compare reaches this only after a tie, which two null rows also give.
+            if (SecondPropertySort.Property == null || x == null || y == null)
             {
                 return 0;
             }
 
-            // x and y are not null-checked here; Compare reaches this only after a tie, which can
-            // occur with two null rows.
             string masterX = x[SecondPropertySort.Property];
             string masterY = y[SecondPropertySort.Property];
             return string.Compare(masterX, masterY, StringComparison.CurrentCultureIgnoreCase);

@@ -382,13 +382,12 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
                 {
                     SetWaitCursor();
                     _QueueModel.StartQueueWatch(ResetCursor);
+                    // Only a started watch is marked active, so StartWatches still starts the
+                    // recorded name when the connection comes back or hibernation ends.
+                    _isWatching = true;
                 }
 
                 _QueueStatisticsUpdateTimer.Start();
-                // The watch is marked active here even when it was not started, so a later
-                // StartWatches returns early. The recorded name is still applied through
-                // _QueueModel.QueueName.
-                _isWatching = true;
             }
         }
 
@@ -1618,12 +1617,14 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
         /// </summary>
         private void QueueStatisticsUpdate(object sender, EventArgs e)
         {
-            if (_QueueStatisticUpdateBuffer == null)
+            // Read once, as a worker thread may stop the count statistics and null the field.
+            var queueStatisticUpdateBehavior = _QueueStatisticUpdateBehavior;
+            if (_QueueStatisticUpdateBuffer == null || queueStatisticUpdateBehavior == null)
                 return;
 
             // The timer ticks every second. The buffered updates are applied only here, so the
             // sort is triggered at most once per second.
-            bool bufferUpdated = _QueueStatisticUpdateBehavior.ManualUpdate();
+            bool bufferUpdated = queueStatisticUpdateBehavior.ManualUpdate();
 
             // An activity sort is re-triggered only when counts actually changed. A name sort is
             // re-triggered only once, after the comparer is switched through _SortRequired.

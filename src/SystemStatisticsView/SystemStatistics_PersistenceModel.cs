@@ -85,8 +85,8 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsView
 
         public bool VerifyPersistenceData()
         {
-            // All groups must verify; an empty list returns true.
-            return StatisticGroups.All(statisticGroupSerializer => statisticGroupSerializer.VerifyStatisticGroup());
+            // All groups must verify; an empty list returns true, no saved list false.
+            return StatisticGroups != null && StatisticGroups.All(statisticGroupSerializer => statisticGroupSerializer.VerifyStatisticGroup());
         }
     }
 }
