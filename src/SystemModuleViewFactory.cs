@@ -128,67 +128,67 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
                     // builds a view whose id is found among the registered views.
                     switch (proxiedId)
                     {
-                        case "Supervisor.System.Views.SessionManager":
+                        case MyViews.SessionManager:
                             {
                                 // The saved settings are read under the same key that CreateView
                                 // stores them under, so settings written by one session are
                                 // restored in the next.
                                 createdView =
                                     CreateView<SessionManager_View>(contentGroup, proxiedId,
-                                                       "Supervisor.System.ViewStates.SessionManagersStatistics",
-                                                       viewState.Get("Supervisor.System.ViewStates.SessionManagersStatistics", string.Empty),
+                                                       MyViewState.SessionManagersStatistics,
+                                                       viewState.Get(MyViewState.SessionManagersStatistics, string.Empty),
                                                        viewId, Resources.SessionManagerViewTabTitle, HelpIds.SessionManagersView,
                                                        // This view does not require any additional licensing to access.
                                                        licenseAccessDescriptor);
                                 break;
                             }
 
-                        case "Supervisor.System.Views.SystemStatistics":
+                        case MyViews.SystemStatistics:
                             {
                                 createdView =
                                     CreateView<SystemStatistics_View>(contentGroup, proxiedId,
-                                                       "Supervisor.System.ViewStates.SystemStatistics",
-                                                       viewState.Get("Supervisor.System.ViewStates.SystemStatistics", string.Empty),
+                                                       MyViewState.SystemStatistics,
+                                                       viewState.Get(MyViewState.SystemStatistics, string.Empty),
                                                        viewId, Resources.SystemStatisticsViewTabTitle, HelpIds.SystemStatisticsView, EicLicenseAccess);
                                 break;
                             }
 
-                        case "Supervisor.System.Views.SystemStatisticsChart":
+                        case MyViews.SystemStatisticsChart:
                             {
                                 createdView =
                                     CreateView<SystemStatisticsGraph_View>(contentGroup, proxiedId,
-                                                        "Supervisor.System.ViewStates.SystemStatisticsChart",
-                                                        viewState.Get("Supervisor.System.ViewStates.SystemStatisticsChart", string.Empty),
+                                                        MyViewState.SystemStatisticsChart,
+                                                        viewState.Get(MyViewState.SystemStatisticsChart, string.Empty),
                                                         viewId, Resources.SystemStatisticsChartViewTabTitle, HelpIds.SystemGraphView, EicLicenseAccess);
                                 break;
                             }
 
-                        case "Supervisor.System.Views.LicenseStatistics":
+                        case MyViews.LicenseStatistics:
                             {
                                 createdView =
                                     CreateView<LicenseStatistics_View>(contentGroup, proxiedId,
-                                                       "Supervisor.System.ViewStates.LicenseStatistics",
-                                                        viewState.Get("Supervisor.System.ViewStates.LicenseStatistics", string.Empty),
+                                                       MyViewState.LicenseStatistics,
+                                                        viewState.Get(MyViewState.LicenseStatistics, string.Empty),
                                                        viewId, Resources.LicenseStatisticsViewTabTitle, HelpIds.LicenseStatisticsView,
                                                        // This view does not require any additional licensing to access.
                                                        licenseAccessDescriptor);
                                 break;
                             }
 
-                        case "Supervisor.System.Views.Queues":
+                        case MyViews.Queues:
                             {
                                 createdView =
-                                    CreateView<Queues_View>(contentGroup, proxiedId, "Supervisor.System.ViewStates.Queues",
-                                                       viewState.Get("Supervisor.System.ViewStates.Queues", string.Empty),
+                                    CreateView<Queues_View>(contentGroup, proxiedId, MyViewState.Queues,
+                                                       viewState.Get(MyViewState.Queues, string.Empty),
                                                        viewId, Resources.QueuesViewTabTitle, HelpIds.QueuesView, EicLicenseAccess);
                                 break;
                             }
 
-                        case "Supervisor.System.Views.CallActivity":
+                        case MyViews.CallActivity:
                             {
                                 createdView =
-                                    CreateView<CallActivity_View>(contentGroup, proxiedId, "Supervisor.System.ViewStates.CallActivity",
-                                                       viewState.Get("Supervisor.System.ViewStates.CallActivity", string.Empty),
+                                    CreateView<CallActivity_View>(contentGroup, proxiedId, MyViewState.CallActivity,
+                                                       viewState.Get(MyViewState.CallActivity, string.Empty),
                                                        viewId, Resources.CallActivityViewTabTitle, HelpIds.InteractionSupervisor, EicLicenseAccess);
                                 break;
                             }
@@ -251,7 +251,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
                     // We now have access to the content space where necessary to register a view.
 
                     var sessionManagerViewRegistration = _ContentSpaceService.RegisteredViews.Register(module, systemCategory, product,
-                                                                                                       "Supervisor.System.Views.SessionManager",
+                                                                                                       MyViews.SessionManager,
                                                                                                        Resources.SessionManagerView,
                                                                                                        Resources.SessionManagerViewTooltip,
                                                                                                        SystemSessionManager.Icon,
@@ -265,31 +265,31 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
                     sessionManagerViewRegistration.ApplyBehavior(AccessBehaviors.RegisteredViewUnavailableWhenAccessDenied(licenseAccessDescriptor));
 
                     var systemStatisticsViewRegistration = _ContentSpaceService.RegisteredViews.Register(module, systemCategory, product,
-                                                                                                      "Supervisor.System.Views.SystemStatistics",
+                                                                                                      MyViews.SystemStatistics,
                                                                                                       Resources.SystemStatisticsView, Resources.SystemStatisticsViewTooltip,
                                                                                                       SystemStatistics.Icon, null, associations);
                     systemStatisticsViewRegistration.ApplyBehavior(ConnectionBehaviors.RegisteredViewUnavailableWhenDisconnected());
                     systemStatisticsViewRegistration.ApplyBehavior(AccessBehaviors.RegisteredViewUnavailableWhenAccessDenied(EicLicenseAccess));
 
                     var systemStatisticsGraphViewRegistration = _ContentSpaceService.RegisteredViews.Register(module, systemCategory, product,
-                                                                                                      "Supervisor.System.Views.SystemStatisticsChart",
+                                                                                                      MyViews.SystemStatisticsChart,
                                                                                                       Resources.SystemStatisticsChartView, Resources.SystemStatisticsChartViewTooltip,
                                                                                                       SystemGraph.Icon, null, associations);
                     systemStatisticsGraphViewRegistration.ApplyBehavior(ConnectionBehaviors.RegisteredViewUnavailableWhenDisconnected());
                     systemStatisticsGraphViewRegistration.ApplyBehavior(AccessBehaviors.RegisteredViewUnavailableWhenAccessDenied(EicLicenseAccess));
 
-                    var licenseStatsviewRegistration = _ContentSpaceService.RegisteredViews.Register(module, systemCategory, product, "Supervisor.System.Views.LicenseStatistics",
+                    var licenseStatsviewRegistration = _ContentSpaceService.RegisteredViews.Register(module, systemCategory, product, MyViews.LicenseStatistics,
                                                                    Resources.LicenseStatisticsView, Resources.LicenseStatisticsViewTooltip, License.Icon, null,
                                                                    associations);
                     licenseStatsviewRegistration.ApplyBehavior(ConnectionBehaviors.RegisteredViewUnavailableWhenDisconnected());
                     licenseStatsviewRegistration.ApplyBehavior(AccessBehaviors.RegisteredViewUnavailableWhenAccessDenied(licenseAccessDescriptor));
 
-                    var queuesViewRegistration = _ContentSpaceService.RegisteredViews.Register(module, systemCategory, product, "Supervisor.System.Views.Queues", Resources.QueuesView,
+                    var queuesViewRegistration = _ContentSpaceService.RegisteredViews.Register(module, systemCategory, product, MyViews.Queues, Resources.QueuesView,
                                                                    Resources.QueuesViewTooltip, SystemQueues.Icon, null, associations);
                     queuesViewRegistration.ApplyBehavior(ConnectionBehaviors.RegisteredViewUnavailableWhenDisconnected());
                     queuesViewRegistration.ApplyBehavior(AccessBehaviors.RegisteredViewUnavailableWhenAccessDenied(EicLicenseAccess));
 
-                    var callActivityRegistration = _ContentSpaceService.RegisteredViews.Register(module, systemCategory, product, "Supervisor.System.Views.CallActivity",
+                    var callActivityRegistration = _ContentSpaceService.RegisteredViews.Register(module, systemCategory, product, MyViews.CallActivity,
                                                                       Resources.CallActivityView, Resources.CallActivityViewTooltip, SystemCallActivity.Icon, null,
                                                                       associations);
                     callActivityRegistration.ApplyBehavior(ConnectionBehaviors.RegisteredViewUnavailableWhenDisconnected());

@@ -47,7 +47,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatsHelpers
             get
             {
                 // Falls back to 40 when the server value is missing, empty or not an integer.
-                return Instance.GetIntServerParameter("MaximumStatisticsInSystemGraphView", 40);
+                return Instance.GetIntServerParameter("MaximumStatisticsInSystemGraphView", MyConstants.MaximumStatisticsInSystemGraphView);
             }
         }
         #endregion
