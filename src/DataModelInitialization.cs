@@ -24,19 +24,15 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
             // instead of running against an unready environment.
             if (!Initializer.InitializerState.Ready)
             {
-                EventHandler<InitializerStateChangedEventArgs> initializer = null;
-                if (initializer == null)
+                EventHandler<InitializerStateChangedEventArgs> initializer = (s, e) =>
                 {
-                    initializer = (s, e) =>
+                    // The flag is checked again because the event can fire more than once, and
+                    // another path may already have initialized before the state turns ready.
+                    if (e.State.Ready && !DataModelInitialization._initialized)
                     {
-                        // The flag is checked again because the event can fire more than once, and
-                        // another path may already have initialized before the state turns ready.
-                        if (e.State.Ready && !DataModelInitialization._initialized)
-                        {
-                            this.InitializeImpl();
-                        }
-                    };
-                }
+                        this.InitializeImpl();
+                    }
+                };
 
                 // The handler is never unsubscribed, so it stays attached and keeps this instance
                 // alive; the flag check above keeps repeated events from running the work twice.
@@ -61,7 +57,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
         {
             // The factory is registered under the "UserDataCollection" key, and the session is
             // resolved from the root container when registration happens.
-            StatisticDrilldownFactoryServer.Instance.AddGenericFactory("UserDataCollection", DrilldownFactoryCreator());
+            StatisticDrilldownFactoryServer.Instance.AddGenericFactory(MyConstants.SessionManagersDrillDownTypeHint, DrilldownFactoryCreator());
         }
 
         private static IStatisticDrilldownFactory DrilldownFactoryCreator()

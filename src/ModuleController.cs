@@ -67,9 +67,9 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
             {
                 // If Register throws InvalidOperationException, the module registered before is
                 // taken from the registry and passed to SetModuleFactory below.
-                _CafeModule = _ApplicationService.RegisteredModules.Register(MyModule.SystemModule, Supervisor.SystemStats.Module.Properties.Resources.SystemModuleName, Supervisor.SystemStats.Module.Properties.Resources.SystemModuleToolTip, Client.Resources.Supervisor.SupervisorView.SystemStatistics.Icon);
+                _CafeModule = _ApplicationService.RegisteredModules.Register(MyModule.SystemModule, Properties.Resources.SystemModuleName, Properties.Resources.SystemModuleToolTip, Client.Resources.Supervisor.SupervisorView.SystemStatistics.Icon);
 
-                _ContentSpaceService.RegisteredCategories.Register(_CafeModule, MyCategories.SystemModule, Supervisor.SystemStats.Module.Properties.Resources.SystemModuleName, Supervisor.SystemStats.Module.Properties.Resources.SystemModuleToolTip, Client.Resources.Supervisor.SupervisorView.SystemStatistics.Icon, null);
+                _ContentSpaceService.RegisteredCategories.Register(_CafeModule, MyCategories.SystemModule, Properties.Resources.SystemModuleName, Properties.Resources.SystemModuleToolTip, Client.Resources.Supervisor.SupervisorView.SystemStatistics.Icon, null);
             }
             // Some module defines can throw this exception if the module has already been registered within cafe. Do nothing, but let us know
             catch (InvalidOperationException e)
@@ -87,33 +87,33 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
             // Parameter types are matched by the exact id text, so these ids must equal the ones
             // the statistics carry. The value itself is ignored and every value of the type gets
             // the same icon.
-            StatisticParameterValueImageService.RegisterParameterImage(new ParameterTypeId("PELMEDEX.SessionManager:Server"),
+            StatisticParameterValueImageService.RegisterParameterImage(new ParameterTypeId(MyParameterType.SessionManagerServer),
                 pv => IcObjects.Server);
-            StatisticParameterValueImageService.RegisterParameterImage(new ParameterTypeId("PELMEDEX.SessionManager:SessionManager"),
+            StatisticParameterValueImageService.RegisterParameterImage(new ParameterTypeId(MyParameterType.SessionManager),
                 pv => IcObjects.SessionManager);
-            StatisticParameterValueImageService.RegisterParameterImage(new ParameterTypeId("PELMEDEX.SessionManager:ProductId"),
+            StatisticParameterValueImageService.RegisterParameterImage(new ParameterTypeId(MyParameterType.SessionManagerProduct),
                 pv => IcObjects.Session);
 
-            StatisticParameterValueImageService.RegisterParameterImage(new ParameterTypeId("PELMEDEX.Licenses:License"),
+            StatisticParameterValueImageService.RegisterParameterImage(new ParameterTypeId(MyParameterType.License),
                 pv => Client.Resources.Supervisor.SupervisorView.License.Icon);
-            StatisticParameterValueImageService.RegisterParameterImage(new ParameterTypeId("PELMEDEX.Licenses:Server"),
+            StatisticParameterValueImageService.RegisterParameterImage(new ParameterTypeId(MyParameterType.LicenseServer),
                 pv => IcObjects.Server);
 
             // Set up the queue type image for the system stats column
-            StatisticParameterValueImageService.RegisterParameterImage(new ParameterTypeId("PELMEDEX.Queue:Type"),
+            StatisticParameterValueImageService.RegisterParameterImage(new ParameterTypeId(MyParameterType.QueueType),
                 pv =>
                 {
                     // Only the four listed queue types get their own icon. Any other value,
                     // including a different letter case, falls through to the error image.
                     switch (pv.Value)
                     {
-                        case "Line":
+                        case MyConstants.LineQueueType:
                             return IcObjects.LineQueue;
-                        case "Station":
+                        case MyConstants.StationQueueType:
                             return IcObjects.StationQueue;
-                        case "Workgroup":
+                        case MyConstants.WorkgroupQueueType:
                             return IcObjects.WorkgroupQueue;
-                        case "User":
+                        case MyConstants.UserQueueType:
                             return IcObjects.UserQueue;
                     }
                     return Client.Resources.Generic.Error;

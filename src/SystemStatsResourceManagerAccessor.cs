@@ -12,7 +12,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
         {
             get
             {
-                return PELMEDEX.Supervisor.SystemStats.Module.Properties.Resources.ResourceManager;
+                return Properties.Resources.ResourceManager;
             }
         }
     }
