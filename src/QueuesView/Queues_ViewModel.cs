@@ -107,7 +107,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
 
         // Listen to queue
         private SupervisorToggleCommand _ListenToQueueCommand;
-        private readonly IListenToQueueService _ListenToQueueService = ComponentResolverExtensions.Resolve<IListenToQueueService>(ComponentContainerLocator.RootComponentContainer);
+        private readonly IListenToQueueService _ListenToQueueService = ComponentContainerLocator.RootComponentContainer.Resolve<IListenToQueueService>();
 
         // Timer
         private readonly DispatcherTimer _QueueStatisticsUpdateTimer = new DispatcherTimer(DispatcherPriority.Normal);
@@ -843,7 +843,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
                 return;
             }
 
-            var control = new System.Windows.Controls.Control();
+            var control = new Control();
 
             double maxWidth = 0;
             foreach (var queue in queueNames)
@@ -1324,7 +1324,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
 
         private IImageContainer GetAgentPicture()
         {
-            var pictureService = ComponentResolverExtensions.Resolve<IUserPictureService>(ComponentContainerLocator.RootComponentContainer);
+            var pictureService = ComponentContainerLocator.RootComponentContainer.Resolve<IUserPictureService>();
             if (null != SelectedQueueName && null != SelectedQueueName.Value)
                 return pictureService.GetUserPicture(SelectedQueueName.Value, pictureService.GetDefaultUserPictureSize());
             return null;
@@ -1332,7 +1332,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
 
         private IImageContainer GetAgentLocation()
         {
-            var pictureService = ComponentResolverExtensions.Resolve<IUserPictureService>(ComponentContainerLocator.RootComponentContainer);
+            var pictureService = ComponentContainerLocator.RootComponentContainer.Resolve<IUserPictureService>();
             if (null != SelectedQueueName && null != SelectedQueueName.Value)
                 return pictureService.GetLocationPicture(SelectedQueueName.Value, pictureService.GetDefaultLocationPictureSize());
             return null;
@@ -1367,7 +1367,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
                 Title = string.Format(Resources.OfficeLocationTitle, SelectedQueueName.DisplayString)
             };
 
-            ComponentResolverExtensions.Resolve<IStatisticsDialogService>(ComponentContainerLocator.RootComponentContainer).ShowModalDialog(imageDialog);
+            ComponentContainerLocator.RootComponentContainer.Resolve<IStatisticsDialogService>().ShowModalDialog(imageDialog);
         }
 
         private void ListenToQueue(object obj)
