@@ -142,7 +142,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
                 // The icon for any queue name follows the currently selected queue type.
                 // Generic.Error is shown before a type is chosen. Dispose unregisters this with
                 // null.
-                StatisticParameterValueImageService.RegisterParameterImage(new ParameterTypeId("PELMEDEX.Queue:Name"), (pv) => _QueueTypeParameter != null && _QueueTypeParameter.SelectedParameterValue != null
+                StatisticParameterValueImageService.RegisterParameterImage(QueueName, (pv) => _QueueTypeParameter != null && _QueueTypeParameter.SelectedParameterValue != null
                                         ? _QueueTypeParameter.SelectedParameterValue.Image
                                         : Generic.Error);
 
@@ -1463,7 +1463,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
         /// </summary>
         private StatisticGroup QueueStatisticsGroup
         {
-            get { return StatisticGroupFactory.CreateStatisticGroup("PELMEDEX.Queue"); }
+            get { return StatisticGroupFactory.CreateStatisticGroup(MyStatisticGroups.QueueGroup); }
         }
 
         #endregion
@@ -1607,7 +1607,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
 
                 // The image provider registered in the constructor is removed, so it no longer
                 // holds on to this disposed view.
-                StatisticParameterValueImageService.RegisterParameterImage(new ParameterTypeId("PELMEDEX.Queue:Name"), null);
+                StatisticParameterValueImageService.RegisterParameterImage(QueueName, null);
             }
         }
         #endregion
