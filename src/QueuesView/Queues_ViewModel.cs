@@ -926,8 +926,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
             }
 
             var statisticKeyResolver = IoCStatistic.Resolve<StatisticKeyResolver>();
-            var queueStatisticTemplate = statisticKeyResolver.ResolveStatistic("PELMEDEX.Queue:InteractionCount");
-            return queueStatisticTemplate;
+            return statisticKeyResolver.ResolveStatistic("PELMEDEX.Queue:InteractionCount");
         }
 
         /// <summary>
@@ -1237,8 +1236,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
                         SetWaitCursor();
                         _QueueModel.StartQueueWatch(ResetCursor);
 
-                        var queues = QueueTypeParameter.QueueNames.ToList();
-                        UpdateQueueNames(queues);
+                        UpdateQueueNames(QueueTypeParameter.QueueNames.ToList());
                     }
                     catch (SessionDisconnectedException ex)
                     {
