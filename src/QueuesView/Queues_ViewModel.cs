@@ -851,9 +851,9 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
                 // " (000)" reserves room for a three-digit count shown beside each name. The
                 // longest name plus 55 then gives the list width. For example, text 140 wide gives
                 // 195.
-                var returned = queue.DisplayString + " (000)";
+                var textToMeasure = queue.DisplayString + " (000)";
 
-                var text = new FormattedText(returned,
+                var text = new FormattedText(textToMeasure,
                   CultureInfo.CurrentCulture,
                   FlowDirection.LeftToRight,
                   new Typeface(control.FontFamily, FontStyles.Normal, FontWeights.SemiBold, FontStretches.Medium),
@@ -1299,7 +1299,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
 
             _QueueListContextMenuCommands.Add(new ContextMenuCommand(new SupervisorCommand(
                                                                         OpenEditAlertsDialog, CanOpenEditAlertsDialog,
-                                                                        IsVisible,
+                                                                        EditAlerts,
                                                                         Resources.EditAlerts,
                                                                         Alert.BitmapSource16,
                                                                         Resources.EditAlertsTooltip
@@ -1347,7 +1347,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
             return Visibility.Collapsed;
         }
 
-        private static Visibility IsVisible()
+        private static Visibility EditAlerts()
         {
             if (!ComponentResolverExtensions.Resolve<IAlertPermissions>(ComponentContainerLocator.RootComponentContainer).AllowAlertProgramming)
                 return Visibility.Collapsed;
@@ -1794,12 +1794,12 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
         private class Entry
         {
             private readonly Action _action;
-            private readonly WatchedStatistic _statistics;
+            private readonly WatchedStatistic _statistic;
 
             public Entry(Action action, WatchedStatistic statistic)
             {
                 _action = action;
-                _statistics = statistic;
+                _statistic = statistic;
             }
 
             public Action Action
@@ -1809,7 +1809,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
 
             public WatchedStatistic Statistic
             {
-                get { return _statistics; }
+                get { return _statistic; }
             }
         }
 
