@@ -506,13 +506,13 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsGraphView
         }
 
         #region INotifyPropertyChanged Members
-        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+        public event PropertyChangedEventHandler PropertyChanged;
         private void OnPropertyChanged(string property)
         {
-            System.ComponentModel.PropertyChangedEventHandler propertyChanged = PropertyChanged;
+            PropertyChangedEventHandler propertyChanged = PropertyChanged;
             if (propertyChanged != null)
             {
-                propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(property));
+                propertyChanged(this, new PropertyChangedEventArgs(property));
             }
         }
         #endregion

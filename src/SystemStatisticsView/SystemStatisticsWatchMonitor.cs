@@ -1,4 +1,5 @@
 using System;
+using PELMEDEX.Components;
 using PELMEDEX.IceLib.Connection;
 using PELMEDEX.Statistics.UI.DataModel;
 
@@ -24,10 +25,10 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsView
 
       Initializer.InitializerStateChanged += InitializerStateChanged;
 
-      PELMEDEX.Components.ComponentResolverExtensions.Resolve<Session>(PELMEDEX.Components.ComponentContainerLocator.RootComponentContainer).ConnectionStateChanged += ConnectionStateChanged;
+      ComponentContainerLocator.RootComponentContainer.Resolve<Session>().ConnectionStateChanged += ConnectionStateChanged;
       // The current states are read after subscribing, so a change that lands in between is not
       // lost.
-      _Connected = PELMEDEX.Components.ComponentResolverExtensions.Resolve<Session>(PELMEDEX.Components.ComponentContainerLocator.RootComponentContainer).ConnectionState == ConnectionState.Up; 
+      _Connected = ComponentContainerLocator.RootComponentContainer.Resolve<Session>().ConnectionState == ConnectionState.Up; 
       _InitializerReady = Initializer.InitializerState.Ready; 
       // The view model starts uninitialized, so this first update cannot turn watching on.
       UpdateWatchedState();
@@ -91,7 +92,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsView
     public void Dispose()
     {
       Initializer.InitializerStateChanged -= InitializerStateChanged;
-      PELMEDEX.Components.ComponentResolverExtensions.Resolve<Session>(PELMEDEX.Components.ComponentContainerLocator.RootComponentContainer).ConnectionStateChanged -= ConnectionStateChanged;
+      ComponentContainerLocator.RootComponentContainer.Resolve<Session>().ConnectionStateChanged -= ConnectionStateChanged;
       // Unsubscribing first means no late event can restart watching after this call reports
       // false.
       CurrentlyWatching = false;

@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using PELMEDEX.Cafe.Interface;
 using PELMEDEX.Cafe.Interface.Services;
 using PELMEDEX.Client.Common.Threading;
+using PELMEDEX.Components;
 using PELMEDEX.IceLib.Connection;
 using PELMEDEX.IceLib.Statistics;
 using PELMEDEX.Statistics.UI.Controls;
@@ -237,7 +238,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsView
             IInformationService informationService;
             // The information commands are added only when the service can be resolved; otherwise
             // the menu simply lacks them.
-            if (Components.ComponentResolverExtensions.TryResolve(Components.ComponentContainerLocator.RootComponentContainer, out informationService))
+            if (ComponentContainerLocator.RootComponentContainer.TryResolve(out informationService))
             {
                 informationService.AppendInformationCommand(_ContextMenuCommands);
             }
@@ -284,7 +285,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsView
         {
             // Resolve is used rather than TryResolve, so the alert permissions must be registered
             // whenever the menu computes visibility.
-            if (!Components.ComponentResolverExtensions.Resolve<IAlertPermissions>(Components.ComponentContainerLocator.RootComponentContainer).AllowAlertProgramming)
+            if (!ComponentContainerLocator.RootComponentContainer.Resolve<IAlertPermissions>().AllowAlertProgramming)
             {
                 return Visibility.Visible;
             }
@@ -293,7 +294,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsView
 
         private static Visibility IsVisible()
         {
-            if (!Components.ComponentResolverExtensions.Resolve<IAlertPermissions>(Components.ComponentContainerLocator.RootComponentContainer).AllowAlertProgramming)
+            if (!ComponentContainerLocator.RootComponentContainer.Resolve<IAlertPermissions>().AllowAlertProgramming)
             {
                 return Visibility.Collapsed;
             }
