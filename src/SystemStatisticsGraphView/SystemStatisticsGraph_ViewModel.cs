@@ -314,8 +314,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsGraphView
 
             BindingOperations.SetBinding(supervisorCommand, SupervisorToggleCommand.IsCheckedProperty, checkBinding);
 
-            var menuCommand = new ContextMenuCommand { MenuHeader = header, SupervisorCommand = supervisorCommand };
-            return menuCommand;
+            return new ContextMenuCommand { MenuHeader = header, SupervisorCommand = supervisorCommand };
         }
 
 

@@ -66,9 +66,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsView
 
             foreach (StatisticGroup group in statisticGroups.AllItems)
             {
-                // Local copy used by the Find lambda for this iteration.
-                StatisticGroup group1 = group;
-                StatisticGroupSerializer groupSerializer = StatisticGroups.Find(wsg => wsg.Id.Equals(group1.GroupId));
+                StatisticGroupSerializer groupSerializer = StatisticGroups.Find(wsg => wsg.Id.Equals(group.GroupId));
                 if (groupSerializer == null)
                 {
                     // Unsaved groups also have all their statistics hidden.

@@ -133,8 +133,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsView
         {
             using (TraceTopics.SystemModule.scope("Updating watched statistic groups"))
             {
-                ReadOnlyObservableChangingCollection<StatisticGroup> groupsToWatch = StatisticGroups[StatisticVisibility.Visible];
-                WatchedStatisticGroupCollection = BuildWatchedStatisticGroups(groupsToWatch);
+                WatchedStatisticGroupCollection = BuildWatchedStatisticGroups(StatisticGroups[StatisticVisibility.Visible]);
             }
         }
 
@@ -227,8 +226,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsView
                                                                                Resources.DeleteStatistic.BitmapSource16,
                                                                                Resources1.RemoveStatisticTooltip));
             // Both remove commands are grouped under one submenu label.
-            var contextMenu = new ContextMenuCommand(Resources1.RemoveCommandLabel, new[] { removeStatisticCategory, removeStatistic });
-            _ContextMenuCommands.Add(contextMenu);
+            _ContextMenuCommands.Add(new ContextMenuCommand(Resources1.RemoveCommandLabel, new[] { removeStatisticCategory, removeStatistic }));
 
             _ContextMenuCommands.Add(new ContextMenuCommand(new SupervisorCommand(AddRemove, CanAddRemove, () => Visibility.Visible,
                                                                                   Resources1.OpenStatisticSelectionDialog,
@@ -318,8 +316,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsView
 
         private WatchedStatisticGroup FindParentGroup(WatchedStatistic statistic)
         {
-            IEnumerable<WatchedStatisticGroup> groups = WatchedStatisticGroups;
-            return groups.FirstOrDefault((group => group.WatchedStatistics.Contains(statistic)));
+            return WatchedStatisticGroups.FirstOrDefault((group => group.WatchedStatistics.Contains(statistic)));
         }
 
         private static bool CanRemoveStatisticCategory(Object arg)
