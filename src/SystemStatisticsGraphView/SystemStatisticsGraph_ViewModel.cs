@@ -153,7 +153,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsGraphView
             
             availableStatisticGroups.AddRange(
                 StatisticGroupFactory.CreateStatisticGroups(
-                    statisticCategory => statisticCategory.Id.Contains("PELMEDEX.System"),
+                    statisticCategory => statisticCategory.Id.Contains(MyStatisticGroups.SystemStatusGroups),
                     StatisticGroupFactoryStatDefinitionFilter.OnlyNumericStats
                     ),
                 StatisticVisibility.Visible);

@@ -186,7 +186,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsView
             var states = new ItemStateList<StatisticGroup, StatisticVisibility>();
             // Only categories whose Id contains "PELMEDEX.System" are included; when none match,
             // an empty list is returned and nothing is watched.
-            var groups = StatisticGroupFactory.CreateStatisticGroups(statisticCategory => statisticCategory.Id.Contains("PELMEDEX.System"));
+            var groups = StatisticGroupFactory.CreateStatisticGroups(statisticCategory => statisticCategory.Id.Contains(MyStatisticGroups.SystemStatusGroups));
             if (groups.Count() > 0)
             {
                 states.AddRange(groups, StatisticVisibility.Visible);
