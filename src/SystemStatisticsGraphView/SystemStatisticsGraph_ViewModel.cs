@@ -322,7 +322,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsGraphView
 
         public bool OpenStatisticSelectionDialog()
         {
-            var cancel = false;
+            var accepted = false;
             PageHostViewModel viewModel = null;
             PageHost dialog = null;
 
@@ -342,8 +342,8 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsGraphView
                 dialog = new PageHost(viewModel) { Title = Resources.SystemStatisticsView, DialogWindowButtons = DialogWindowButtons.OKCancel, Width = 900, Height = 600 };
 
                 Func<IEnumerable<WizardPage>, bool> finishedCheck =
-                    (page) =>
-                    page.Aggregate(false, (current, wizardPage) => wizardPage.CanContinue)
+                    (pages) =>
+                    pages.Aggregate(false, (current, wizardPage) => wizardPage.CanContinue)
                     && !(maximumItemsExceededWarning.SelectedItemsCount > maximumItemsExceededWarning.MaximumItemsCount);
 
                 using (
@@ -356,12 +356,12 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsGraphView
                     dialog.ShowModalDialog();
                 }
 
-                // Despite its name, "cancel" is true when the dialog ended with success (OK). It
+                // "accepted" is true when the dialog ended with success (OK). It
                 // is also the method's return value, so true means the selection was accepted and
                 // changed something.
-                cancel = DialogResultCheck.Success(viewModel.DialogResult);
+                accepted = DialogResultCheck.Success(viewModel.DialogResult);
 
-                if (cancel)
+                if (accepted)
                 {
                     // --- OK --------------------------------------------
                     statisticGroupsSelectionViewModel.ApplyChanges();
@@ -377,7 +377,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsGraphView
                         case StatisticSelectionChanges.NoChanges:
                             // OK with the same statistics in the same order counts as no change,
                             // so the caller sees false just as for a cancelled dialog.
-                            cancel = false;
+                            accepted = false;
                             break;
 
                         case StatisticSelectionChanges.DifferentStatistics:
@@ -425,7 +425,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsGraphView
                 statisticGroupsSelectionViewModel.Dispose();
             }
 
-            return cancel;
+            return accepted;
         }
 
         private enum StatisticSelectionChanges

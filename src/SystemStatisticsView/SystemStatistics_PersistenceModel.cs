@@ -43,10 +43,10 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsView
                 // Replaces any earlier data; only groups in the Visible state are saved.
                 StatisticGroups = new List<StatisticGroupSerializer>();
 
-                foreach (StatisticGroup watchedStatisticGroup in statisticGroups[StatisticVisibility.Visible])
+                foreach (StatisticGroup statisticGroup in statisticGroups[StatisticVisibility.Visible])
                 {
                     var groupSerializer = new StatisticGroupSerializer();
-                    groupSerializer.FromStatisticGroup(watchedStatisticGroup);
+                    groupSerializer.FromStatisticGroup(statisticGroup);
 
                     StatisticGroups.Add(groupSerializer);
                 }

@@ -26,7 +26,7 @@ using PELMEDEX.Supervisor.SystemStats.Module.Properties;
 using PELMEDEX.Windows.Controls.Dialog;
 
 using Resources = PELMEDEX.Client.Resources.Supervisor.SupervisorGeneric;
-using Resources1 = PELMEDEX.Supervisor.SystemStats.Module.Properties.Resources;
+using ModuleResources = PELMEDEX.Supervisor.SystemStats.Module.Properties.Resources;
 
 #endregion
 
@@ -202,13 +202,13 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsView
             // view shows when alert programming is not allowed, edit when it is, so exactly one of
             // them appears.
             _ContextMenuCommands.Add(new ContextMenuCommand(new SupervisorCommand(OpenEditAlertsDialog, CanOpenEditAlertsDialog,
-                                                                                  ViewAlerts, Resources1.ViewAlerts,
+                                                                                  ViewAlerts, ModuleResources.ViewAlerts,
                                                                                   Resources.Alert.BitmapSource16,
-                                                                                  Resources1.ViewAlertsTooltip)));
+                                                                                  ModuleResources.ViewAlertsTooltip)));
             _ContextMenuCommands.Add(new ContextMenuCommand(new SupervisorCommand(OpenEditAlertsDialog, CanOpenEditAlertsDialog,
-                                                                                  IsVisible, Resources1.EditAlerts,
+                                                                                  IsVisible, ModuleResources.EditAlerts,
                                                                                   Resources.Alert.BitmapSource16,
-                                                                                  Resources1.EditAlertsTooltip)));
+                                                                                  ModuleResources.EditAlertsTooltip)));
 
             // A command built from only a visibility function; always shown.
             _ContextMenuCommands.Add(new ContextMenuCommand(() => Visibility.Visible));
@@ -216,22 +216,22 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsView
             var removeStatisticCategory = new ContextMenuCommand(new SupervisorCommand(
                                                                                        RemoveStatisticCategory, CanRemoveStatisticCategory,
                                                                                        () => Visibility.Visible,
-                                                                                       Resources1.RemoveCategoryStatistics,
+                                                                                       ModuleResources.RemoveCategoryStatistics,
                                                                                        Client.Resources.Supervisor.OptimizerView.OptimizerRemoveCategory.BitmapSource16,
-                                                                                       Resources1.RemoveCategoryStatisticsTooltip));
+                                                                                       ModuleResources.RemoveCategoryStatisticsTooltip));
 
             var removeStatistic = new ContextMenuCommand(new SupervisorCommand(RemoveStatistic, CanRemoveStatistic,
                                                                                () => Visibility.Visible,
-                                                                               Resources1.RemoveStatistic,
+                                                                               ModuleResources.RemoveStatistic,
                                                                                Resources.DeleteStatistic.BitmapSource16,
-                                                                               Resources1.RemoveStatisticTooltip));
+                                                                               ModuleResources.RemoveStatisticTooltip));
             // Both remove commands are grouped under one submenu label.
-            _ContextMenuCommands.Add(new ContextMenuCommand(Resources1.RemoveCommandLabel, new[] { removeStatisticCategory, removeStatistic }));
+            _ContextMenuCommands.Add(new ContextMenuCommand(ModuleResources.RemoveCommandLabel, new[] { removeStatisticCategory, removeStatistic }));
 
             _ContextMenuCommands.Add(new ContextMenuCommand(new SupervisorCommand(AddRemove, CanAddRemove, () => Visibility.Visible,
-                                                                                  Resources1.OpenStatisticSelectionDialog,
+                                                                                  ModuleResources.OpenStatisticSelectionDialog,
                                                                                   Client.Resources.Generic.Edit.BitmapSource16,
-                                                                                  Resources1.OpenStatisticSelectionDialogTooltip)));
+                                                                                  ModuleResources.OpenStatisticSelectionDialogTooltip)));
 
             IInformationService informationService;
             // The information commands are added only when the service can be resolved; otherwise
@@ -385,7 +385,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsView
 
                     var pageHost = new PageHost(pageHostViewModel)
                     {
-                        Title = Resources1.SystemStatisticsView,
+                        Title = ModuleResources.SystemStatisticsView,
                         Width = 900,
                         Height = 600
                     };
@@ -393,7 +393,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsView
                     // Aggregate ignores the running value and keeps only the last page's
                     // CanContinue, so with the single page passed here Finish follows that page
                     // alone; an empty page list yields false.
-                    Func<IEnumerable<WizardPage>, bool> canContinue = page => page.Aggregate(false, (current, wizardPage) => wizardPage.CanContinue);
+                    Func<IEnumerable<WizardPage>, bool> canContinue = pages => pages.Aggregate(false, (current, wizardPage) => wizardPage.CanContinue);
 
                     using (new CanEnableFinishButton(pageHostViewModel, new List<WizardPage>((new[] { pageHostViewModel.Page })), canContinue))
                         pageHost.ShowModalDialog();
