@@ -1046,9 +1046,9 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
 
                     QueueTypeParameter = new QueueTypeParameter(
                                                 session, 
-                                                ComponentResolverExtensions.Resolve<IUserPermissions>(ComponentContainerLocator.RootComponentContainer),
+                                                ComponentContainerLocator.RootComponentContainer.Resolve<IUserPermissions>(),
                                                 new QueueNamesAccessAttributes(QueueAccessPermission.None),
-                                                ComponentResolverExtensions.Resolve<IUserAccessListPermissions>(ComponentContainerLocator.RootComponentContainer));
+                                                ComponentContainerLocator.RootComponentContainer.Resolve<IUserAccessListPermissions>());
                     QueueTypeParameter.SelectedStatisticParameterChanged += QueueTypeChanged;
 
                     InteractionTypeParameter = new InteractionTypeParameter();
@@ -1299,7 +1299,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
 
             _QueueListContextMenuCommands.Add(new ContextMenuCommand(new SupervisorCommand(
                                                                         OpenEditAlertsDialog, CanOpenEditAlertsDialog,
-                                                                        EditAlerts,
+                                                                        IsVisible,
                                                                         Resources.EditAlerts,
                                                                         Alert.BitmapSource16,
                                                                         Resources.EditAlertsTooltip
@@ -1342,14 +1342,14 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
         /// </summary>
         private static Visibility ViewAlerts()
         {
-            if (!ComponentResolverExtensions.Resolve<IAlertPermissions>(ComponentContainerLocator.RootComponentContainer).AllowAlertProgramming)
+            if (!ComponentContainerLocator.RootComponentContainer.Resolve<IAlertPermissions>().AllowAlertProgramming)
                 return Visibility.Visible;
             return Visibility.Collapsed;
         }
 
-        private static Visibility EditAlerts()
+        private static Visibility IsVisible()
         {
-            if (!ComponentResolverExtensions.Resolve<IAlertPermissions>(ComponentContainerLocator.RootComponentContainer).AllowAlertProgramming)
+            if (!ComponentContainerLocator.RootComponentContainer.Resolve<IAlertPermissions>().AllowAlertProgramming)
                 return Visibility.Collapsed;
 
             return Visibility.Visible;
