@@ -424,7 +424,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
                     // A missing list or a failed deserialization marks the saved view as one to
                     // remove, instead of restoring a partial state.
                     result.Result = HydrationVerifying.HydrationVerificationResult.Invalid_And_Remove;
-                }, null, Statistics.UI.DataModel.Initializer.MainThreadExceptionHandler);
+                }, null, Initializer.MainThreadExceptionHandler);
                 return result;
             }
         }
@@ -559,28 +559,28 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
             _contextMenuCommands.Add(new ContextMenuCommand(new SupervisorCommand(OpenEditAlertsDialog,
                 CanOpenEditAlertsDialog,
                 ViewAlerts,
-                Properties.Resources.ViewAlerts,
+                Resources.ViewAlerts,
                 Alert.BitmapSource16,
-                Properties.Resources.ViewAlertsTooltip)));
+                Resources.ViewAlertsTooltip)));
             _contextMenuCommands.Add(new ContextMenuCommand(new SupervisorCommand(OpenEditAlertsDialog,
                 CanOpenEditAlertsDialog,
                 IsVisible,
-                Properties.Resources.EditAlerts,
+                Resources.EditAlerts,
                 Alert.BitmapSource,
-                Properties.Resources.EditAlertsTooltip)));
+                Resources.EditAlertsTooltip)));
             _contextMenuCommands.Add(new ContextMenuCommand(IsVisible));
             _contextMenuCommands.Add(new ContextMenuCommand(new SupervisorCommand(RemoveStatistic,
                 CanRemoveStatistic,
                 null,
-                Properties.Resources.RemoveStatistic,
+                Resources.RemoveStatistic,
                 PELMEDEX.Client.Resources.Generic.DeleteColumn.BitmapSource,
-                Properties.Resources.RemoveStatisticTooltip)));
+                Resources.RemoveStatisticTooltip)));
             _contextMenuCommands.Add(new ContextMenuCommand(new SupervisorCommand(AddRemoveStatistics,
                 x => true,
                 null,
-                Properties.Resources.OpenStatisticSelectionDialog,
+                Resources.OpenStatisticSelectionDialog,
                 PELMEDEX.Client.Resources.Generic.Edit.BitmapSource,
-                Properties.Resources.OpenStatisticSelectionDialogTooltip)));
+                Resources.OpenStatisticSelectionDialogTooltip)));
 
             IInformationService informationService;
             if (ComponentContainerLocator.RootComponentContainer.TryResolve(out informationService))
