@@ -388,7 +388,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
             PersistenceModel.ColumnWidths = StatisticColumnWidths.ColumnWidthList.ToList();
             PersistenceModel.SortDirectionAndIndex = SortDirectionAndIndex;
 
-            serializedData.Add(SerializerMap.SerializeType(PersistenceModel));
+            serializedData.Add(PersistenceModel.SerializeType());
         }
 
         /// <summary>
@@ -410,7 +410,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
                     {
                         try
                         {
-                            PersistenceModel = SerializerMap.DeserializeType<LicenseStatistics_PersistenceModel>(serializedData);
+                            PersistenceModel = serializedData.DeserializeType<LicenseStatistics_PersistenceModel>();
                             PersistenceModel.PersistedDataValid = true;
                             result.Result = HydrationVerifying.HydrationVerificationResult.Valid;
                             return;
