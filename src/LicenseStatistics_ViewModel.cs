@@ -287,7 +287,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
                 {
                     new ParameterValue(new ParameterTypeId("PELMEDEX.Licenses:Server"),
                         _ServerParameter.SelectedParameterValue.Value),
-                    new ParameterValue(new ParameterTypeId("PELMEDEX.Licenses:LicenseType"),
+                    new ParameterValue(LicenceTypeId,
                         _LicenseTypeParameter.SelectedParameterValue.Value)
                 });
 
