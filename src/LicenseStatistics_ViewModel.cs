@@ -818,8 +818,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
         {
             using (TraceTopics.SystemModule.scope(I3Trace.TraceLevel_Note, "Creating StatisticListViewModel"))
             {
-                StatisticListViewModel newStatisticListViewModel = new StatisticListViewModel(_licenseParameterProvider, _licenseStatisticGroup, LookupKeyFunction, Resources.LicenseViewHeader);
-                StatisticListViewModelInitialized(newStatisticListViewModel);
+                StatisticListViewModelInitialized(new StatisticListViewModel(_licenseParameterProvider, _licenseStatisticGroup, LookupKeyFunction, Resources.LicenseViewHeader));
             }
         }
 
