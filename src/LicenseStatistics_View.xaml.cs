@@ -36,7 +36,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
         private readonly LicenseStatistics_ViewModel _ViewModel;
 
         public LicenseStatistics_View()
-            : base("Supervisor.System.ViewStates.LicenseStatistics")
+            : base(MyViewState.LicenseStatistics)
         {
             _ViewModel = new LicenseStatistics_ViewModel(this);
 

@@ -196,7 +196,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
             }
         }
 
-        static ParameterTypeId LicenceTypeId = new ParameterTypeId("PELMEDEX.Licenses:LicenseType");
+        static ParameterTypeId LicenceTypeId = new ParameterTypeId(MyParameterType.LicenseType);
 
         private StatisticListViewModel _statisticListViewModel;
 
@@ -216,7 +216,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
             // Every new view starts on the "Concurrent" license type until persisted data replaces
             // it.
             IStatisticParameterValue firstLicenseTypeValue = StatisticParameterValueFactory.CreateStatisticParameter(new ParameterValue(LicenceTypeId, "Concurrent"));
-            _ServerParameter = new StatisticParameter(new ParameterTypeId("PELMEDEX.Licenses:Server")) { AllowValueAll = false };
+            _ServerParameter = new StatisticParameter(new ParameterTypeId(MyParameterType.LicenseServer)) { AllowValueAll = false };
             _LicenseTypeParameter = new StatisticParameter(LicenceTypeId, firstLicenseTypeValue.Value) { AllowValueAll = false, SelectedParameterValue = firstLicenseTypeValue };
 
             // This subscription makes every license type change rebuild the whole view. Dispose
@@ -282,10 +282,10 @@ namespace PELMEDEX.Supervisor.SystemStats.Module
             // The query asks for licenses filtered by both the selected server and the selected
             // license type.
             FilteredParameterQuery filteredParameterQuery = new FilteredParameterQuery(
-                new ParameterTypeId("PELMEDEX.Licenses:License"),
+                new ParameterTypeId(MyParameterType.License),
                 new []
                 {
-                    new ParameterValue(new ParameterTypeId("PELMEDEX.Licenses:Server"),
+                    new ParameterValue(new ParameterTypeId(MyParameterType.LicenseServer),
                         _ServerParameter.SelectedParameterValue.Value),
                     new ParameterValue(LicenceTypeId,
                         _LicenseTypeParameter.SelectedParameterValue.Value)

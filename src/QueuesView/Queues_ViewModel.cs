@@ -122,7 +122,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
         private readonly bool _AbortFlag;
 
         // Queue name parameter type
-        private static readonly ParameterTypeId QueueName = new ParameterTypeId("PELMEDEX.Queue:Name");
+        private static readonly ParameterTypeId QueueName = new ParameterTypeId(MyParameterType.QueueName);
         #endregion
         
         #region constructor

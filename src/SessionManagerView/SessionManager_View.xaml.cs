@@ -10,7 +10,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SessionManagerView
     public partial class SessionManager_View : StatisticView
     {
         public SessionManager_View()
-            : base("Supervisor.System.ViewStates.SessionManagersStatistics")
+            : base(MyViewState.SessionManagersStatistics)
         {            
             // The view model needs this view to set busy status, so it is created first.
             SupervisorViewModel = new SessionManager_ViewModel(this);

@@ -60,18 +60,18 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SessionManagerView
                 _view = view;
 
                 IStatisticParameterValue[] initialFilter = {
-                StatisticParameterValueFactory.CreateStatisticParameter("PELMEDEX.SessionManager:Server",
+                StatisticParameterValueFactory.CreateStatisticParameter(MyParameterType.SessionManagerServer,
                     StatisticParameterValue.NoFilter),
 
-                StatisticParameterValueFactory.CreateStatisticParameter("PELMEDEX.SessionManager:SessionManager",
+                StatisticParameterValueFactory.CreateStatisticParameter(MyParameterType.SessionManager,
                     StatisticParameterValue.NoFilter),
 
-                StatisticParameterValueFactory.CreateStatisticParameter("PELMEDEX.SessionManager:ProductId",
+                StatisticParameterValueFactory.CreateStatisticParameter(MyParameterType.SessionManagerProduct,
                     StatisticParameterValue.NoFilter)};
 
                 // The predicate excludes only the session manager parameter when its value is All;
                 // every other parameter type or value passes.
-                _HierarchicalParameter = new HierarchicalParameter(initialFilter, (dpv) => dpv.Type != new ParameterTypeId("PELMEDEX.SessionManager:SessionManager") || dpv.Value != StatisticParameterValue.All);
+                _HierarchicalParameter = new HierarchicalParameter(initialFilter, (dpv) => dpv.Type != new ParameterTypeId(MyParameterType.SessionManager) || dpv.Value != StatisticParameterValue.All);
 
                 // Stays busy until the statistic catalog is ready and the group is built, or group
                 // creation fails.

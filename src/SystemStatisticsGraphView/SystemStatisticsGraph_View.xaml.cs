@@ -12,7 +12,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsGraphView
     public partial class SystemStatisticsGraph_View : StatisticView
     {
         public SystemStatisticsGraph_View()
-            : base("Supervisor.System.ViewStates.SystemStatisticsChart")
+            : base(MyViewState.SystemStatisticsChart)
         {
             SupervisorViewModel = new SystemStatisticsGraph_ViewModel();
             InitializeComponent();

@@ -12,7 +12,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.SystemStatisticsView
     {
         #region Constructors
 
-        public SystemStatistics_View() : base("Supervisor.System.ViewStates.SystemStatistics")
+        public SystemStatistics_View() : base(MyViewState.SystemStatistics)
         {
             // The view model is created before InitializeComponent so that the loaded layout can
             // use it; DataContext is then set to the same instance.
