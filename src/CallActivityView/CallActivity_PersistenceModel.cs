@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
+using PELMEDEX.IceLib.Interactions;
 using PELMEDEX.Queues.UI.QueueControlColumns;
 using PELMEDEX.Statistics.UI.Controls;
 using PELMEDEX.Statistics.UI.DataModel;
@@ -46,7 +47,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.CallActivityView
     public bool IsValid { get; set; }
 
     [XmlIgnore]
-    public PELMEDEX.IceLib.Interactions.QueueType QueueType
+    public QueueType QueueType
     {
       get
       {
@@ -62,11 +63,11 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.CallActivityView
       get
       {
         // Line uses the line list; every other type, including none, uses the station list.
-        return (QueueType == PELMEDEX.IceLib.Interactions.QueueType.Line) ? LineQueueColumns : StationQueueColumns;
+        return (QueueType == QueueType.Line) ? LineQueueColumns : StationQueueColumns;
       }
       set
       {
-        if (QueueType == PELMEDEX.IceLib.Interactions.QueueType.Line)
+        if (QueueType == QueueType.Line)
         {
           LineQueueColumns = value;
         }

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Input;
 using PELMEDEX.Client.Common.Security;
+using PELMEDEX.Components;
 using PELMEDEX.IceLib;
 using PELMEDEX.IceLib.Connection;
 using PELMEDEX.IceLib.Interactions;
@@ -341,9 +342,9 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.CallActivityView
         _Session.ConnectionStateChanged += SessionConnectionStateChanged;
 
         QueueTypeParameter = new QueueTypeParameter(session,
-          PELMEDEX.Components.ComponentResolverExtensions.Resolve<IUserPermissions>(PELMEDEX.Components.ComponentContainerLocator.RootComponentContainer), 
+          ComponentContainerLocator.RootComponentContainer.Resolve<IUserPermissions>(), 
           new QueueNamesAccessAttributes(QueueAccessPermission.View),
-          PELMEDEX.Components.ComponentResolverExtensions.Resolve<IUserAccessListPermissions>(PELMEDEX.Components.ComponentContainerLocator.RootComponentContainer))
+          ComponentContainerLocator.RootComponentContainer.Resolve<IUserAccessListPermissions>())
         {
           QueueTypeFilter = qt => qt == QueueType.Station || qt == QueueType.Line
         };

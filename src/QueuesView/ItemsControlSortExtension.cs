@@ -16,7 +16,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
         /// Both keys and values are weak, so this map does not keep controls or comparers alive;
         /// keys are compared by their current targets.
         /// </summary>
-        private static Dictionary<System.WeakReference, System.WeakReference> _Comparers = new Dictionary<System.WeakReference, System.WeakReference>(new WeakReferenceComparer());
+        private static Dictionary<WeakReference, WeakReference> _Comparers = new Dictionary<WeakReference, WeakReference>(new WeakReferenceComparer());
 
         #region Attached properties
 
@@ -165,7 +165,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
                         itemsControl.Items.Refresh();
                     }
                 }
-                catch (System.InvalidOperationException e)
+                catch (InvalidOperationException e)
                 {
                     // The exception is logged and then rethrown, so the caller still sees the
                     // failure.
@@ -175,15 +175,15 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
             }
         }
 
-        private class WeakReferenceComparer : IEqualityComparer<System.WeakReference>
+        private class WeakReferenceComparer : IEqualityComparer<WeakReference>
         {
-            public bool Equals(System.WeakReference x, System.WeakReference y)
+            public bool Equals(WeakReference x, WeakReference y)
             {
                 // Two collected references both have a null Target, so they compare as equal.
                 return object.ReferenceEquals(x.Target, y.Target);
             }
 
-            public int GetHashCode(System.WeakReference obj)
+            public int GetHashCode(WeakReference obj)
             {
                 // This throws NullReferenceException when the target has been collected, so
                 // dictionary operations that hash a dead key fail.

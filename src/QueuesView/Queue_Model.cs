@@ -170,7 +170,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
 
 					// Create the commands
 					_InteractionCommandManager.AddCommand( new ShowTransferFormCommand( QueueListViewControl.SelectedInteraction ),
-												  PELMEDEX.Client.Common.Security.PermissionName.UserRightNames.ShowTransferButton );
+												  PermissionName.UserRightNames.ShowTransferButton );
 
 					if( _snipInteractionCommand == null )
 					{
