@@ -8,7 +8,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.CallActivityView
   public partial class CallActivity_View : PELMEDEX.Supervisor.Common.Module.StatisticView.StatisticView
   {
     public CallActivity_View()
-      : base("Supervisor.System.ViewStates.CallActivity")
+      : base(MyViewState.CallActivity)
     {
       // The view model must exist before InitializeComponent so the XAML can bind against it; the
       // DataContext is set afterwards.

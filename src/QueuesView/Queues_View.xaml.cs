@@ -16,7 +16,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
         /// Construct a Queues_View
         /// </summary>
         public Queues_View()
-            : base("Supervisor.System.ViewStates.Queues")
+            : base(MyViewState.Queues)
         {
             // The view model is created before InitializeComponent so that it exists while the
             // XAML is being built, and it becomes the DataContext straight after.
