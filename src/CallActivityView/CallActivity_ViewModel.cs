@@ -311,8 +311,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.CallActivityView
         // calling thread.
         if (!value && _Session.ConnectionState == ConnectionState.Up)
         {
-          var queues = QueueTypeParameter.QueueNames.ToList();
-          UpdateQueueNames(queues);
+          UpdateQueueNames(QueueTypeParameter.QueueNames.ToList());
         }
 
         if (value && _QueueListView.IsWatching)

@@ -103,7 +103,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
         {
             Guard.ArgumentNotNull(itemsControl, "itemsControl");
 
-            using (var x = TraceTopics.SystemModule.scope("Setting a new custom sorter for an items control"))
+            using (TraceTopics.SystemModule.scope("Setting a new custom sorter for an items control"))
             {
                 // A new weak key with the same target replaces the earlier entry, because the
                 // comparer matches on target identity rather than on the WeakReference instance.
@@ -112,8 +112,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
                 // The sort only applies when the default view of the items source is a
                 // ListCollectionView; any other view leaves the items unsorted, although the
                 // comparer is still stored.
-                var itemsCollectionView = CollectionViewSource.GetDefaultView(itemsControl.ItemsSource);
-                var listCollectionView = itemsCollectionView as ListCollectionView;
+                var listCollectionView = CollectionViewSource.GetDefaultView(itemsControl.ItemsSource) as ListCollectionView;
                 if (listCollectionView != null)
                 {
                     listCollectionView.CustomSort = comparer;
@@ -149,8 +148,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
                 return;
             }
 
-            var itemsCollectionView = CollectionViewSource.GetDefaultView(itemsControl.ItemsSource);
-            var listCollectionView = itemsCollectionView as ListCollectionView;
+            var listCollectionView = CollectionViewSource.GetDefaultView(itemsControl.ItemsSource) as ListCollectionView;
 
             // This lookup builds a temporary weak reference to the control, and the key comparer
             // matches it by target identity.
@@ -160,7 +158,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
                 {
                     // Sort the list.
                     listCollectionView.CustomSort = comparer.Target as IComparer;
-                    using (var x = TraceTopics.SystemModule.scope("Sorting ItemsControl using the comparer {}", listCollectionView.CustomSort))
+                    using (TraceTopics.SystemModule.scope("Sorting ItemsControl using the comparer {}", listCollectionView.CustomSort))
                     {
                         itemsControl.Items.Refresh();
                     }
