@@ -376,7 +376,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
 					// Each entry is enabled only when the interaction has spotted keywords.
 					if ( ColumnConfigurationsWatcher.ContainsColumnNamed( "Agent Score" ) )
 					{
-						SupervisorCommand calculateScoreLeft = new SupervisorCommand
+						SupervisorCommand showAgentKeywords = new SupervisorCommand
 																(
 																	o => ShowKeywordsList( "Eic_KwsAgentKeywords", "Eic_KwsAgentNumSpotted", Properties.Resources.AgentKeywords ),
 																	o => !String.IsNullOrWhiteSpace( GetAttribute( "Eic_KwsAgentKeywords" ) ),
@@ -387,14 +387,14 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
 						menuItems.Add( new MenuItem
 										{
 											Header = Resources.AgentKeywords,
-											Command = calculateScoreLeft,
+											Command = showAgentKeywords,
 											Icon = new AutoDisableImage {Source = Agent.Normal.BitmapSource16}
 										} );
 					}
 
 					if ( ColumnConfigurationsWatcher.ContainsColumnNamed( "Customer Score" ) )
 					{
-						SupervisorCommand calculateScoreRight = new SupervisorCommand
+						SupervisorCommand showCustomerKeywords = new SupervisorCommand
 																(
 																	o => ShowKeywordsList( "Eic_KwsCustomerKeywords", "Eic_KwsCustomerNumSpotted", Properties.Resources.CustomerKeywords ),
 																	o => !String.IsNullOrWhiteSpace( GetAttribute( "Eic_KwsCustomerKeywords" ) ),
@@ -405,7 +405,7 @@ namespace PELMEDEX.Supervisor.SystemStats.Module.QueuesView
 						menuItems.Add( new MenuItem
 						{
 							Header = Resources.CustomerKeywords,
-							Command = calculateScoreRight,
+							Command = showCustomerKeywords,
 							Icon = new AutoDisableImage { Source = InteractionClient.ContactTypes.User.BitmapSource16 }
 						} );
 					}
